@@ -243,7 +243,7 @@ namespace talnoza.Data.DataAccess
                     // Columns with no matching field, such as _ROWID, are skipped.
                     if (e.FieldExists(c.ColumnName))
                     {
-                        switch (e[c.ColumnName].type)
+                        switch (((IField)e[c.ColumnName]).type)
                         {
                             case fieldTypes.Bool:
                                 ((boolField)e[c.ColumnName]).value = (bool?)((r[c.ColumnName] == DBNull.Value) ? null : r[c.ColumnName]);
