@@ -67,7 +67,7 @@ namespace talnoza.Data.Serialization
             {
                 if (String.IsNullOrEmpty(stJSONparameters)) return null;
                 if (stJSONparameters.ToLower() == "null") return null;
-                if (stJSONparameters.Contains('{') == false) throw new Exception("La cadena no tiene la sintaxis basica de JSON");
+                if (stJSONparameters.Contains("{") == false) throw new Exception("La cadena no tiene la sintaxis basica de JSON");
 
                 Parameters Params = new talnoza.Data.DataAccess.Parameters();
                 IDictionary<string, object> _parameters = new Dictionary<string, object>();
@@ -471,7 +471,7 @@ namespace talnoza.Data.Serialization
                 result.Entity.Add(getFlatEntity(e, result.itemsfk));
             }
 
-            foreach (Entity e in c.getRemovedList())
+            foreach (Entity e in (List<Entity>)c.getRemovedList())
                 result.Removed.Add(getFlatEntity(e, result.itemsfk));
 
             return result;
@@ -496,37 +496,37 @@ namespace talnoza.Data.Serialization
             {
                 switch (f.type)
                 {
-                    case fieldTypes.binary:
+                    case fieldTypes.Binary:
                         t_field fl = NewFlatField(f);
                         if (f.getValue() == null) fl.value = null;
                         else fl.value = Convert.ToBase64String(((binaryField)f).value);
                         fl.@readonly = f.onlyread;
                         result.Field.Add(fl);
                         break;
-                    case fieldTypes.boolean:
+                    case fieldTypes.Bool:
                         t_field fb = NewFlatField(f);
                         fb.value = f.getValue() == null ? null : ((bool)f.getValue() ? "true" : "false");
                         fb.@readonly = f.onlyread;
                         result.Field.Add(fb);
                         break;
 
-                    case fieldTypes.collection:
+                    case fieldTypes.Collection:
                         t_collection cl = getFlatCol((Childs)f.getObject());
                         result.Collection.Add(cl);
                         break;
-                    case fieldTypes.date:
+                    case fieldTypes.Date:
                         t_field fd = NewFlatField(f);
                         fd.value = f.getValue() == null ? null : ((DateTime)f.getValue()).ToString("yyyy'-'MM'-'dd");
                         fd.@readonly = f.onlyread;
                         result.Field.Add(fd);
                         break;
-                    case fieldTypes.datetime:
+                    case fieldTypes.DateTime:
                         t_field fdt = NewFlatField(f);
                         fdt.value = f.getValue() == null ? null : ((DateTime)f.getValue()).ToString("yyyy'-'MM'-'dd'T'HH':'mm':'ss");
                         fdt.@readonly = f.onlyread;
                         result.Field.Add(fdt);
                         break;
-                    case fieldTypes.entity:
+                    case fieldTypes.Entity:
                         if ((ExcludeRefField ?? string.Empty) != f.name)
                         {
                             t_ref_field fe = new t_ref_field();
@@ -555,22 +555,22 @@ namespace talnoza.Data.Serialization
                             result.Reference.Add(fe);
                         }
                         break;
-                    case fieldTypes.integer:
-                    case fieldTypes.long_integer:
-                    case fieldTypes.numeric:
-                    case fieldTypes.small_integer:
+                    case fieldTypes.Int:
+                    case fieldTypes.Long:
+                    case fieldTypes.Decimal:
+                    case fieldTypes.Short:
                         t_field fi = NewFlatField(f);
                         fi.value = NumValue(f.getValue());
                         fi.@readonly = f.onlyread;
                         result.Field.Add(fi);
                         break;
-                    case fieldTypes.text:
+                    case fieldTypes.String:
                         t_field ft = NewFlatField(f);
                         ft.value = f.getValue() == null ? null : f.getValue().ToString();
                         ft.@readonly = f.onlyread;
                         result.Field.Add(ft);
                         break;
-                    case fieldTypes.time:
+                    case fieldTypes.Time:
                         t_field ftm = NewFlatField(f);
                         ftm.value = f.getValue() == null ? null : ((DateTime)f.getValue()).ToString("HH':'mm':'ss");
                         ftm.@readonly = f.onlyread;
@@ -630,7 +630,7 @@ namespace talnoza.Data.Serialization
                                 a.setControlFields(Convert.ToInt32(f.value), "", DateTime.Now, DateTime.Now, 0, 0, false);
                                 localDef.value = a;
                             }
-                            ((FieldDef)result[f.name]).setIsdirty(f.isdirty);
+                            ((IField)result[f.name]).setIsdirty(f.isdirty);
                         }
 
                         if (result[f.name] is talnoza.Data.DataModel.shortField) ((talnoza.Data.DataModel.shortField)result[f.name]).value = f.value != null ? new System.Nullable<System.Int16>(System.Int16.Parse(f.value)) : (Int16?)null;
@@ -656,7 +656,7 @@ namespace talnoza.Data.Serialization
                             ((talnoza.Data.DataModel.boolField)result[f.name]).value = Boolean.Parse(send);
                         }
 
-                        ((FieldDef)result[f.name]).setIsdirty(f.isdirty);
+                        ((IField)result[f.name]).setIsdirty(f.isdirty);
                     }
                 }
 
@@ -666,7 +666,7 @@ namespace talnoza.Data.Serialization
                     {
                         if (!result.FieldExists(r.name))
                         {
-                            result.addField(talnoza.Data.DataModel.fieldTypes.integer, r.name, false, false, false);
+                            result.addField(talnoza.Data.DataModel.fieldTypes.Int, r.name, false, false, false);
                             if (r.keyvalue == null) ((talnoza.Data.DataModel.intField)result[r.name]).value = null;
                             else ((talnoza.Data.DataModel.intField)result[r.name]).value = r.Entity.sys_pk;
                             ((talnoza.Data.DataModel.intField)result[r.name]).setIsdirty(r.isdirty);
@@ -674,11 +674,11 @@ namespace talnoza.Data.Serialization
                         else
                         {
                             IField f = (IField)result[r.name];
-                            if (f.type == fieldTypes.entity)
+                            if (f.type == fieldTypes.Entity)
                             {
                                 entityField localDef = (entityField)result[r.name];
 
-                                localDef.value = getEntity(r.Entity);
+                                localDef.value = r.keyvalue == null ? null : getEntity(r.Entity);
 
                                 localDef.setIsdirty(r.isdirty);
                             }
@@ -686,13 +686,13 @@ namespace talnoza.Data.Serialization
                             {
                                 switch (f.type)
                                 {
-                                    case fieldTypes.integer:
+                                    case fieldTypes.Int:
                                         ((talnoza.Data.DataModel.intField)result[r.name]).value = (r.keyvalue != null) ? r.Entity.sys_pk : (int?)null;
                                         break;
-                                    case fieldTypes.long_integer:
+                                    case fieldTypes.Long:
                                         ((talnoza.Data.DataModel.longField)result[r.name]).value = (r.keyvalue != null) ? (long)r.Entity.sys_pk : (long?)null;
                                         break;
-                                    case fieldTypes.text:
+                                    case fieldTypes.String:
                                         ((talnoza.Data.DataModel.stringField)result[r.name]).value = (r.keyvalue != null) ? r.Entity.sys_guid : null;
                                         break;
                                     default:
@@ -712,22 +712,25 @@ namespace talnoza.Data.Serialization
                     {
                         Entity entityDef = getEntity(entity);
                         ((entityField)entityDef[local.childsEntityFKey]).value = result;
-                        ((entityField)entityDef[local.childsEntityFKey]).setIsdirty(entity.isdirty);
                         local.add(entityDef);
+                        // add() points the foreign key at the parent again, which dirties the
+                        // child: its flags are restored after it.
+                        ((entityField)entityDef[local.childsEntityFKey]).setIsdirty(entity.isdirty);
+                        setIsdirty(entityDef, entity);
                     }
 
                     foreach (t_entity entity in col.Removed)
                     {
                         Entity entityDef = getEntity(entity);
                         ((entityField)entityDef[local.childsEntityFKey]).value = result;
-                        local.getRemovedList().Add(entityDef);
+                        ((List<Entity>)local.getRemovedList()).Add(entityDef);
                     }
 
                     local.setIsdirty(col.isdirty);
                 }
 
                 result.setLoadLevel((loadLevel)(e.loadlevel != null ? e.loadlevel : 2));
-                result.setIsdirty(e.isdirty);
+                setIsdirty(result, e);
                 result.setControlFields(e.sys_pk, e.sys_guid, DateTime.Parse(e.sys_dtcreated), DateTime.Parse(e.sys_timestamp), e.sys_recver, e.sys_lock, e.sys_deleted);
 
 
@@ -738,6 +741,17 @@ namespace talnoza.Data.Serialization
             {
                 throw new Exception("Fallo en transformación dimensional: " + e0.Message, e0);
             }
+        }
+
+        /// <summary>
+        /// Entity.setIsdirty sets every field to the record's flag, so each field's own flag is
+        /// put back after it.
+        /// </summary>
+        internal static void setIsdirty(Entity result, t_entity e)
+        {
+            result.setIsdirty(e.isdirty);
+            foreach (t_field f in e.Field) if (result[f.name] != null) ((IField)result[f.name]).setIsdirty(f.isdirty);
+            foreach (t_ref_field r in e.Reference) if (result[r.name] != null) ((IField)result[r.name]).setIsdirty(r.isdirty);
         }
         #endregion
 

@@ -33,9 +33,9 @@ namespace talnoza.Login.Model
         public void Initialize(talnoza.Data.DataAccess.Access access)
         {
         objStruct = new StructInfo(this);
-        objManipulation = (access == null) ? null : access.getDataManipulation();
-        objQuery = (access == null) ? null : access.getDataQuery();
-        objStruct.Definition = (access == null) ? null : access.getDataDefinition();
+        objManipulation = (access == null) ? null : (Manipulation)access.getDataManipulation();
+        objQuery = (access == null) ? null : (Query)access.getDataQuery();
+        objStruct.Definition = (access == null) ? null : (Definition)access.getDataDefinition();
         objAccess = access;
         // The registration order here is the order CreateAllTables creates the tables.
         // Dictionary.Add throws if a name is registered twice.

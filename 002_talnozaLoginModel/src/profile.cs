@@ -8,8 +8,8 @@ public class profile : Entity
 	{
 		this.name = "profile";
 		// The item and usergroup columns hold integer references to other records.
-		base.addField(fieldTypes.entero, "item", true, false, false);
-		base.addField(fieldTypes.entero, "usergroup", true, false, false);
+		base.addField(fieldTypes.Int, "item", true, false, false);
+		base.addField(fieldTypes.Int, "usergroup", true, false, false);
 	}
 
 	public int? item

@@ -9,12 +9,12 @@ namespace talnoza.Login.Model
             this.name = "sitem";
             // Each size is set only after addField, because the field must already exist before it
             // can be looked up by name.
-            base.addField(fieldTypes.varchar, "description", false, false, false);
+            base.addField(fieldTypes.String, "description", false, false, false);
             ((stringFieldDef)(stringField)this["description"]).size = 250;
-            base.addField(fieldTypes.varchar, "itemid", true, false, false);
+            base.addField(fieldTypes.String, "itemid", true, false, false);
             ((stringFieldDef)(stringField)this["itemid"]).size = 32;
             // itemparent is an integer reference to a parent record, so items can form a tree.
-            base.addField(fieldTypes.entero, "itemparent", false, false, false);
+            base.addField(fieldTypes.Int, "itemparent", false, false, false);
         }
 
         public string description

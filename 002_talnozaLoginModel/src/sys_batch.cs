@@ -8,24 +8,24 @@ public class sys_batch : Entity
 	public sys_batch()
 	{
 		this.name = "sys_batch";
-		base.addField(fieldTypes.varchar, "batch_name", true, false, false);
+		base.addField(fieldTypes.String, "batch_name", true, false, false);
 		((stringFieldDef)(stringField)this["batch_name"]).size = 32;
-		base.addField(fieldTypes.booleano, "batch_enabled", false, false, false);
-		base.addField(fieldTypes.fechahora, "batch_enabled_at", false, false, false);
+		base.addField(fieldTypes.Bool, "batch_enabled", false, false, false);
+		base.addField(fieldTypes.DateTime, "batch_enabled_at", false, false, false);
 		// batch_previous is sized like batch_name (32), so it fits a batch name.
-		base.addField(fieldTypes.varchar, "batch_previous", false, false, false);
+		base.addField(fieldTypes.String, "batch_previous", false, false, false);
 		((stringFieldDef)(stringField)this["batch_previous"]).size = 32;
-		base.addField(fieldTypes.entero, "batch_previous_state", false, false, false);
+		base.addField(fieldTypes.Int, "batch_previous_state", false, false, false);
 		((intFieldDef)this["batch_previous_state"]).enumeration = "sys_batch_state";
 		// The work window and the timeout are stored as plain integers; nothing in this class
 		// checks or converts them.
-		base.addField(fieldTypes.entero, "batch_worktimebegin", false, false, false);
-		base.addField(fieldTypes.entero, "batch_worktimeend", false, false, false);
-		base.addField(fieldTypes.entero, "batch_timeout", false, false, false);
+		base.addField(fieldTypes.Int, "batch_worktimebegin", false, false, false);
+		base.addField(fieldTypes.Int, "batch_worktimeend", false, false, false);
+		base.addField(fieldTypes.Int, "batch_timeout", false, false, false);
 		// Which sys_batch_schedule value applies is stored as its integer value.
-		base.addField(fieldTypes.entero, "batch_scheduled", false, false, false);
+		base.addField(fieldTypes.Int, "batch_scheduled", false, false, false);
 		((intFieldDef)this["batch_scheduled"]).enumeration = "sys_batch_schedule";
-		base.addField(fieldTypes.entero, "batch_last_execution", false, false, false);
+		base.addField(fieldTypes.Int, "batch_last_execution", false, false, false);
 	}
 
 	public string batch_name { get { return ((stringField)this["batch_name"]).value; } set { ((stringField)this["batch_name"]).value = value; } }

@@ -9,17 +9,17 @@ public class sys_batch_log : Entity
 	{
 		this.name = "sys_batch_log";
 		// An integer reference to the batch this log row belongs to.
-		base.addField(fieldTypes.entero, "sys_batch", false, false, false);
-		base.addField(fieldTypes.fechahora, "batch_start_at", false, false, false);
-		base.addField(fieldTypes.fechahora, "batch_finish_at", false, false, false);
+		base.addField(fieldTypes.Int, "sys_batch", false, false, false);
+		base.addField(fieldTypes.DateTime, "batch_start_at", false, false, false);
+		base.addField(fieldTypes.DateTime, "batch_finish_at", false, false, false);
 		// The state is stored as its integer value in the sys_batch_state enumeration, whose table
 		// CreateAllTables creates first.
-		base.addField(fieldTypes.entero, "batch_state", true, false, false);
+		base.addField(fieldTypes.Int, "batch_state", true, false, false);
 		((intFieldDef)this["batch_state"]).enumeration = "sys_batch_state";
 		// An integer reference to an earlier log row, which lets log entries be chained.
-		base.addField(fieldTypes.entero, "batch_log_previous", false, false, false);
+		base.addField(fieldTypes.Int, "batch_log_previous", false, false, false);
 		// Stored as text up to 32 characters.
-		base.addField(fieldTypes.varchar, "batch_os_id", false, false, false);
+		base.addField(fieldTypes.String, "batch_os_id", false, false, false);
 		((stringFieldDef)(stringField)this["batch_os_id"]).size = 32;
 	}
 

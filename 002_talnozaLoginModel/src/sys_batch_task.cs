@@ -8,24 +8,24 @@ public class sys_batch_task : Entity
 	{
 		this.name = "sys_batch_task";
 		// An integer reference to the owning batch.
-		base.addField(fieldTypes.entero, "sys_batch", true, false, false);
+		base.addField(fieldTypes.Int, "sys_batch", true, false, false);
 		// The task syntax and the cursor source each hold up to 4096 characters.
-		base.addField(fieldTypes.varchar, "batch_task_syntax", true, false, false);
+		base.addField(fieldTypes.String, "batch_task_syntax", true, false, false);
 		((stringFieldDef)(stringField)this["batch_task_syntax"]).size = 4096;
-		base.addField(fieldTypes.varchar, "batch_task_cursor_source", false, false, false);
+		base.addField(fieldTypes.String, "batch_task_cursor_source", false, false, false);
 		((stringFieldDef)(stringField)this["batch_task_cursor_source"]).size = 4096;
-		base.addField(fieldTypes.booleano, "batch_task_result", false, false, false);
-		base.addField(fieldTypes.varchar, "batch_task_description", false, false, false);
+		base.addField(fieldTypes.Bool, "batch_task_result", false, false, false);
+		base.addField(fieldTypes.String, "batch_task_description", false, false, false);
 		((stringFieldDef)(stringField)this["batch_task_description"]).size = 1024;
 		// Precision 6 with scale 2 allows values up to 9999.99, for example 100.00 for a finished
 		// task.
-		base.addField(fieldTypes.@decimal, "batch_task_percent", false, false, false);
+		base.addField(fieldTypes.Decimal, "batch_task_percent", false, false, false);
 		((decimalFieldDef)(decimalField)this["batch_task_percent"]).precision = 6;
 		((decimalFieldDef)(decimalField)this["batch_task_percent"]).scale = 2;
-		base.addField(fieldTypes.booleano, "batch_task_fatal", false, false, false);
+		base.addField(fieldTypes.Bool, "batch_task_fatal", false, false, false);
 		// batch_task_order is a plain integer; nothing in this class checks whether it is unique
 		// within a batch.
-		base.addField(fieldTypes.entero, "batch_task_order", false, false, false);
+		base.addField(fieldTypes.Int, "batch_task_order", false, false, false);
 	}
 
 	public int? sys_batch { get { return ((intField)this["sys_batch"]).value; } set { ((intField)this["sys_batch"]).value = value; } }

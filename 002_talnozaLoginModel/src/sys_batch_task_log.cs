@@ -7,20 +7,20 @@ namespace talnoza.Login.Model
         public sys_batch_task_log()
         {
             this.name = "sys_batch_task_log";
-            addField(fieldTypes.integer, "batch_log", true, false, false);
-            addField(fieldTypes.integer, "task_sys_batch_task", true, false, false);
-            addField(fieldTypes.text, "task_sentence", false, false, false);
+            addField(fieldTypes.Int, "batch_log", true, false, false);
+            addField(fieldTypes.Int, "task_sys_batch_task", true, false, false);
+            addField(fieldTypes.String, "task_sentence", false, false, false);
             ((stringField)this["task_sentence"]).size = 4096;
-            addField(fieldTypes.datetime, "task_start_at", false, false, false);
-            addField(fieldTypes.datetime, "task_finish_at", false, false, false);
-            addField(fieldTypes.integer, "task_state", true, false, false);
+            addField(fieldTypes.DateTime, "task_start_at", false, false, false);
+            addField(fieldTypes.DateTime, "task_finish_at", false, false, false);
+            addField(fieldTypes.Int, "task_state", true, false, false);
             ((intField)this["task_state"]).enumeration = "sys_task_state";
-            addField(fieldTypes.text, "task_message", false, false, false);
+            addField(fieldTypes.String, "task_message", false, false, false);
             ((stringField)this["task_message"]).size = 1024;
-            addField(fieldTypes.number, "task_percent_progress", false, false, false);
+            addField(fieldTypes.Decimal, "task_percent_progress", false, false, false);
             ((decimalField)this["task_percent_progress"]).precision = 4;
             ((decimalField)this["task_percent_progress"]).scale = 2;
-            addField(fieldTypes.number, "task_progress", false, false, false);
+            addField(fieldTypes.Decimal, "task_progress", false, false, false);
             ((decimalField)this["task_progress"]).precision = 4;
             ((decimalField)this["task_progress"]).scale = 2;
         }

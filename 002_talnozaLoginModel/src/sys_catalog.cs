@@ -6,11 +6,11 @@ namespace talnoza.Login.Model
         public sys_catalog()
         {
             this.name = "sys_catalog";
-            addField(fieldTypes.text, "objectname", true, false, false);
+            addField(fieldTypes.String, "objectname", true, false, false);
             ((stringField)this["objectname"]).size = 64;
-            addField(fieldTypes.text, "objectdescription", false, false, false);
+            addField(fieldTypes.String, "objectdescription", false, false, false);
             ((stringField)this["objectdescription"]).size = 4096;
-            addField(fieldTypes.text, "objecttype", true, false, false);
+            addField(fieldTypes.String, "objecttype", true, false, false);
             ((stringField)this["objecttype"]).size = 64;
         }
 		#region properties

@@ -6,10 +6,10 @@ namespace talnoza.Login.Model
         public sys_lockinfo()
         {
             this.name = "sys_lockinfo";
-            addField(fieldTypes.integer, "sys_table", true, false, false);
-            addField(fieldTypes.integer, "sys_row", true, false, false);
-            addField(fieldTypes.integer, "sys_token", true, false, false);
-            addField(fieldTypes.logic, "sys_active", false, false, false);
+            addField(fieldTypes.Int, "sys_table", true, false, false);
+            addField(fieldTypes.Int, "sys_row", true, false, false);
+            addField(fieldTypes.Int, "sys_token", true, false, false);
+            addField(fieldTypes.Bool, "sys_active", false, false, false);
         }
 		#region properties
 		public int? sys_table { get { return ((intField)this["sys_table"]).value; } set { ((intField)this["sys_table"]).value = value; } }

@@ -6,8 +6,8 @@ namespace talnoza.Login.Model
         public sys_session()
         {
             this.name = "sys_session";
-            addField(fieldTypes.integer, "iuser", true, false, false);
-            addField(fieldTypes.text, "clientinfo", true, false, false);
+            addField(fieldTypes.Int, "iuser", true, false, false);
+            addField(fieldTypes.String, "clientinfo", true, false, false);
             ((stringField)this["clientinfo"]).size = 64;
         }
 		#region properties

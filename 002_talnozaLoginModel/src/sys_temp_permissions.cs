@@ -6,14 +6,14 @@ namespace talnoza.Login.Model
         public sys_temp_permissions()
         {
             this.name = "sys_temp_permissions";
-            addField(fieldTypes.text, "currUser", false, false, false);
+            addField(fieldTypes.String, "currUser", false, false, false);
             ((stringField)this["currUser"]).size = 120;
-            addField(fieldTypes.text, "authUser", false, false, false);
+            addField(fieldTypes.String, "authUser", false, false, false);
             ((stringField)this["authUser"]).size = 120;
-            addField(fieldTypes.text, "permission", false, false, false);
+            addField(fieldTypes.String, "permission", false, false, false);
             ((stringField)this["permission"]).size = 32;
-            addField(fieldTypes.logic, "used", false, false, false);
-            addField(fieldTypes.text, "message", false, false, false);
+            addField(fieldTypes.Bool, "used", false, false, false);
+            addField(fieldTypes.String, "message", false, false, false);
             ((stringField)this["message"]).size = 500;
         }
 		#region properties

@@ -6,18 +6,18 @@ namespace talnoza.Login.Model
         public tuser()
         {
             this.name = "tuser";
-            addField(fieldTypes.logic, "locked", false, false, false);
-            addField(fieldTypes.text, "message", false, false, false);
+            addField(fieldTypes.Bool, "locked", false, false, false);
+            addField(fieldTypes.String, "message", false, false, false);
             ((stringField)this["message"]).size = 255;
-            addField(fieldTypes.text, "notes", false, false, false);
+            addField(fieldTypes.String, "notes", false, false, false);
             ((stringField)this["notes"]).size = 10000;
-            addField(fieldTypes.text, "pwd", false, false, false);
+            addField(fieldTypes.String, "pwd", false, false, false);
             ((stringField)this["pwd"]).size = 32;
-            addField(fieldTypes.text, "userid", true, false, false);
+            addField(fieldTypes.String, "userid", true, false, false);
             ((stringField)this["userid"]).size = 120;
-            addField(fieldTypes.text, "username", true, false, false);
+            addField(fieldTypes.String, "username", true, false, false);
             ((stringField)this["username"]).size = 120;
-            addField(fieldTypes.text, "pwdmd5", false, false, false);
+            addField(fieldTypes.String, "pwdmd5", false, false, false);
             ((stringField)this["pwdmd5"]).size = 64;
         }
 		#region properties

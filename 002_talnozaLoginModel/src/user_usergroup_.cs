@@ -6,8 +6,8 @@ namespace talnoza.Login.Model
         public user_usergroup_()
         {
             this.name = "user_usergroup_";
-            addField(fieldTypes.integer, "groups", true, false, false);
-            addField(fieldTypes.integer, "users", true, false, false);
+            addField(fieldTypes.Int, "groups", true, false, false);
+            addField(fieldTypes.Int, "users", true, false, false);
         }
 		#region properties
 		public int? groups { get { return ((intField)this["groups"]).value; } set { ((intField)this["groups"]).value = value; } }

@@ -6,13 +6,13 @@ namespace talnoza.Login.Model
         public usergroup()
         {
             this.name = "usergroup";
-            addField(fieldTypes.text, "description", true, false, false);
+            addField(fieldTypes.String, "description", true, false, false);
             ((stringField)this["description"]).size = 80;
-            addField(fieldTypes.text, "groupid", true, false, false);
+            addField(fieldTypes.String, "groupid", true, false, false);
             ((stringField)this["groupid"]).size = 15;
-            addField(fieldTypes.text, "notes", false, false, false);
+            addField(fieldTypes.String, "notes", false, false, false);
             ((stringField)this["notes"]).size = 10000;
-            addField(fieldTypes.text, "uf_hidetoolbar", false, false, false);
+            addField(fieldTypes.String, "uf_hidetoolbar", false, false, false);
             ((stringField)this["uf_hidetoolbar"]).size = 1;
         }
 		#region properties

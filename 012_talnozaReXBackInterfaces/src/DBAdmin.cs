@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using talnoza.Data.DataAccess;
 using talnoza.Login.Model;
 using System.Data;
+using static talnoza.ReXBack.Interfaces.RXBackService;
 
 namespace talnoza.ReXBack.Interfaces
 {

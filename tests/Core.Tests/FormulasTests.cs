@@ -1,3 +1,4 @@
+using System;
 using talnoza.Formulas;
 using Xunit;
 
@@ -6,6 +7,40 @@ namespace Core.Tests
     public class FormulasTests
     {
         [Fact]
-        public void Placeholder() { Assert.NotNull(new Engine("1+2").EVal()); }
+        public void EvaluatesVariablesFromGetVarEventAndBuiltIns()
+        {
+            Engine engine = new Engine("IF(AND(horas > 40, tarifa > 0), (horas - 40) * tarifa * 2, 0) + base", true, true);
+            engine.Core.setNumericVar("tarifa", 10);
+            engine.Core.OnGetVar += (s, e) =>
+            {
+                if (e.IsUndefined && e.VarName == "horas") e.VarValue.NumericValue = 45;
+                if (e.IsUndefined && e.VarName == "base") e.VarValue.NumericValue = 1000;
+            };
+            DataItem r = engine.EVal();
+            Assert.False(r.IsError, r.Message);
+            Assert.Equal(1100m, r.NumericValue);
+        }
+
+        [Fact]
+        public void OperatorsBindByPriority()
+        {
+            Assert.Equal(13m, new Engine("2 + 3 * 4 - 1").EVal().NumericValue);
+            Assert.Equal(20m, new Engine("(2 + 3) * 4").EVal().NumericValue);
+            Assert.Equal(1m, new Engine("10 / 4 * 2 == 5").EVal().NumericValue);
+            Assert.Equal("ab", new Engine("\"a\" + \"b\"").EVal().StringValue);
+        }
+
+        [Fact]
+        public void ReportsBadExpressions()
+        {
+            Assert.ThrowsAny<Exception>(() => new Engine("(1 + 2").EVal());
+            Assert.ThrowsAny<Exception>(() => new Engine("1 +").EVal());
+            Assert.True(new Engine("NOEXISTE(1)").EVal().IsError);
+            Assert.True(new Engine("1 / 0").EVal().IsError);
+
+            Engine engine = new Engine("x + 1");
+            engine.Core.OnGetVar += (s, e) => { e.RiseError = true; e.ErrorMessage = "sin valor: " + e.VarName; };
+            Assert.Equal("sin valor: x", Assert.ThrowsAny<Exception>(() => engine.EVal()).Message);
+        }
     }
 }

@@ -172,6 +172,7 @@ namespace talnoza.Data.DataModel
                         case fieldTypes.Date:
                             objret = new dateField(name, required, unique, onlyread);
                             break;
+                        case fieldTypes.TIMESTAMP:
                         case fieldTypes.DateTime:
                             objret = new datetimeField(name, required, unique, onlyread);
                             break;
@@ -184,6 +185,7 @@ namespace talnoza.Data.DataModel
                         case fieldTypes.Int:
                              objret = new intField(name, required, unique, onlyread);
                             break;
+                        case fieldTypes.INT8:
                         case fieldTypes.Long:
                              objret = new longField(name, required, unique, onlyread);
                             break;
@@ -193,6 +195,9 @@ namespace talnoza.Data.DataModel
                         case fieldTypes.String:
                              objret = new stringField(name, required, unique, 150, onlyread);
                             break;
+                        case fieldTypes.MEMO:
+                             objret = new stringField(name, required, unique, 65535, onlyread);
+                            break;
                         case fieldTypes.Time:
                              objret = new timeField(name, required, unique, onlyread);
                             break;
@@ -200,6 +205,14 @@ namespace talnoza.Data.DataModel
             }
             addFieldObject(name, objret);
             return objret;
+        }
+
+        /// <summary>
+        /// Short form that callers use: the field is neither unique nor read-only.
+        /// </summary>
+        public object addField(fieldTypes typ, string name, bool required = false)
+        {
+            return addField(typ, name, required, false);
         }
 
         /// <summary>

@@ -25,6 +25,15 @@ namespace talnoza.Data.DataModel
         /// Has no column of its own in a table.
         /// </summary>
         Collection = 12, //coleccion de elementos, generalmente lista de Entity
+        /// <summary>
+        /// Names that callers use beside the ones above: addField builds a Long field for INT8, a
+        /// DateTime field for TIMESTAMP and a String field of 65535 for MEMO. No field class has
+        /// the kind autoincremental (a key the engine fills), so addField builds none for it.
+        /// </summary>
+        autoincremental = 13,
+        INT8 = 14,
+        TIMESTAMP = 15,
+        MEMO = 16,
     };
 
     public interface IField
