@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using talnoza;
-using devCsDOM;
 using System.Text.RegularExpressions;
 
 namespace talnoza.cfdi.v40

@@ -51,6 +51,8 @@ namespace talnoza.cfdi.v40.Catalogos
                 // bare file name, which resolves against the current directory.
                 return _basePath;
             }
+            // A folder set here (the host's setting) is used as is, and the search is skipped.
+            set { _basePath = value; }
         }
 
         /// <summary>

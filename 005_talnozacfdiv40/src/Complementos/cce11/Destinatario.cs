@@ -1,4 +1,3 @@
-using Devkron.Deserializer;
 using System;
 using System.Collections.Generic;
 using System.Text.RegularExpressions;

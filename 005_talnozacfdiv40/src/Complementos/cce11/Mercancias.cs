@@ -1,4 +1,3 @@
-using Devkron.Deserializer;
 using System.Collections.Generic;
 namespace talnoza.cfdi.v40.Complementos.cce11
 {

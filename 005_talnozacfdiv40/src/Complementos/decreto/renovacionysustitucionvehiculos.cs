@@ -1,4 +1,3 @@
-using talnoza.cfdi.v40.Complementos.ecc;
 using talnoza.cfdi.v40.Complementos.ecc12;
 using System.Collections.Generic;
 using System.Xml.Serialization;
