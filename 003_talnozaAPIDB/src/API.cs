@@ -8,10 +8,6 @@ using System.Data.SqlClient;
 using System.Security.Cryptography;
 
 
-using talnoza.Storage;
-using talnoza.Storage.Dialects;
-using talnoza.Storage.Management;
-using talnoza.Data.Template;
 using talnoza.Data.DataAccess;
 using talnoza.Data.DataModel;
 
@@ -85,7 +81,7 @@ namespace talnoza.API.DB
             if (_Access == null) r = new Exception(msg, new Exception("La interfaz del controlador de Acceso es nula")); 
             else if (_Access.LastException != null)
             {
-                if (_Access.LastException.Exception != null) r = new Exception(msg, _Access.LastException.Exception);
+                if (_Access.LastException.Exception != null) r = new Exception(msg, (Exception)_Access.LastException.Exception);
                 else r = new Exception(msg);
             }
             else r = new Exception(msg);
@@ -177,7 +173,7 @@ namespace talnoza.API.DB
         /// Returns null when the query yields no rows, because GetTable maps an empty result to
         /// null. Otherwise only the first row is used.
         /// </summary>
-        public DMA.Data.Record GetRecord( string sql, DMA.Data.Record parameters )
+        public Record GetRecord( string sql, Record parameters )
         {
             try
             {
@@ -188,7 +184,7 @@ namespace talnoza.API.DB
             catch (Exception e) { throw new Exception("GetRecord Error. " + e.Message, e); }
         }
 
-        public object GetScalar(string sql, DMA.Data.Record parameters)
+        public object GetScalar(string sql, Record parameters)
         {
             try
             {
@@ -204,7 +200,7 @@ namespace talnoza.API.DB
             catch (Exception e) { throw new Exception("GetScalar Error. " + e.Message, e); }
         }
 
-        public DataTable GetTable(string sql, DMA.Data.Record parameters)
+        public DataTable GetTable(string sql, Record parameters = null)
         {
             try
             {
@@ -225,7 +221,7 @@ namespace talnoza.API.DB
         /// Returns a List&lt;object&gt; holding one Record per row, with DBNull stored as null. A
         /// null reader or no rows gives an empty list, never null.
         /// </summary>
-        public object GetList(string sql, DMA.Data.Record parameters)
+        public object GetList(string sql, Record parameters)
         {
             try
             {
@@ -239,7 +235,7 @@ namespace talnoza.API.DB
                 {
                     while (reader.Read())
                     {
-                        DMA.Data.Record rec = new DMA.Data.Record();
+                        Record rec = new Record();
                         for (int x = 0; x < reader.FieldCount; x++)
                         {
                             if (reader.IsDBNull(x))
@@ -286,7 +282,7 @@ namespace talnoza.API.DB
             return firma;
         }
 
-        public int Execute(string sql, DMA.Data.Record parameters)
+        public int Execute(string sql, Record parameters = null)
         {
             try
             {
@@ -305,7 +301,7 @@ namespace talnoza.API.DB
         /// </summary>
         internal void raiseException()
         {
-            if (_Access != null && _Access.LastException != null && _Access.LastException.Exception != null) throw _Access.LastException.Exception;
+            if (_Access != null && _Access.LastException != null && _Access.LastException.Exception != null) throw (Exception)_Access.LastException.Exception;
         }
 
         internal void clearException()
@@ -390,7 +386,7 @@ namespace talnoza.API.DB
 
         public Database(string qname) : base(qname) { }
 
-        public void Insert(string table, DMA.Data.Record rec)
+        public void Insert(string table, Record rec)
         {
             try
             {
@@ -423,7 +419,7 @@ namespace talnoza.API.DB
 
         }
 
-        public void Update(string table, DMA.Data.Record rec, string where, DMA.Data.Record parameters)
+        public void Update(string table, Record rec, string where, Record parameters)
         {
             try
             {
@@ -440,7 +436,7 @@ namespace talnoza.API.DB
                 }
 
                 sql = sql.Trim(',') + " WHERE " + where + ";";
-                DMA.Data.Record params1 = new DMA.Data.Record();
+                Record params1 = new Record();
                 params1.AddFrom(rec, "p__");
                 params1.AddFrom(parameters);
 
@@ -453,7 +449,7 @@ namespace talnoza.API.DB
         /// <summary>
         /// The where text is inserted verbatim, and parameters are passed through as given.
         /// </summary>
-        public void Delete(string table, string where, DMA.Data.Record parameters)
+        public void Delete(string table, string where, Record parameters)
         {
             try
             {
@@ -469,7 +465,7 @@ namespace talnoza.API.DB
         /// Only a null scalar maps to the default. Any other value, including DBNull, goes to
         /// Convert and its failure is wrapped.
         /// </summary>
-        public int GetInt(string sql, DMA.Data.Record parameters)
+        public int GetInt(string sql, Record parameters)
         {
             object obj = this.GetScalar(sql, parameters);
             if (obj == null) return 0;
@@ -480,7 +476,7 @@ namespace talnoza.API.DB
             catch (Exception e) { throw new Exception("GetInt Error. " + e.Message, e); }
         }
 
-        public decimal GetDecimal(string sql, DMA.Data.Record parameters)
+        public decimal GetDecimal(string sql, Record parameters)
         {
             object obj = this.GetScalar(sql, parameters);
             if (obj == null) return 0;
@@ -491,7 +487,7 @@ namespace talnoza.API.DB
             catch (Exception e) { throw new Exception("GetDecimal Error. " + e.Message, e); }
         }
 
-        public bool GetBool(string sql, DMA.Data.Record parameters)
+        public bool GetBool(string sql, Record parameters)
         {
             object obj = this.GetScalar(sql, parameters);
             if (obj == null) return false;
@@ -502,7 +498,7 @@ namespace talnoza.API.DB
             catch (Exception e) { throw new Exception("GetBool Error. " + e.Message, e); }
         }
 
-        public string GetStr(string sql, DMA.Data.Record parameters)
+        public string GetStr(string sql, Record parameters = null)
         {
             object obj = this.GetScalar(sql, parameters);
             if (obj == null) return "";
@@ -513,7 +509,7 @@ namespace talnoza.API.DB
             catch (Exception e) { throw new Exception("GetStr Error. " + e.Message, e); }
         }
 
-        public DateTime GetDateTime(string sql, DMA.Data.Record parameters, DateTime nullDateTime)
+        public DateTime GetDateTime(string sql, Record parameters, DateTime nullDateTime)
         {
             object obj = this.GetScalar(sql, parameters);
             if (obj == null) return nullDateTime;
@@ -588,7 +584,7 @@ namespace talnoza.API.DB
             catch (Exception e) { throw new Exception("Erase Error. " + e.Message, e); }
         }
 
-        public DMA.Data.Record Get( string entity, int sys_pk )
+        public Record Get( string entity, int sys_pk )
         {
             try
             {
@@ -600,20 +596,19 @@ namespace talnoza.API.DB
             catch (Exception e) { throw new Exception("Get Error. " + e.Message, e); }
         }
 
-        public DMA.Data.Record Get(string entity, string sys_guid)
+        public Record Get(string entity, string sys_guid)
         {
             try
             {
                 if ( entity.IndexOf(' ') >= 0 || entity.IndexOf('\'')>=0 ) throw new Exception("Nombre de entidad inválido '" + entity + "'"); 
                 if (sys_guid.IndexOf(' ') >= 0 || sys_guid.IndexOf('\'') >= 0) throw new Exception("sys_guid inválido '" + sys_guid + "'"); 
-                // The guid is compared against the sys_pk column as a quoted string. Returns null
-                // when no row matches.
-                return GetRecord("SELECT * FROM " + entity + " WHERE sys_pk='" + sys_guid + "';", null);
+                // Returns null when no row matches.
+                return GetRecord("SELECT * FROM " + entity + " WHERE sys_guid='" + sys_guid + "';", null);
             }
             catch (Exception e) { throw new Exception("Get Error. " + e.Message, e); }
         }
 
-        public DMA.Data.Record Get( string entity, string where, DMA.Data.Record parameters)
+        public Record Get( string entity, string where, Record parameters)
         {
             try
             {
@@ -623,11 +618,11 @@ namespace talnoza.API.DB
             catch (Exception e) { throw new Exception("Get Error. " + e.Message, e); }
         }
 
-        public void Save( string entity, DMA.Data.Record rec)
+        public void Save( string entity, Record rec)
         {
             try
             {
-                Entity ent = Utils.RecordToEntity(entity, rec);
+                Entity ent = (Entity)Utils.RecordToEntity(entity, rec);
                 Manipulation ds = (Manipulation)((Access)GetAccess()).getDataManipulation();
                 clearException();
                 bool ro = ds.save(ent);

@@ -137,12 +137,12 @@ namespace talnoza.API.DB
             {
                 // A field that points to another entity is stored as that entity's sys_pk, not as
                 // the object, so the record holds only plain column values.
-                if (fld.type == fieldTypes.entityType)
+                if (fld.type == fieldTypes.Entity)
                 {
                     if (fld.getValue() == null)
                         rec.Add(fld.name, null);
                     else
-                        rec.Add(fld.name, ((Entity)((entityField)(object)fld.getValue()).value).sys_pk);
+                        rec.Add(fld.name, ((Entity)((entityField)(object)fld).value).sys_pk);
                 }
                 else
                 {
@@ -204,7 +204,7 @@ namespace talnoza.API.DB
                         )
                       )
                     {
-                        result.addField(fieldTypes.stringType, kp.Key);
+                        result.addField(fieldTypes.String, kp.Key);
                         ((stringField)result[kp.Key]).value = (string)null;
                         ((stringField)result[kp.Key]).setIsdirty(true);
                     }
@@ -249,26 +249,26 @@ namespace talnoza.API.DB
                                 {
                                     case TypeCode.Boolean:
                                         {
-                                            result.addField(fieldTypes.boolType, kp.Key);
+                                            result.addField(fieldTypes.Bool, kp.Key);
                                             ((boolField)result[kp.Key]).value = Convert.ToBoolean(kp.Value);
                                             break;
                                         }
                                     case TypeCode.Int16:
                                         {
-                                            result.addField(fieldTypes.shortType, kp.Key);
+                                            result.addField(fieldTypes.Short, kp.Key);
                                             ((shortField)result[kp.Key]).value = Convert.ToInt16(kp.Value);
                                             break;
                                         }
 
                                     case TypeCode.Int32:
                                         {
-                                            result.addField(fieldTypes.intType, kp.Key);
+                                            result.addField(fieldTypes.Int, kp.Key);
                                             ((intField)result[kp.Key]).value = Convert.ToInt32(kp.Value);
                                             break;
                                         }
                                     case TypeCode.Int64:
                                         {
-                                            result.addField(fieldTypes.longType, kp.Key);
+                                            result.addField(fieldTypes.Long, kp.Key);
                                             ((longField)result[kp.Key]).value = Convert.ToInt64(kp.Value);
                                             break;
                                         }
@@ -276,19 +276,19 @@ namespace talnoza.API.DB
                                     case TypeCode.Single:
                                     case TypeCode.Double:
                                         {
-                                            result.addField(fieldTypes.decimalType, kp.Key);
+                                            result.addField(fieldTypes.Decimal, kp.Key);
                                             ((decimalField)result[kp.Key]).value = Convert.ToDecimal(kp.Value);
                                             break;
                                         }
                                     case TypeCode.DateTime:
                                         {
-                                            result.addField(fieldTypes.datetimeType, kp.Key);
+                                            result.addField(fieldTypes.DateTime, kp.Key);
                                             ((datetimeField)result[kp.Key]).value = Convert.ToDateTime(kp.Value);
                                             break;
                                         }
                                     case TypeCode.String:
                                         {
-                                            result.addField(fieldTypes.stringType, kp.Key);
+                                            result.addField(fieldTypes.String, kp.Key);
                                             ((stringField)result[kp.Key]).value = kp.Value.ToString();
                                             break;
                                         }
@@ -300,7 +300,7 @@ namespace talnoza.API.DB
                                         {
                                             if (kp.Value.GetType().IsArray)
                                             {
-                                                result.addField(fieldTypes.binaryType, kp.Key);
+                                                result.addField(fieldTypes.Binary, kp.Key);
                                                 ((binaryField)result[kp.Key]).value = (byte[])kp.Value;
                                             }
                                             else
@@ -336,12 +336,12 @@ namespace talnoza.API.DB
                 }
                 else
                 {
-                    result.setLoadLevel(loadLevel.full);
+                    result.setLoadLevel(loadLevel.Level1);
                 }
             }
             else
             {
-                result.setLoadLevel(loadLevel.full);
+                result.setLoadLevel(loadLevel.Level1);
             }
 
 
