@@ -134,7 +134,7 @@ namespace talnoza.cfdi.v33
             //Seteamos los atributos del nodo raíz
             this.Attributes.Add("xmlns:cfdi", "http://www.sat.gob.mx/cfd/3");
             this.Attributes.Add("xmlns:xsi", "http://www.w3.org/2001/XMLSchema-instance");
-            this.Attributes.Add("xsi:schemaLocation", "http://www.sat.gob.mx/cfd/3 http://www.sat.gob.mx/sitio_internet/cfd/3/cfdv33.xsd  http://www.sat.gob.mx/iedu http://www.sat.gob.mx/sitio_internet/cfd/iedu/iedu.xsd");
+            this.Attributes.Add("xsi:schemaLocation", "http://www.sat.gob.mx/cfd/3 http://www.sat.gob.mx/sitio_internet/cfd/3/cfdv33.xsd http://www.sat.gob.mx/iedu http://www.sat.gob.mx/sitio_internet/cfd/iedu/iedu.xsd");
             this.Attributes.Add("xmlns:iedu", "http://www.sat.gob.mx/iedu");
             this.Attributes.Add("Version", "3.3");
             // Every attribute is declared with a null value so its position in the output is fixed
@@ -922,6 +922,10 @@ namespace talnoza.cfdi.v33
 
         public static void sellarEmisor(infoCer InfoCert, CFDI objCFDI, OriginalStringsGeneratingMethod Method = OriginalStringsGeneratingMethod.Online)
         {
+            //Colocamos el número de serie y el certificado en el XML
+            // (antes de tomar la cadena original: NoCertificado forma parte de ella).
+            objCFDI.NoCertificado = InfoCert.NumeroCertificado;
+            objCFDI.certificado = Convert.ToBase64String(InfoCert.Certificado);
             // XML() is called here for its output and for its side effects: it may zero TipoCambio
             // and blank the transfer-only attributes before the original string is built from this
             // snapshot.
@@ -933,13 +937,7 @@ namespace talnoza.cfdi.v33
 
             foreach (char c in InfoCert.Password.ToArray()) fpassword.AppendChar(c);
 
-            // The original string is built from the XML taken before NoCertificado and Certificado
-            // are set below. Those attributes must therefore stay out of the string the XSLT
-            // produces, or the seal will not match the final document.
             String cadenaOriginal = createOriginalString(XMLCont, Method);
-            //Colocamos el número de serie y el certificado en el XML
-            objCFDI.NoCertificado = InfoCert.NumeroCertificado;
-            objCFDI.certificado = Convert.ToBase64String(InfoCert.Certificado);
 
             var Sello = Sign(cadenaOriginal, pfx, fpassword);
             objCFDI.sello = Sello;

@@ -651,6 +651,9 @@ namespace talnoza.cfdi.v33
             #region instanciamiento y carga del certificado de sello digital
 
 
+            // NumCert forma parte de la cadena original: se coloca antes de tomar el XML.
+            objReten.NumCert = InfoCert.NumeroCertificado;
+            objReten.Cert = Convert.ToBase64String( InfoCert.Certificado );
             String xmlS = objReten.XML( true );
 
             byte[] pfxFile = InfoCert.getPFX();
@@ -675,8 +678,6 @@ namespace talnoza.cfdi.v33
 
             byte[] data = rsaPrivateKey.SignData( utf8e.GetBytes( OString ), sh1 );
 
-            objReten.NumCert = InfoCert.NumeroCertificado;
-            objReten.Cert = Convert.ToBase64String( InfoCert.Certificado );
             objReten.Sello = Convert.ToBase64String( data );
 
         }

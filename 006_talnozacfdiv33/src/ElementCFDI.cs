@@ -34,6 +34,11 @@ namespace talnoza.cfdi.v33
         /// </summary>
         public string Text { get; set; }
         /// <summary>
+        /// Carpeta local con los XSD del SAT. Si se establece, Validate lee cada esquema de
+        /// xsi:schemaLocation de esta carpeta (por su nombre de archivo) en vez de su URL.
+        /// </summary>
+        public static string SAT_XSD_Path { get; set; }
+        /// <summary>
         /// Numeric attribute names that are dropped from output when their value rounds to zero at
         /// two decimals.
         /// </summary>
@@ -366,7 +371,7 @@ namespace talnoza.cfdi.v33
 
                 for (int i = 0; i < lstSchemaFile.Count; i++)
                 {
-                    settings.Schemas.Add(lstSchemaLocation[i], lstSchemaFile[i]);
+                    settings.Schemas.Add(lstSchemaLocation[i], SAT_XSD_Path == null ? lstSchemaFile[i] : Path.Combine(SAT_XSD_Path, Path.GetFileName(lstSchemaFile[i])));
                 }
 
                 //Establecer las opciones de validación.

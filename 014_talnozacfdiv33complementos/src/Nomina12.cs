@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using talnoza.xpath;
 
 namespace talnoza.cfdi.v33.complementos
 {

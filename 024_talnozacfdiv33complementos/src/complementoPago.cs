@@ -16,6 +16,9 @@ namespace talnoza.cfdi.v33.complementos
                         this.Attributes.Add("xmlns:pago10", "http://www.sat.gob.mx/Pagos");
                         this.Attributes.Add("xmlns:xsi", "http://www.w3.org/2001/XMLSchema-instance");
                         this.Attributes.Add("xsi:schemaLocation", "http://www.sat.gob.mx/Pagos http://www.sat.gob.mx/sitio_internet/cfd/Pagos/Pagos10.xsd");
+                        // Namespace y xsd, que AgregarComplemento con ConcatenarNamespace lleva a la raíz.
+                        this.stNamespace = "http://www.sat.gob.mx/Pagos";
+                        this.stxsd = "http://www.sat.gob.mx/sitio_internet/cfd/Pagos/Pagos10.xsd";
                         // Both children are registered under fixed keys, so "Pago" and
                         // "DoctoRelacionado" can each be added only once per instance; other
                         // members look up "Pago" by that key.
