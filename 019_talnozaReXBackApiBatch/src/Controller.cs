@@ -14,7 +14,7 @@ namespace talnoza.ReXBack.ApiBatch
         /// <summary>
         /// Falls back to a fixed message when the driver has recorded no exception.
         /// </summary>
-        string LastErrorDriver { get { return Driver.Access.LastException == null ? "Error Desconocido" : Driver.Access.LastException.Exception.Message; } }
+        string LastErrorDriver { get { return Driver.Access.LastException == null ? "Error Desconocido" : ((Exception)Driver.Access.LastException.Exception).Message; } }
         public Controller(IDataAccessDriver dvr)
         {
             Driver = dvr;
@@ -99,7 +99,7 @@ namespace talnoza.ReXBack.ApiBatch
             // Each query is registered under its hash in the engine's SQL dictionary and then run
             // by that hash, so the hash and the text must stay paired.
             Driver.Access.Engine.SQLdictionary.add(hash, sentence);
-            return Driver.Query.datatable(hash, null);
+            return (DataTable)Driver.Query.datatable(hash, null);
         }
         public DataTable GetListTask(int Batch)
         {
@@ -115,7 +115,7 @@ namespace talnoza.ReXBack.ApiBatch
             Driver.Access.Engine.SQLdictionary.add(hash, sentence);
             Parameters pars = new Parameters();
             pars.add("batch", Batch);
-            DataTable dt= Driver.Query.datatable(hash, pars);
+            DataTable dt= (DataTable)Driver.Query.datatable(hash, pars);
             return dt;
         }
         /// <summary>
@@ -151,7 +151,7 @@ namespace talnoza.ReXBack.ApiBatch
             Driver.Access.Engine.SQLdictionary.add(hash, sentence);
             Parameters pars = new Parameters();
             pars.add("batch", Batch);
-            DataTable dt = Driver.Query.datatable(hash, pars);
+            DataTable dt = (DataTable)Driver.Query.datatable(hash, pars);
             return dt;
         }
         /// <summary>
@@ -190,7 +190,7 @@ namespace talnoza.ReXBack.ApiBatch
             Driver.Access.Engine.SQLdictionary.add(hash, sentence);
             Parameters pars = new Parameters();
             pars.add("batch", Batch);
-            DataTable dt= Driver.Query.datatable(hash, pars);
+            DataTable dt= (DataTable)Driver.Query.datatable(hash, pars);
             return dt;
         }
         /// <summary>
@@ -207,17 +207,17 @@ namespace talnoza.ReXBack.ApiBatch
         public void PlayBatch(int Batch)
         {
             if (Driver == null) throw new Exception("El Driver que intenta usar es nulo");
-            ChangeEdoBatch(Batch, sys_batch_state.play);
+            ChangeEdoBatch(Batch, sys_batch_state.PorIniciar);
         }        
         public void PauseBatch(int Batch)
         {
             if (Driver == null) throw new Exception("El Driver que intenta usar es nulo");
-            ChangeEdoBatch(Batch, sys_batch_state.pause);
+            ChangeEdoBatch(Batch, sys_batch_state.Pausado);
         }        
         public void CancelBatch(int Batch)
         {
             if (Driver == null) throw new Exception("El Driver que intenta usar es nulo");
-            ChangeEdoBatch(Batch, sys_batch_state.cancel);
+            ChangeEdoBatch(Batch, sys_batch_state.Cancelado);
         }        
         /// <summary>
         /// PkTasks is "pk,order" pairs separated by ';', for example "12,1;15,2". Each pair is its
@@ -272,7 +272,7 @@ namespace talnoza.ReXBack.ApiBatch
                 pars.add("batch",Batch);
                 // A negative result from execute means failure. The driver's last exception is
                 // thrown instead of a status being returned.
-                if (Driver.Query.execute(hash, pars) < 0) throw Driver.Access.LastException.Exception;
+                if (Driver.Query.execute(hash, pars) < 0) throw (Exception)Driver.Access.LastException.Exception;
             }
             catch (Exception X)
             {
@@ -298,7 +298,7 @@ namespace talnoza.ReXBack.ApiBatch
                 Parameters pars = new Parameters();
                 Driver.Access.Engine.SQLdictionary.add(hash, sentence);
                 pars.add("Batch", Batch);
-                return Driver.Query.datatable(hash, pars);
+                return (DataTable)Driver.Query.datatable(hash, pars);
             }
             catch (Exception)
             {
@@ -322,7 +322,7 @@ namespace talnoza.ReXBack.ApiBatch
             try
             {
                 sys_batch bat = new sys_batch();
-                if (!Driver.Manipulation.load(bat, Batch, loadLevel.Deep))
+                if (!Driver.Manipulation.load(bat, Batch, loadLevel.Level3))
                     return;
                 DataTable dTasks = GetTaskBatch(bat.sys_pk);
                 Dictionary<int, decimal> TaskDelta = new Dictionary<int, decimal>();
@@ -360,7 +360,7 @@ namespace talnoza.ReXBack.ApiBatch
                 // A new run starts as ready with no start or finish time and no previous log.
                 slog.batch_start_at = null;
                 slog.batch_finish_at = null;
-                slog.batch_state = sys_batch_state.ready;
+                slog.batch_state = sys_batch_state.PorIniciar;
                 slog.batch_log_previous = 0;
                 slog.batch_os_id = GetGUID();
                 // The batch log and all its task logs are written in one transaction. A failed
@@ -381,7 +381,7 @@ namespace talnoza.ReXBack.ApiBatch
                     tlog.task_sentence = "";
                     tlog.task_start_at = null;
                     tlog.task_finish_at = null;
-                    tlog.task_state = sys_task_state.ready;
+                    tlog.task_state = sys_task_state.EnEspera;
                     tlog.task_message = "";
                     // Uses the weight worked out above for this task.
                     tlog.task_percent_progress = TaskDelta[tlog.task_sys_batch_task.Value];

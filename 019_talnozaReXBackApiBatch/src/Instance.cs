@@ -106,8 +106,8 @@ namespace talnoza.ReXBack.ApiBatch
             // The start time is taken after the task list is loaded, so the timeout counts only
             // from here. DONE is the result unless a task or the timer changes edoCurrent.
             dtInitProcess = DateTime.Now;
-            edoCurrent = sys_batch_state.DONE;
-            sbl.batch_state = sys_batch_state.DOING;
+            edoCurrent = sys_batch_state.TerminadoConExito;
+            sbl.batch_state = sys_batch_state.EnProceso;
             DriverControl.Manipulation.save((Entity)sbl);
 
             // Only tasks with task_state 0 are listed. A task is not interrupted partway; the exit
@@ -130,7 +130,7 @@ namespace talnoza.ReXBack.ApiBatch
 
                 // The log is reloaded after each task so a PAUSE or CANCEL written by another
                 // process stops the loop. Its state is kept as the final result.
-                if (sbl.batch_state == sys_batch_state.PAUSE || sbl.batch_state == sys_batch_state.CANCEL)
+                if (sbl.batch_state == sys_batch_state.Pausado || sbl.batch_state == sys_batch_state.Cancelado)
                 {
                     // Termino desde fuera
                     IsExitProcess = true;
@@ -144,7 +144,7 @@ namespace talnoza.ReXBack.ApiBatch
 
             // 14/Mayo/19
             // Actualizar el estado a realizado o error o cancelado dependiendo.
-            if (sb.batch_scheduled == sys_batch_schedule.NONE)
+            if (sb.batch_scheduled == sys_batch_schedule.PorUnicaOcasión)
                 sb.batch_enabled = false;
 
             sb.batch_last_execution = ((Entity)sbl).sys_pk;
@@ -165,7 +165,7 @@ namespace talnoza.ReXBack.ApiBatch
         internal bool EdoTerminateBatch(sys_batch_state edo)
         {
             // PAUSE and DOING are not terminal, so a paused or out-of-hours batch can be resumed.
-            return (edo == sys_batch_state.DONE || edo == sys_batch_state.ERROR || edo == sys_batch_state.CANCEL) ? true : false;
+            return (edo == sys_batch_state.TerminadoConExito || edo == sys_batch_state.TerminadoPorError || edo == sys_batch_state.Cancelado) ? true : false;
         }
 
         // 14/Mayo/19
@@ -184,7 +184,7 @@ namespace talnoza.ReXBack.ApiBatch
                 if (!this.CheckWindowsProcessRange())
                 {
                     //detiene el proceso.
-                    edoCurrent = sys_batch_state.DOING;
+                    edoCurrent = sys_batch_state.EnProceso;
                     IsExitProcess = true;
                 }
 
@@ -194,7 +194,7 @@ namespace talnoza.ReXBack.ApiBatch
                     if ((DateTime.Now - dtInitProcess).TotalMinutes >= itimeout)
                     {
                         IsExitProcess = true;
-                        edoCurrent = sys_batch_state.CANCEL;
+                        edoCurrent = sys_batch_state.Cancelado;
                     }
 
                 }
@@ -220,7 +220,7 @@ namespace talnoza.ReXBack.ApiBatch
             if (Task <= 0)
                 return;
 
-            sys_task_state edoTask=sys_task_state.DONE;
+            sys_task_state edoTask=sys_task_state.TerminadoConExito;
 
             try
             {
@@ -235,7 +235,7 @@ namespace talnoza.ReXBack.ApiBatch
 
                 sbtl.task_start_at = DateTime.Now;
                 sbtl.task_sentence = sbt.batch_task_syntax;
-                sbtl.task_state = sys_task_state.DOING;
+                sbtl.task_state = sys_task_state.EnEjecucion;
 
                 // Saved as DOING before running, so observers see a start time even if the process
                 // dies.
@@ -249,7 +249,7 @@ namespace talnoza.ReXBack.ApiBatch
                 {
                     // With no SQL the task counts as done, and progress is set to its full share.
                     sbtl.task_progress = sbtl.task_percent_progress;
-                    sbtl.task_state = sys_task_state.DONE;
+                    sbtl.task_state = sys_task_state.TerminadoConExito;
                     sbtl.task_message = "Nada que procesar";
                     sbtl.task_finish_at = DateTime.Now;
                     sbtl.task_progress = sbtl.task_percent_progress;
@@ -275,22 +275,22 @@ namespace talnoza.ReXBack.ApiBatch
                     // count means failure.
                     if (sbt.batch_task_result.GetValueOrDefault())
                     {
-                        DataTable dtAffect = (DataTable)DriverTask.Query.datatable(GUID);
+                        DataTable dtAffect = (DataTable)DriverTask.Query.datatable(GUID, null);
                         if (dtAffect != null)
                             sbtl.task_message = Utils.SerializeObject(dtAffect);
                         else
                         {
                             sbtl.task_message = GetErrorTask();
-                            edoTask = sys_task_state.ERROR;
+                            edoTask = sys_task_state.TerminadoPorError;
                         }
                     }
                     else
                     {
-                        iN = DriverTask.Query.execute(GUID);
+                        iN = DriverTask.Query.execute(GUID, null);
                         if (iN < 0)
                         {
                             sbtl.task_message = GetErrorTask();
-                            edoTask = sys_task_state.ERROR;
+                            edoTask = sys_task_state.TerminadoPorError;
                         }
                         else
                             sbtl.task_message = iN.ToString();
@@ -307,11 +307,11 @@ namespace talnoza.ReXBack.ApiBatch
                     DriverControl.Access.Engine.SQLdictionary.add(GUID, sbt.batch_task_cursor_source);
 
                     // Obtener los paramatros para la sentencia.
-                    DataTable dtCursor = (DataTable)DriverControl.Query.datatable(GUID);
+                    DataTable dtCursor = (DataTable)DriverControl.Query.datatable(GUID, null);
                     if (dtCursor == null)
                     {
                         sbtl.task_progress = sbtl.task_percent_progress;
-                        sbtl.task_state = sys_task_state.DONE;
+                        sbtl.task_state = sys_task_state.TerminadoConExito;
                         sbtl.task_message = "Nada que procesar";
                         sbtl.task_finish_at = DateTime.Now;
                         DriverControl.Manipulation.save((Entity)sbtl);
@@ -321,7 +321,7 @@ namespace talnoza.ReXBack.ApiBatch
                     if (dtCursor.Rows.Count <= 0)
                     {
                         sbtl.task_progress = sbtl.task_percent_progress;
-                        sbtl.task_state = sys_task_state.DONE;
+                        sbtl.task_state = sys_task_state.TerminadoConExito;
                         sbtl.task_message = "Nada que procesar";
                         sbtl.task_finish_at = DateTime.Now;
                         DriverControl.Manipulation.save((Entity)sbtl);
@@ -359,7 +359,7 @@ namespace talnoza.ReXBack.ApiBatch
                             else
                             {
                                 sbtl.task_message = GetErrorTask();
-                                edoTask = sys_task_state.ERROR;
+                                edoTask = sys_task_state.TerminadoPorError;
                             }
                         }
                         else
@@ -368,7 +368,7 @@ namespace talnoza.ReXBack.ApiBatch
                             if (iN < 0)
                             {
                                 sbtl.task_message = GetErrorTask();
-                                edoTask = sys_task_state.ERROR;
+                                edoTask = sys_task_state.TerminadoPorError;
                             }
                             else
                                 sbtl.task_message = iN.ToString();
@@ -404,11 +404,11 @@ namespace talnoza.ReXBack.ApiBatch
                 if (sbt.batch_task_fatal == true)
                 {
                     IsExitProcess = true;
-                    edoCurrent = sys_batch_state.ERROR;
+                    edoCurrent = sys_batch_state.TerminadoPorError;
                 }
 
                 sbtl.task_message = e.Message;
-                sbtl.task_state = sys_task_state.ERROR;
+                sbtl.task_state = sys_task_state.TerminadoPorError;
                 sbtl.task_finish_at = DateTime.Now;
             }
             finally

@@ -209,7 +209,7 @@ namespace talnoza.ReXBack.Local
                         lst.Add(Path.GetFileName(f));
             }
             var all = new List<string>(lst.ToArray());            
-            files = DataModel.getDBTables(myICnnSet.NewAccess(CurrentDB.FullName));
+            files = DataModel.getDBTables(myICnnSet.NewAccess(CurrentDB.FullName))?.ToArray();
             if (files != null)
             {
                 foreach (var f in files)
@@ -217,19 +217,19 @@ namespace talnoza.ReXBack.Local
                         if (string.IsNullOrEmpty(all.Find(x => x.ToLower() == (f + ".enum").ToLower())))
                             all.Add(f + "._dbtable");
             }
-            files = DataModel.getDBViews(myICnnSet.NewAccess(CurrentDB.FullName));            
+            files = DataModel.getDBViews(myICnnSet.NewAccess(CurrentDB.FullName))?.ToArray();            
             if (files != null)
             {
                 foreach (var f in files)
                     all.Add(f + "._dbview");
             }
-            files = DataModel.getDBProcs(myICnnSet.NewAccess(CurrentDB.FullName));
+            files = DataModel.getDBProcs(myICnnSet.NewAccess(CurrentDB.FullName))?.ToArray();
             if (files != null)
             {
                 foreach (var f in files)
                     all.Add(f + "._dbproc");
             }
-            files = DataModel.getDBFuncs(myICnnSet.NewAccess(CurrentDB.FullName));
+            files = DataModel.getDBFuncs(myICnnSet.NewAccess(CurrentDB.FullName))?.ToArray();
             if (files != null)
             {
                 foreach (var f in files)
@@ -317,9 +317,21 @@ namespace talnoza.ReXBack.Local
             }
             File.WriteAllText(snapPath, XmlDef, Encoding.UTF8);
         }
+        /// <summary>
+        /// The system model of a new database: the tables and enumerations of the login model
+        /// (security, sessions, locks, batches) and the system views.
+        /// </summary>
         public void CreateDefaultFileSys(string qname)
         {
-            throw new Exception("No implementado para .NET 5");
+            Access access = myICnnSet.NewAccess(qname);
+            try
+            {
+                access.setDB(access.Engine.DefaultSchema);
+            }
+            catch (Exception) { };
+            var driver = new talnoza.Login.Model.Driver(access);
+            if (!driver.Struct.CreateAllTables() || !((Definition)access.getDataDefinition()).create_func_proc_view_system())
+                throw new Exception("No se pudo crear el sistema predeterminado: " + DataModel.GetError(driver));
         }
         public void deleteObject(String objName)
         {       
@@ -350,7 +362,7 @@ namespace talnoza.ReXBack.Local
             {}
             switch(T)
             {
-                case CommandTypes.dataset:
+                case CommandTypes.Rowset:
                     result = query.dataset(qid, P);
                     if (result != null)
                     {
@@ -374,16 +386,16 @@ namespace talnoza.ReXBack.Local
                         }
                     }
                     break;
-                case CommandTypes.scalar:
+                case CommandTypes.Scalar:
                     result = query.scalar(qid, P);
                     break;
-                case CommandTypes.execute:
+                case CommandTypes.Void:
                     result = query.execute(qid, P);
                     result = null;
                     break;
             }
             if (access.LastException.Exception != null)
-                throw access.LastException.Exception;
+                throw (Exception)access.LastException.Exception;
             return result;
         }
         public string DBEngine()
@@ -450,7 +462,7 @@ namespace talnoza.ReXBack.Local
             talnoza.Login.Model.sitem iteme = new talnoza.Login.Model.sitem();
             try
             {
-                if (!driver.Manipulation.load(iteme, "itemid='" + id?.Replace("'", "''") + "'", talnoza.Data.DataModel.loadLevel.structure))
+                if (!driver.Manipulation.load(iteme, "itemid='" + id?.Replace("'", "''") + "'", talnoza.Data.DataModel.loadLevel.Minimum))
                     throw new Exception("No fue posible obtener el permiso: " + DataModel.GetError(driver));
                 return iteme;
             }
@@ -506,7 +518,7 @@ namespace talnoza.ReXBack.Local
             talnoza.Login.Model.profile perm = new talnoza.Login.Model.profile();
             try
             {
-                if (!driver.Manipulation.load(perm, int.Parse(id), talnoza.Data.DataModel.loadLevel.structure))
+                if (!driver.Manipulation.load(perm, int.Parse(id), talnoza.Data.DataModel.loadLevel.Minimum))
                     throw new Exception("No fue posible obtener el Permiso del Grupo: " + DataModel.GetError(driver));
                 return perm;
             }
@@ -572,7 +584,7 @@ namespace talnoza.ReXBack.Local
             talnoza.Login.Model.tuser user = new talnoza.Login.Model.tuser();
             try
             {
-                if (!driver.Manipulation.load(user, int.Parse(id), talnoza.Data.DataModel.loadLevel.structure))
+                if (!driver.Manipulation.load(user, int.Parse(id), talnoza.Data.DataModel.loadLevel.Minimum))
                     throw new Exception("No fue posible obtener el Usuario: " + DataModel.GetError(driver));
                 return user;
             }
@@ -645,7 +657,7 @@ namespace talnoza.ReXBack.Local
             talnoza.Login.Model.usergroup group = new talnoza.Login.Model.usergroup();
             try
             {
-                if (!driver.Manipulation.load(group, int.Parse(id), talnoza.Data.DataModel.loadLevel.structure))
+                if (!driver.Manipulation.load(group, int.Parse(id), talnoza.Data.DataModel.loadLevel.Minimum))
                     throw new Exception("No fue posible obtener el Grupo: " + DataModel.GetError(driver));
                 return group;
             }
@@ -736,7 +748,7 @@ namespace talnoza.ReXBack.Local
             talnoza.Login.Model.user_usergroup_ ug = new talnoza.Login.Model.user_usergroup_();
             try
             {
-                if (!driver.Manipulation.load(ug, int.Parse(id), talnoza.Data.DataModel.loadLevel.structure))
+                if (!driver.Manipulation.load(ug, int.Parse(id), talnoza.Data.DataModel.loadLevel.Minimum))
                     throw new Exception("No fue posible obtener el Usuario y Grupo: " + DataModel.GetError(driver));
                 return ug;
             }
@@ -829,7 +841,7 @@ namespace talnoza.ReXBack.Local
             if (!Dfn.createDatabase(sNameDataBase))
             {
                 myICnnSet.DelConnection(QyName);
-                throw new Exception("No se creo la base de datos: " + (Acss.LastException.Exception?.Message ?? ""));
+                throw new Exception("No se creo la base de datos: " + ((Acss.LastException.Exception as Exception)?.Message ?? ""));
             }
         }
         public List<methodInfo> MethodsList()
@@ -1190,12 +1202,12 @@ namespace talnoza.ReXBack.Local
                 {
                     var qryDD = DBDROPIFExist(Path.GetFileName(pfile));
                     if (!string.IsNullOrWhiteSpace(qryDD))
-                        doCommand(qryDD, null, CommandTypes.execute);
+                        doCommand(qryDD, null, CommandTypes.Void);
                 }
                 catch (Exception) { }
                 try
                 {
-                    doCommand(File.ReadAllText(pfile), null, CommandTypes.execute);
+                    doCommand(File.ReadAllText(pfile), null, CommandTypes.Void);
                 }
                 catch (Exception)
                 {
@@ -1294,10 +1306,10 @@ namespace talnoza.ReXBack.Local
                         {
                             var qryDD = DBDROPIFExist(Path.GetFileName(lstLst[c]));
                             if (!string.IsNullOrWhiteSpace(qryDD))
-                                doCommand(qryDD, null, CommandTypes.execute);
+                                doCommand(qryDD, null, CommandTypes.Void);
                         }
                         catch (Exception) { }
-                        doCommand(File.ReadAllText(lstLst[c]), null, CommandTypes.execute);
+                        doCommand(File.ReadAllText(lstLst[c]), null, CommandTypes.Void);
                         lstLst.RemoveAt(c);
                     }
                     catch (Exception ex)
@@ -1488,7 +1500,7 @@ namespace talnoza.ReXBack.Local
             {
                 var driver = DataModel.CreateDataDriver(CurrentDB.FullName, access);
                 talnoza.Login.Model.sys_batch eBatch = new talnoza.Login.Model.sys_batch();
-                if (!driver.Manipulation.load(eBatch, pk, talnoza.Data.DataModel.loadLevel.structure))
+                if (!driver.Manipulation.load(eBatch, pk, talnoza.Data.DataModel.loadLevel.Minimum))
                     throw new Exception(DataModel.GetError(driver));
                 return eBatch;
             }
@@ -1509,7 +1521,7 @@ namespace talnoza.ReXBack.Local
             {
                 var driver = DataModel.CreateDataDriver(CurrentDB.FullName, access);
                 talnoza.Login.Model.sys_batch_task eBatckTask = new talnoza.Login.Model.sys_batch_task();
-                if (!driver.Manipulation.load(eBatckTask, pk, talnoza.Data.DataModel.loadLevel.structure))
+                if (!driver.Manipulation.load(eBatckTask, pk, talnoza.Data.DataModel.loadLevel.Minimum))
                     throw new Exception(DataModel.GetError(driver));
                 return eBatckTask;
             }

@@ -843,34 +843,34 @@ namespace talnoza.ReXBack.Local
 			FieldDef fd = (FieldDef)te.addField(ft, f.name, f.required, f.unique, f.@readonly);
 			switch (ft)
 			{
-				case fieldTypes.BINARY:
+				case fieldTypes.Binary:
 					((binaryFieldDef)fd).size = f.size;
 					break;
-				case fieldTypes.DATE:
+				case fieldTypes.Date:
 					break;
-				case fieldTypes.DATETIME:
+				case fieldTypes.DateTime:
 					break;
-				case fieldTypes.TIME:
+				case fieldTypes.Time:
 					break;
 				case fieldTypes.TIMESTAMP:
 					break;
-				case fieldTypes.DECIMAL:
+				case fieldTypes.Decimal:
 					((decimalFieldDef)fd).precision = Convert.ToByte(f.precision);
 					((decimalFieldDef)fd).scale = Convert.ToByte(f.scale);
 					break;
-				case fieldTypes.ENTITY:
+				case fieldTypes.Entity:
 					((entityFieldDef)fd).keyfield = string.IsNullOrWhiteSpace(f.foreignkey) ? "Sys_PK" : f.foreignkey;
 					((entityFieldDef)fd).entity = f.type;
 					break;
-				case fieldTypes.INT:
+				case fieldTypes.Int:
 					if (f.IsEnum())
 						((intFieldDef)fd).enumeration = f.type.Replace("@", "");
 					break;
 				case fieldTypes.INT8:
 					break;
-				case fieldTypes.BOOLEAN:
+				case fieldTypes.Bool:
 					break;
-				case fieldTypes.STRING:
+				case fieldTypes.String:
 					((stringFieldDef)fd).size = f.size;
 					break;
 				case fieldTypes.MEMO:
@@ -910,34 +910,34 @@ namespace talnoza.ReXBack.Local
 					fd.field = f.name;
 				switch (ft)
 				{
-					case fieldTypes.BINARY:
+					case fieldTypes.Binary:
 						((binaryFieldDef)fd).size = f.size;
 						break;
-					case fieldTypes.DATE:
+					case fieldTypes.Date:
 						break;
-					case fieldTypes.DATETIME:
+					case fieldTypes.DateTime:
 						break;
-					case fieldTypes.TIME:
+					case fieldTypes.Time:
 						break;
 					case fieldTypes.TIMESTAMP:
 						break;
-					case fieldTypes.DECIMAL:
+					case fieldTypes.Decimal:
 						((decimalFieldDef)fd).precision = Convert.ToByte(f.precision);
 						((decimalFieldDef)fd).scale = Convert.ToByte(f.scale);
 						break;
-					case fieldTypes.ENTITY:
+					case fieldTypes.Entity:
 						((entityFieldDef)fd).entity = f.type;
 						((entityFieldDef)fd).keyfield = string.IsNullOrWhiteSpace(f.foreignkey) ? "Sys_PK" : f.foreignkey;
 						break;
-					case fieldTypes.INT:
+					case fieldTypes.Int:
 						if (f.IsEnum())
 							((intFieldDef)fd).enumeration = f.type.Replace("@", "");
 						break;
 					case fieldTypes.INT8:
 						break;
-					case fieldTypes.BOOLEAN:
+					case fieldTypes.Bool:
 						break;
-					case fieldTypes.STRING:
+					case fieldTypes.String:
 						((stringFieldDef)fd).size = f.size;
 						break;
 					case fieldTypes.MEMO:
@@ -973,30 +973,30 @@ namespace talnoza.ReXBack.Local
 		public static fieldTypes GetFieldType(t_field f)
 		{
 			if (f.IsThisType(FieldTypes.ST_INT) || f.IsEnum())
-				return fieldTypes.INT;
+				return fieldTypes.Int;
 			else if (f.IsThisType(FieldTypes.ST_BINARY)) 
-				return fieldTypes.BINARY;
+				return fieldTypes.Binary;
 			else if (f.IsThisType(FieldTypes.ST_DATE))
-				return fieldTypes.DATE;
+				return fieldTypes.Date;
 			else if (f.IsThisType(FieldTypes.ST_DATETIME))
-				return fieldTypes.DATETIME;
+				return fieldTypes.DateTime;
 			else if (f.IsThisType(FieldTypes.ST_TIME))
-				return fieldTypes.TIME;
+				return fieldTypes.Time;
 			else if (f.IsThisType(FieldTypes.ST_TIMESTAMP))
 				return fieldTypes.TIMESTAMP;
 			else if (f.IsThisType(FieldTypes.ST_DECIMAL))
-				return fieldTypes.DECIMAL;
+				return fieldTypes.Decimal;
 			else if (f.IsThisType(FieldTypes.ST_ENTITY))    
-				return fieldTypes.ENTITY;
+				return fieldTypes.Entity;
 			else if (f.IsThisType(FieldTypes.ST_INT8))
 				return fieldTypes.INT8;
 			else if (f.IsThisType(FieldTypes.ST_BOOLEAN)) 
-				return fieldTypes.BOOLEAN;
+				return fieldTypes.Bool;
 			else if (f.IsThisType(FieldTypes.ST_STRING))
-				return fieldTypes.STRING;
+				return fieldTypes.String;
 			else if (f.IsThisType(FieldTypes.ST_MEMO))
 				return fieldTypes.MEMO;
-			else return fieldTypes.STRING;
+			else return fieldTypes.String;
 		}
 
 		/// <summary>

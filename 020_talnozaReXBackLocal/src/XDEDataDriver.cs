@@ -3,8 +3,6 @@ using talnoza.Data.DataModel;
 using System;
 using System.IO;
 using System.Data.Common;
-using Data.DataAccess;
-using talnoza.Data.Query;
 
 
 
@@ -62,10 +60,10 @@ namespace talnoza.ReXBack.Local
             if (Access != null)
             {
                 this._IAccess = Access;
-                this._IManipulation = this._IAccess.getDataManipulation();
-                this._IQuery = this._IAccess.getDataQuery();
+                this._IManipulation = (Manipulation)this._IAccess.getDataManipulation();
+                this._IQuery = (Query)this._IAccess.getDataQuery();
                 this._IStruct = new XDEDataStruct(this);
-                (_IStruct as XDEDataStruct).Definition = Access?.getDataDefinition();
+                (_IStruct as XDEDataStruct).Definition = (Definition)Access?.getDataDefinition();
             }
         }
 

@@ -48,7 +48,7 @@ namespace talnoza.ReXBack.Local
             // Fields of type entity are left out, so they get no column of their own.
             foreach (object o in E)
             {
-                if (((IField)o).type != fieldTypes.entity) fields.Add(o);
+                if (((IField)o).type != fieldTypes.Entity) fields.Add(o);
             }
 
             if (!Definition.createTable(E.table)) return false;
@@ -104,7 +104,7 @@ namespace talnoza.ReXBack.Local
 
             foreach (object o in E)
             {
-                if (((IField)o).type != fieldTypes.entity) fields.Add(o);
+                if (((IField)o).type != fieldTypes.Entity) fields.Add(o);
             }
 
             // Fields are added only after update_table succeeds. Nothing is dropped if adding them
@@ -114,6 +114,14 @@ namespace talnoza.ReXBack.Local
             return Definition.addFields(E.table, fields);
                 
          }
+
+        /// <summary>
+        /// The enumeration table of E's type, with all its members, through the definition service.
+        /// </summary>
+        public bool CreateEnum(System.Enum E)
+        {
+            return Definition.createEnumTable(E);
+        }
 
         public bool CreateTable(string EntityName)
         {

@@ -22,7 +22,7 @@ namespace Data.Tests
             // what the login model built in the fixture
             Assert.True(d.EntityObjectSystem("tuser"));
             Assert.True(d.indexExist("sys_batch", "batch_name"));
-            Assert.Equal("EnProceso", q.scalar("SELECT const FROM enum_sys_batch_state WHERE id=1", null));
+            Assert.Equal("EnProceso", q.scalar("SELECT const FROM sys_batch_state WHERE id=1", null));
             Assert.False(d.EntityObjectSystem("t_cuenta"));
             Assert.False(d.createTable("tuser"));
             Assert.NotNull(a.LastException.Exception);

@@ -154,9 +154,22 @@ namespace talnoza.Connections.Adapters.MY_SQL
             return Run("CREATE " + (unique ? "UNIQUE " : "") + "INDEX " + Q(idxname) + " ON " + Q(table) + " (" + string.Join(",", cols) + ")");
         }
 
+        /// <summary>
+        /// The index of that name, or else the one that indexExist finds over exactly those
+        /// comma-separated columns (020 DataModel drops a field's index by the column name).
+        /// </summary>
         public bool dropIndex(string table, string idxname)
         {
-            return Run("DROP INDEX " + Q(idxname) + " ON " + Q(table));
+            string t = table, s = Schema(ref t);
+            object n = null;
+            try
+            {
+                n = acc.Scalar("SELECT index_name FROM information_schema.statistics WHERE table_schema=IFNULL(@s,DATABASE()) AND table_name=@t " +
+                    "GROUP BY index_name HAVING index_name=@i OR GROUP_CONCAT(column_name ORDER BY seq_in_index)=@c ORDER BY index_name=@i DESC LIMIT 1",
+                    "s", s, "t", t, "i", idxname, "c", (idxname ?? "").Replace(" ", ""));
+            }
+            catch (Exception) { }
+            return Run("DROP INDEX " + Q((n as string) ?? idxname) + " ON " + Q(table));
         }
 
         /// <summary>
@@ -193,13 +206,14 @@ namespace talnoza.Connections.Adapters.MY_SQL
         }
 
         /// <summary>
-        /// The table enum_TYPE of the enumeration type of eObj, with all its members.
+        /// The table named like the enumeration type of eObj (as the entities' intFieldDef.enumeration
+        /// and the batch queries of 019 name it, e.g. sys_batch_state), with all its members.
         /// </summary>
         public bool createEnumTable(Enum eObj)
         {
             Dictionary<string, int> d = new Dictionary<string, int>();
             foreach (object v in Enum.GetValues(eObj.GetType())) d[Enum.GetName(eObj.GetType(), v)] = Convert.ToInt32(v);
-            return createEnumTable("enum_" + eObj.GetType().Name, d);
+            return createEnumTable(eObj.GetType().Name, d);
         }
 
         public bool createConstraint(string sourceTable, string sourceField, string targetTable, string targetField)
@@ -270,7 +284,7 @@ namespace talnoza.Connections.Adapters.MY_SQL
 
         /// <summary>
         /// The views of the security model: users by group, permissions (sitem.itemid) by group
-        /// and by user.
+        /// and by user; and GetTaskPercentProgressState, the progress of each batch run.
         /// </summary>
         public bool create_func_proc_view_system()
         {
@@ -280,7 +294,10 @@ namespace talnoza.Connections.Adapters.MY_SQL
                 "CREATE OR REPLACE VIEW qrygroupprofile AS SELECT g.sys_pk AS usergroup, g.groupid, i.sys_pk AS sitem, i.itemid, i.description " +
                 "FROM profile p INNER JOIN usergroup g ON g.sys_pk=p.usergroup INNER JOIN sitem i ON i.sys_pk=p.item",
                 "CREATE OR REPLACE VIEW qryuserprofile AS SELECT DISTINCT u.sys_pk AS tuser, u.userid, i.sys_pk AS sitem, i.itemid " +
-                "FROM tuser u INNER JOIN user_usergroup_ ug ON ug.users=u.sys_pk INNER JOIN profile p ON p.usergroup=ug.`groups` INNER JOIN sitem i ON i.sys_pk=p.item");
+                "FROM tuser u INNER JOIN user_usergroup_ ug ON ug.users=u.sys_pk INNER JOIN profile p ON p.usergroup=ug.`groups` INNER JOIN sitem i ON i.sys_pk=p.item",
+                // progress (pp, 0..100) of a batch run: the task logs' progress, each already scaled to its share
+                "CREATE OR REPLACE VIEW GetTaskPercentProgressState AS SELECT batch_log, SUM(IFNULL(task_progress,0)) AS pp " +
+                "FROM sys_batch_task_log GROUP BY batch_log");
         }
     }
 }

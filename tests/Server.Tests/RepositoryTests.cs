@@ -1,0 +1,100 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Text;
+using talnoza.ReXBack.Local;
+using Xunit;
+using static talnoza.ReXBack.Interfaces.RXBackService;
+
+namespace Server.Tests
+{
+    /// <summary>
+    /// A service pack as the applications ship them: MethodsList lists its plain public methods.
+    /// </summary>
+    public class PackDePrueba : talnoza.Devkron.ServicePack
+    {
+        public string Application { get; set; }
+        public string Connection { get; set; }
+        public string Session { get; set; }
+        public string uriClient { get; set; }
+        public string uriServer { get; set; }
+
+        public decimal Sumar(decimal importe, int veces) { return importe * veces; }
+        public virtual string Virtual() { return ""; }
+    }
+
+    [Collection("server")]
+    public class RepositoryTests
+    {
+        private readonly ServerFixture fx;
+        public RepositoryTests(ServerFixture fx) { this.fx = fx; }
+
+        [Fact]
+        public void LockTree_HeldByOneSession_IsRefusedToAnother_UntilUnlocked()
+        {
+            DBAmin ana = fx.Admin(), luis = fx.Admin();
+            ana.DBObjects();   // as the designer opens the database: its repository folder is made
+            ana.LockTree("ana|clave-ana");
+            Exception e = Assert.Throws<Exception>(() => luis.LockTree("luis|clave-luis"));
+            Assert.Contains("'ana'", e.Message);
+            Assert.Equal("ana", luis.InfoLockTree());
+            Assert.Throws<Exception>(() => luis.UnLockTree("clave-luis"));
+            ana.UnLockTree("clave-ana");
+            Assert.Throws<Exception>(() => luis.InfoLockTree());
+            luis.LockTree("luis|clave-luis");
+            luis.UnLockTree("clave-luis");
+        }
+
+        [Fact]
+        public void Comments_AndDataFiles_AreKeptInTheRepository()
+        {
+            DBAmin dba = fx.Admin();
+            dba.DBObjects();
+            dba.SetComentario("cliente.xde", "Clientes de crédito");
+            Assert.Equal("Clientes de crédito", dba.GetComentario("cliente.xde"));
+            Assert.Equal("", dba.GetComentario("nada.xde"));
+
+            Assert.Equal("", dba.UploadDataFile("grupos.txt", Encoding.UTF8.GetBytes("uno")));
+            string id = dba.UploadDataFile("grupos.txt", Encoding.UTF8.GetBytes("dos"));
+            Assert.EndsWith("|grupos._rec_txt", id);
+            dba.UploadDataFileConfirm(id, false);
+            Assert.Equal("uno", Encoding.UTF8.GetString(dba.DownloadDataFile("grupos._rec_txt")));
+            dba.UploadDataFileConfirm(dba.UploadDataFile("grupos.txt", Encoding.UTF8.GetBytes("tres")), true);
+            Assert.Equal("tres", Encoding.UTF8.GetString(dba.DownloadDataFile("grupos._rec_txt")));
+            Assert.Throws<Exception>(() => dba.DownloadDataFile("otro._rec_txt"));
+        }
+
+        [Fact]
+        public void MethodsList_ListsThePlainPublicMethodsOfTheServicePacks()
+        {
+            DBAmin dba = fx.Admin();
+            string cache = Path.ChangeExtension(typeof(PackDePrueba).Assembly.Location, null) + "_tmp.xml";
+            File.Delete(cache);
+            try
+            {
+                List<methodInfo> l = dba.MethodsList();
+                methodInfo m = Assert.Single(l);
+                Assert.Equal("pruebas|Server.Tests|PackDePrueba|Sumar|importe:Decimal,veces:Int|Decimal",
+                    string.Join("|", m.Id, m.NameSpace, m.Class, m.Method, m.Parameters, m.ReturnType));
+                Assert.True(File.Exists(cache));
+            }
+            finally { File.Delete(cache); }
+        }
+
+        [Fact]
+        public void GenerateModel_WritesTheModelClassesOfTheXdeFiles()
+        {
+            DBAmin dba = fx.Admin();
+            File.Copy(Path.Combine(ServerFixture.Dir, "talnoza.XDE2CS.exe"), Path.Combine(DataModel.SchemaRepository, "talnoza.XDE2CS.exe"), true);
+            dba.updateObject("zona.xde", "<lxmd><entity name=\"zona\"><field name=\"nombre\" type=\"string\" size=\"40\" required=\"true\" /></entity></lxmd>");
+            List<string> r = dba.GenerateModel("Ventas.Modelo", "Ventas");
+            Assert.True(r[0] == "true", r[1]);
+            Assert.Equal("Ventas.cs", r[2]);
+            Assert.Contains("public class zona : Entity", r[3]);
+            Assert.Contains("addField(fieldTypes.String, \"nombre\", true, false, false);", r[3]);
+            Assert.Equal("Ventas.AccessDriver.cs", r[4]);
+            Assert.Contains("case \"zona\": R = new zona(); break;", r[5]);
+            dba.deleteObject("zona.xde");
+        }
+    }
+}
