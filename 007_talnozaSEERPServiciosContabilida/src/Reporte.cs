@@ -121,7 +121,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
                         rowSumatoria["Codigo"] = RubroCode;
                         // The order of the codes only changes the order of the queries. The totals
                         // are the same because addition and subtraction commute here.
-                        foreach (string s in lsCodigos.ToArray().Reverse())
+                        foreach (string s in Enumerable.Reverse(lsCodigos.ToArray()))
                         {
                             var q2 = BuildTableStructure(s);
                             var t2 = this.dkDataBase.GetTable(q2, new Record("Codigo", s));
@@ -186,7 +186,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
                         var rowAgrupadora = table.Rows[table.Rows.Count - 1];
                         rowAgrupadora["sys_pk"] = string.Empty;
                         rowAgrupadora["Codigo"] = RubroCode;
-                        foreach (string s in _lsCodigos.ToArray().Reverse())
+                        foreach (string s in Enumerable.Reverse(_lsCodigos.ToArray()))
                         {
                             var q2 = BuildTableStructure(s);
                             var t2 = this.dkDataBase.GetTable(q2, new Record("Codigo", s));

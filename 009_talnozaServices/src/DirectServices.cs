@@ -351,7 +351,7 @@ namespace talnoza.Services
 
       /********************* Capa de datos ******************************/
 
-      public void Get(Entity Entity, int sys_pk, loadLevel LoadLevel = loadLevel.LeastChildLevel)
+      public void Get(Entity Entity, int sys_pk, loadLevel LoadLevel = loadLevel.Level2)
       {
          RequestEventInfo e = new RequestEventInfo();
          e.ActionId = String.Empty;
@@ -381,7 +381,7 @@ namespace talnoza.Services
          OnAfter(e);
 
       }
-      public void Get(Entity Entity, String expr, loadLevel LoadLevel = loadLevel.LeastChildLevel)
+      public void Get(Entity Entity, String expr, loadLevel LoadLevel = loadLevel.Level2)
       {
          RequestEventInfo e = new RequestEventInfo();
          e.ActionId = String.Empty;
@@ -463,14 +463,14 @@ namespace talnoza.Services
                                        Type));
       }
       public new String Get(SwapFormat format, String type, int sys_pk,
-                             loadLevel LoadLevel = loadLevel.LeastChildLevel)
+                             loadLevel LoadLevel = loadLevel.Level2)
       {
          Entity e = (Entity)Driver.GetEntityObject(type);
          Get(e, sys_pk, LoadLevel);
          return swp.To(e, format);
       }
       public new String Get(SwapFormat format, String type,
-                             string expr, loadLevel LoadLevel = loadLevel.LeastChildLevel)
+                             string expr, loadLevel LoadLevel = loadLevel.Level2)
       {
          Entity e = (Entity)Driver.GetEntityObject(type);
          Get(e, expr, LoadLevel);
@@ -592,7 +592,7 @@ namespace talnoza.Services
          if (!pDriver.Manipulation.save(Entity))
          {
             if (pDriver.Access.LastException.Exception != null)
-               throw pDriver.Access.LastException.Exception;
+               throw (Exception)pDriver.Access.LastException.Exception;
             else
                throw new Exception("No se guardó la entidad, puede que haya sido modificada por otro usuario y ya no exista la versión que intenta actualizar.");
          }
@@ -670,6 +670,57 @@ namespace talnoza.Services
          System.Diagnostics.Process.Start(link); 
       }
 
+      /// <summary>
+      /// Carpeta de archivos de la aplicación conectada (Schemas/qname/files), la misma que usa
+      /// el servicio remoto para inbox, storage, outbox y status.
+      /// </summary>
+      private string FilesFolder(string box)
+      {
+         return Path.Combine(talnoza.Machine.Paths.Schemas, pSession.AppSpace, "files", box);
+      }
+
+      /// <summary>
+      /// Copia a filename el archivo idFile guardado (storage) de la aplicación conectada.
+      /// </summary>
+      public void Download(string idFile, string filename)
+      {
+         foreach (string f in Directory.GetFiles(FilesFolder("storage"), Path.GetFileNameWithoutExtension(idFile) + "*"))
+         {
+            if (Path.GetExtension(f) == "._attribute" || Path.GetExtension(f) == ".permission") continue;
+            File.Copy(f, filename, true);
+            return;
+         }
+         throw new Exception("El recurso solicitado no existe");
+      }
+
+      /// <summary>
+      /// Sube el archivo con una Guid como id de subida; null cuando no se logra.
+      /// </summary>
+      public string UploadFile(string file)
+      {
+         string Idsubida = Guid.NewGuid().ToString("N");
+         try
+         {
+            UploadFile(file, Idsubida);
+            return Idsubida;
+         }
+         catch (Exception)
+         {
+            return null;
+         }
+      }
+
+      /// <summary>
+      /// Deja el archivo en la bandeja de entrada (inbox) de la aplicación conectada con el nombre
+      /// id + extensión, de donde pull_file lo toma.
+      /// </summary>
+      public void UploadFile(string file, string id)
+      {
+         string inbox = FilesFolder("inbox");
+         Directory.CreateDirectory(inbox);
+         File.Copy(file, Path.Combine(inbox, id + Path.GetExtension(file)), true);
+      }
+
       public string DSTPToken { get; set; }
 
       string GetErrors()
@@ -677,7 +728,7 @@ namespace talnoza.Services
          try
          {
             return pDriver.Access.LastException.Exception != null ? 
-                   pDriver.Access.LastException.Exception.Message:
+                   ((Exception)pDriver.Access.LastException.Exception).Message:
                    ""; 
          }
          catch (Exception ex)

@@ -36,10 +36,10 @@ namespace talnoza.Services
         bool BurnTempPermission(string GUIDTempPermission);
         object Get(string IdQuery, Parameters Parameters, ResultType Type);
         string Get(string IdQuery, string JSONParameters, ResultType Type);
-        void Get(Entity Entity, int sys_pk, loadLevel LoadLevel = loadLevel.all);
-        void Get(Entity Entity, string expr, loadLevel LoadLevel = loadLevel.all);
-        string Get(SwapFormat format , string type, int sys_pk, loadLevel LoadLevel = loadLevel.all);
-        string Get(SwapFormat format, string type, string expr, loadLevel LoadLevel = loadLevel.all);
+        void Get(Entity Entity, int sys_pk, loadLevel LoadLevel = loadLevel.Level3);
+        void Get(Entity Entity, string expr, loadLevel LoadLevel = loadLevel.Level3);
+        string Get(SwapFormat format , string type, int sys_pk, loadLevel LoadLevel = loadLevel.Level3);
+        string Get(SwapFormat format, string type, string expr, loadLevel LoadLevel = loadLevel.Level3);
         /// <summary>
         /// Returns an empty entity of the given type in the requested format. Errors are reported
         /// through Answer, not by throwing.
@@ -87,6 +87,7 @@ namespace talnoza.Services
     {
         Scalar = 0,
         DataTable = 1,
+        ActionResult = 2,
         Void = 99
     }
     public delegate void RequestEvent(object sender, RequestEventInfo e);

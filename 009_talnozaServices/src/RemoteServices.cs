@@ -94,7 +94,9 @@ namespace talnoza.Services
 
         /// <summary>
         /// AppSpace is "account@host" or just "host"; a leading "@" gives a blank account. For
-        /// example "acme@srv/api" sets Account to "acme" and Uri to "srv/api".
+        /// example "acme@srv/api" sets Account to "acme" and Uri to "srv/api". The account is the
+        /// application's QName "db@app": "sample@demo@http://127.0.0.1:8080/" sets Account to
+        /// "sample@demo", which every call sends as db and app.
         /// </summary>
         public void Connect(string AppSpace, string user, string pwd)
         {
@@ -105,13 +107,13 @@ namespace talnoza.Services
             Dictionary<string, string> dic = new Dictionary<string, string>();
             if (String.IsNullOrEmpty(AppSpace))
                 throw new Exception("No ha definido un nombre cualificado valido");
-            indice = AppSpace.IndexOf("@");
+            indice = AppSpace.LastIndexOf("@");
             if (indice == 0)
-                Uri = AppSpace.Split('@')[1];
+                Uri = AppSpace.Substring(indice + 1);
             else if (indice > 0)
             {
-                Uri = AppSpace.Split('@')[1];
-                Account = AppSpace.Split('@')[0];
+                Uri = AppSpace.Substring(indice + 1);
+                Account = AppSpace.Substring(0, indice);
             }
             else
                 Uri = AppSpace;
@@ -164,6 +166,7 @@ namespace talnoza.Services
             // on one instance would mix their fields.
             Dic.Clear();
             Dic.Add("cmd", "check_permission");
+            Dic.Add("idses", IdSession);
             Dic.Add("user", User);
             Dic.Add("permission", Permission);
             Post(Uri, Dic, Async, "bool");
@@ -184,6 +187,7 @@ namespace talnoza.Services
         {
             Dic.Clear();
             Dic.Add("cmd", "get_temp_permission");
+            Dic.Add("idses", IdSession);
             Dic.Add("user", User);
             Dic.Add("permission", Permission);
             Dic.Add("auth", AuthUser);
@@ -206,6 +210,7 @@ namespace talnoza.Services
         {
             Dic.Clear();
             Dic.Add("cmd", "burn_temp_permission");
+            Dic.Add("idses", IdSession);
             Dic.Add("guid", GUIDTempPermission);
             Post(Uri, Dic, Async, "bool");
             if (Async)
@@ -221,11 +226,11 @@ namespace talnoza.Services
         /// <summary>
         /// Builds the filter expression from the key: sys_pk 42 gives "sys_pk=42".
         /// </summary>
-        public void Get(Entity Entity, int sys_pk, loadLevel LoadLevel = loadLevel.all)
+        public void Get(Entity Entity, int sys_pk, loadLevel LoadLevel = loadLevel.Level3)
         {
             Get(Entity, "sys_pk=" + sys_pk.ToString(), LoadLevel);
         }
-        public void Get(Entity Entity, string expr, loadLevel LoadLevel = loadLevel.all)
+        public void Get(Entity Entity, string expr, loadLevel LoadLevel = loadLevel.Level3)
         {
             Dic.Clear();
             Dic.Add("acc", Account);
@@ -336,7 +341,7 @@ namespace talnoza.Services
             Dic.Clear();
             Dic.Add("cmd", "put_entity");
             Dic.Add("idses", IdSession);
-            Dic.Add("entity", Swap.To(Entity, SwapFormat.DataContractJson));
+            Dic.Add("entity", Swap.To(Entity, SwapFormat.JSON));
             Dic.Add("typ", Entity.name);
             Dic.Add("acc", Account);
             Post(Uri, Dic, Async, "entity");
@@ -573,11 +578,11 @@ namespace talnoza.Services
         /// </summary>
         int flgExit = 0;
 
-        public string Get(SwapFormat format, string type, int sys_pk, loadLevel LoadLevel = loadLevel.all)
+        public string Get(SwapFormat format, string type, int sys_pk, loadLevel LoadLevel = loadLevel.Level3)
         {
             return Get(format, type, "sys_pk=" + sys_pk.ToString(), LoadLevel);
         }
-        public string Get(SwapFormat format, string type, string expr, loadLevel LoadLevel = loadLevel.all)
+        public string Get(SwapFormat format, string type, string expr, loadLevel LoadLevel = loadLevel.Level3)
         {
             // Needs a driver; after Disconnect pDriver is null and this line throws.
             Entity Entity = (Entity)pDriver.GetEntityObject(type);
@@ -676,6 +681,12 @@ namespace talnoza.Services
             {
                 foreach (var p in parameters)
                     coleccion.Add(p.Key, p.Value);
+                // The service names the application by db and app, the two halves of the account.
+                if (coleccion["app"] == null && (Account ?? "").IndexOf('@') > 0)
+                {
+                    coleccion.Add("db", Account.Substring(0, Account.LastIndexOf('@')));
+                    coleccion.Add("app", Account.Substring(Account.LastIndexOf('@') + 1));
+                }
 
                 byte[] response = null;
                 if (async)

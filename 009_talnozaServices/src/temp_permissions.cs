@@ -11,14 +11,14 @@ namespace talnoza.Services
          : base()
       {
          table = "sys_temp_permissions";
-         addField(fieldTypes.isString, "currUser", false);
+         addField(fieldTypes.String, "currUser", false);
          ((stringFieldDef)(stringField)(this["currUser"])).size = 120;
-         addField(fieldTypes.isString, "authUser", false);
+         addField(fieldTypes.String, "authUser", false);
          ((stringFieldDef)(stringField)(this["authUser"])).size = 120;
-         addField(fieldTypes.isString, "permission", false);
+         addField(fieldTypes.String, "permission", false);
          ((stringFieldDef)(stringField)(this["permission"])).size = 32;
-         addField(fieldTypes.isBoolean, "used", false);
-         addField(fieldTypes.isString, "message", false);
+         addField(fieldTypes.Bool, "used", false);
+         addField(fieldTypes.String, "message", false);
          ((stringFieldDef)(stringField)(this["message"])).size = 500;
       }
       public String currUser

@@ -223,7 +223,7 @@ namespace talnoza.SE.Admin
 
                 try
                 {
-                    Epifania.Insert("Epifania.serie_dbs", dbreg);
+                    Epifania.Insert("epifania.serie_dbs", dbreg);
                 }
                 catch (Exception ex) 
                 {

@@ -9,7 +9,6 @@ using talnoza.Descriptors.Kron;
 using talnoza.Descriptors.XDE;
 using talnoza.Descriptors.XSP;
 using talnoza.Machine;
-using talnoza.Security;
 using talnoza.Services;
 
 using talnoza.Data.DataModel;
@@ -308,10 +307,10 @@ namespace talnoza.ReXBack.ServicesProvider
 
             this.sRepo = Path.Combine(SchemaRepository, this.QnameApps);
                         
-            if (!Directory.Exists(Path.Combine(this.sRepo, "Files", "Inbox"))) Directory.CreateDirectory(Path.Combine(this.sRepo, "Files", "Inbox"));
-            if (!Directory.Exists(Path.Combine(this.sRepo, "Files", "Outbox"))) Directory.CreateDirectory(Path.Combine(this.sRepo, "Files", "Outbox"));
-            if (!Directory.Exists(Path.Combine(this.sRepo, "Files", "Storage"))) Directory.CreateDirectory(Path.Combine(this.sRepo, "Files", "Storage"));
-            if (!Directory.Exists(Path.Combine(this.sRepo, "Files", "Status"))) Directory.CreateDirectory(Path.Combine(this.sRepo, "Files", "Status"));
+            if (!Directory.Exists(Path.Combine(this.sRepo, "files", "inbox"))) Directory.CreateDirectory(Path.Combine(this.sRepo, "files", "inbox"));
+            if (!Directory.Exists(Path.Combine(this.sRepo, "files", "outbox"))) Directory.CreateDirectory(Path.Combine(this.sRepo, "files", "outbox"));
+            if (!Directory.Exists(Path.Combine(this.sRepo, "files", "storage"))) Directory.CreateDirectory(Path.Combine(this.sRepo, "files", "storage"));
+            if (!Directory.Exists(Path.Combine(this.sRepo, "files", "status"))) Directory.CreateDirectory(Path.Combine(this.sRepo, "files", "status"));
 
             if (File.Exists(Path.Combine(this.sRepo, "this.use"))) ForceSpecific = true;
             
@@ -388,7 +387,7 @@ namespace talnoza.ReXBack.ServicesProvider
             else
                 Answer.Data = (Servicio.Driver.Access.LastException.Exception) == null ?
                     "No se logró la desconexión: El identificador de sesión proporcionado no existe" :
-                    Servicio.Driver.Access.LastException.Exception.Message;
+                    ((Exception)Servicio.Driver.Access.LastException.Exception).Message;
         }
 
         #endregion
@@ -549,7 +548,7 @@ namespace talnoza.ReXBack.ServicesProvider
                 else
                 {
                     throw new DKException(99010, "[99010] No se logró la autenticación, error desconocido o de acceso a datos",
-                        (dvrtmp.Access.LastException.Exception == null ? new Exception("Error Desconocido!!!") : dvrtmp.Access.LastException.Exception));
+                        (dvrtmp.Access.LastException.Exception == null ? new Exception("Error Desconocido!!!") : (Exception)dvrtmp.Access.LastException.Exception));
                 }
 
             }
@@ -1398,7 +1397,7 @@ namespace talnoza.ReXBack.ServicesProvider
             else if (tsvr.@return == "DataTable")
                 strResult = Swap.DataTableToJSON((System.Data.DataTable)svrResult);
             else
-                strResult = svrResult.ToString();
+                strResult = (svrResult ?? "").ToString();
 
             return strResult;
         }

@@ -6,7 +6,7 @@ using System.Text;
 using System.Web;
 using System.Xml.Serialization;
 
-namespace talnoza.ReXBack.ServicesProvider
+namespace talnoza.Devkron
 {
     internal static class Tools
     {
