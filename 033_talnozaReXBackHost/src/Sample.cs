@@ -22,7 +22,7 @@ namespace talnoza.ReXBack.Host
     /// </summary>
     public static class Sample
     {
-        public static readonly string[] Permissions = { "PRODUCTOS_VER", "PRODUCTOS_EDITA", "PRODUCTOS_BAJA", "SQL_STUDIO", "ARCHIVOS_CONTRATOS", "CONTABILIDAD" };
+        public static readonly string[] Permissions = { "PRODUCTOS_VER", "PRODUCTOS_EDITA", "PRODUCTOS_BAJA", "SQL_STUDIO", "ARCHIVOS_CONTRATOS", "CONTABILIDAD", "NOMINA" };
 
         public static void Create(string db, string app, string appPwd)
         {

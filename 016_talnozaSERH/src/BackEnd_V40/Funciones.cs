@@ -2,7 +2,6 @@ using System;
 using System.Data;
 using talnoza.API.DB;
 using talnoza.Formulas;
-using talnoza.DevkronApi;
 using talnoza.SE.Admin.DB;
 using System.Net.Mail;
 using System.Data.SqlClient;
@@ -14,7 +13,7 @@ namespace talnoza.SE.RH.BackEnd_V40
     public class Funciones
     {
 
-        public static Devkron dk;
+        public static API.DB.Devkron dk;
         public static Record p;
 
         internal delegate decimal fbetween(object nombTabla, object valorBuscar, object columnaIni, object columnaFin, object colDevolver);

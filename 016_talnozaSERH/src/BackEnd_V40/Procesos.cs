@@ -68,13 +68,13 @@ namespace talnoza.SE.RH.BackEnd_V40
                     {
                         // A concept whose tipo matches none of the four kinds is left out of the
                         // receipt.
-                        if (globalConc.Value.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration.Percepcion))
+                        if (globalConc.Value.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration._0_Percepci_n))
                             conceptosPorTipo[0].Add(globalConc.Key, globalConc.Value);
-                        else if (globalConc.Value.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration.Deduccion))
+                        else if (globalConc.Value.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration._1_Deducci_n))
                             conceptosPorTipo[1].Add(globalConc.Key, globalConc.Value);
-                        else if (globalConc.Value.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration.OtroPago))
+                        else if (globalConc.Value.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration._2_Obligaci_n))
                             conceptosPorTipo[2].Add(globalConc.Key, globalConc.Value);
-                        else if (globalConc.Value.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration.Indicador))
+                        else if (globalConc.Value.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration._3_Indicador))
                             conceptosPorTipo[3].Add(globalConc.Key, globalConc.Value);
                     }
 
@@ -85,13 +85,13 @@ namespace talnoza.SE.RH.BackEnd_V40
                         {
                             rh_concepto_nomina concNomina = new rh_concepto_nomina();
                             concNomina.AddFrom(Utils.RowToRecord(rowConceptoTipoContrato));
-                            if (concNomina.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration.Percepcion))
+                            if (concNomina.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration._0_Percepci_n))
                                 conceptosPorTipo[0][Convert.ToInt32(concNomina["sys_pk"])] = concNomina;
-                            else if (concNomina.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration.Deduccion))
+                            else if (concNomina.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration._1_Deducci_n))
                                 conceptosPorTipo[1][Convert.ToInt32(concNomina["sys_pk"])] = concNomina;
-                            else if (concNomina.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration.OtroPago))
+                            else if (concNomina.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration._2_Obligaci_n))
                                 conceptosPorTipo[2][Convert.ToInt32(concNomina["sys_pk"])] = concNomina;
-                            else if (concNomina.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration.Indicador))
+                            else if (concNomina.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration._3_Indicador))
                                 conceptosPorTipo[3][Convert.ToInt32(concNomina["sys_pk"])] = concNomina;
 
                         }
@@ -174,6 +174,8 @@ namespace talnoza.SE.RH.BackEnd_V40
 
         public static void TimbrarRecibo(talnoza.API.DB.Devkron dk, SolicitudCFDINomina solicitud, int filaRecibo, bool obtenerXML)
         {
+            // The SAT catalogs sit in the machine folder beside the cadena-original XSLT (winShell/v10).
+            cfdi.v40.Catalogos.Configuracion.basePath = System.IO.Path.GetDirectoryName(TimbradoLocal.RutaXSLTCadenaOriginal);
             ReciboCFDI recibo = new ReciboCFDI();
             talnoza.cfdi.v40.Complementos.nomina12.Nomina complemento = new talnoza.cfdi.v40.Complementos.nomina12.Nomina();
             int pkRecibo = Convert.ToInt32(solicitud.Rows[filaRecibo]["sys_pk_recibo"]);
@@ -1173,7 +1175,9 @@ namespace talnoza.SE.RH.BackEnd_V40
 
                 resqHeadersFactudesk["Content-Type"] = "application/json;charset=utf-8";
 
-                string endPointFactudesk = "https://timbrado.api.example/comprobantes/cancelaciones/solicitar/";
+                // The endpoint is the setting "url_cancelacion_cfdi" of serie.e.config when it is there.
+                var configs = talnoza.Misc.Tools.getConfig("serie.e.config");
+                string endPointFactudesk = configs.ContainsKey("url_cancelacion_cfdi") ? configs["url_cancelacion_cfdi"].ToString() : "https://timbrado.api.example/comprobantes/cancelaciones/solicitar/";
 
                 reqBodyFactudesk["cti"] = cti;
                 reqBodyFactudesk["pwd"] = pwd;

@@ -125,7 +125,7 @@ namespace talnoza.SE.RH.BackEnd_V40
 
             foreach (KeyValuePair<string, DataItem> v in variables)
             {
-                if (v.Value.Type == DataTypes.Number)
+                if (v.Value.Type == DataTypes.Numeric)
                     engine.Core.setNumericVar(v.Key, v.Value.NumericValue);
             }
 
@@ -196,7 +196,7 @@ namespace talnoza.SE.RH.BackEnd_V40
                 p.ref_concepto = Convert.ToInt32(c["sys_pk"]);
                 p.importe = EjecutarFormula(c.formula, Variables(contrato, preliminares, generales, acumuladas));
 
-                if (c.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration.PERCEPCIÓN))
+                if (c.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration._0_Percepci_n))
                 {
                     if (c.gravable.GetValueOrDefault())
                         acumuladas["@TPG"] += p.importe.GetValueOrDefault();
@@ -209,15 +209,15 @@ namespace talnoza.SE.RH.BackEnd_V40
                     acumuladas["@TP"] += p.importe.GetValueOrDefault();
 
                 }
-                else if (c.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration.DEDUCCIÓN))
+                else if (c.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration._1_Deducci_n))
                 {
                     acumuladas["@TD"] += p.importe.GetValueOrDefault();
                 }
-                else if (c.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration.OBLIGACIÓN_PATRONAL))
+                else if (c.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration._2_Obligaci_n))
                 {
                     acumuladas["@TOB"] += p.importe.GetValueOrDefault();
                 }
-                else if (c.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration.INDICADOR))
+                else if (c.tipo == Convert.ToInt32(_Enum_rh_tipo_concepto.Enumeration._3_Indicador))
                 {
                     acumuladas["@TIND"] += p.importe.GetValueOrDefault();
                 }

@@ -19,7 +19,7 @@ namespace talnoza.SE.RH.BackEnd_V40
         {
             get
             {
-                return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData), "talnoza", "machine", "winShell", "v10", "cadenaoriginal.xslt");
+                return Path.Combine(talnoza.Machine.Paths.Machine, "winShell", "v10", "cadenaoriginal.xslt");
             }
         }
         /// <summary>
@@ -64,7 +64,7 @@ namespace talnoza.SE.RH.BackEnd_V40
                 // disk.
                 File.WriteAllBytes(cer, certUVA.cer); File.WriteAllBytes(key, certUVA.key); File.WriteAllText(pwd, certUVA.pwd);
                 certif.Password = certUVA.pwd;
-                certif.Load(certUVA.cer, certUVA.key);
+                certif.Load(cer, key);
             }
             return certif;
         }
