@@ -2,8 +2,10 @@
 // the members that 001 Swap/Result and 007 call. The JSON text itself is written and read by
 // Newtonsoft.Json. Shapes follow fastJSON: Parse gives Dictionary<string,object> for objects,
 // List<object> for arrays, long for integers, double for other numbers; dates are written as
-// yyyy-MM-ddTHH:mm:ss and read back as strings; a DataTable is {"$schema":{"Info":[table,
-// column, type, ...],"Name":table},"<table>":[[row values], ...]}.
+// yyyy-MM-ddTHH:mm:ss and read back as strings. A DataTable is written as
+// {"name":table,"columns":{column:type,...},"rows":[{column:value,...},...]}, which keeps the
+// table name and column types that Swap and its clients need back; without UseExtensions (no type
+// metadata, as 007 asks) it is only the array of rows.
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -43,7 +45,7 @@ namespace fastJSON
         public static object ToObject(string json, Type type)
         {
             if (type == typeof(DataTable))
-                return ReadTable((JObject)Read(json), Parameters);
+                return ReadTable(Read(json), Parameters);
             if (type.IsAssignableFrom(typeof(Dictionary<string, object>)))
                 return (Dictionary<string, object>)ToPlain(Read(json));
             if (type.IsAssignableFrom(typeof(List<object>)))
@@ -83,26 +85,24 @@ namespace fastJSON
             }
         }
 
-        private static DataTable ReadTable(JObject o, JSONParameters param)
+        private static DataTable ReadTable(JToken t, JSONParameters param)
         {
-            JObject schema = o["$schema"] as JObject;
-            if (schema == null) throw new Exception("fastJSON: the DataTable has no $schema to build its columns from");
-            string name = (string)schema["Name"] ?? "";
+            if (t is JArray) return t.ToObject<DataTable>();
+            JObject o = (JObject)t;
+            string name = (string)o["name"] ?? "";
             DataTable dt = new DataTable(name == "" && param.FixTablesWithoutName ? param.DefaultTableName : name);
-            JArray info = (JArray)schema["Info"];
-            for (int i = 0; i + 2 < info.Count; i += 3)
-                dt.Columns.Add((string)info[i + 1], Type.GetType((string)info[i + 2]) ?? typeof(string));
-            JArray rows = o[name] as JArray;
-            if (rows == null)
-                foreach (JProperty p in o.Properties()) if (p.Name != "$schema") { rows = p.Value as JArray; break; }
-            if (rows != null)
-                foreach (JArray row in rows)
+            foreach (JProperty c in ((JObject)o["columns"]).Properties())
+                dt.Columns.Add(c.Name, Type.GetType((string)c.Value) ?? typeof(string));
+            foreach (JObject row in (JArray)o["rows"])
+            {
+                DataRow dr = dt.NewRow();
+                foreach (DataColumn c in dt.Columns)
                 {
-                    DataRow dr = dt.NewRow();
-                    for (int c = 0; c < dt.Columns.Count && c < row.Count; c++)
-                        dr[c] = row[c].Type == JTokenType.Null ? DBNull.Value : row[c].ToObject(dt.Columns[c].DataType);
-                    dt.Rows.Add(dr);
+                    JToken v = row[c.ColumnName];
+                    dr[c] = v == null || v.Type == JTokenType.Null ? DBNull.Value : v.ToObject(c.DataType);
                 }
+                dt.Rows.Add(dr);
+            }
             return dt;
         }
 
@@ -129,33 +129,30 @@ namespace fastJSON
             public override void WriteJson(JsonWriter w, object value, JsonSerializer s)
             {
                 DataTable dt = (DataTable)value;
-                w.WriteStartObject();
                 if (p.UseExtensions)
                 {
-                    w.WritePropertyName("$schema");
                     w.WriteStartObject();
-                    w.WritePropertyName("Info");
-                    w.WriteStartArray();
-                    foreach (DataColumn c in dt.Columns)
-                    {
-                        w.WriteValue(dt.TableName); w.WriteValue(c.ColumnName); w.WriteValue(c.DataType.ToString());
-                    }
-                    w.WriteEndArray();
-                    w.WritePropertyName("Name");
+                    w.WritePropertyName("name");
                     w.WriteValue(dt.TableName);
+                    w.WritePropertyName("columns");
+                    w.WriteStartObject();
+                    foreach (DataColumn c in dt.Columns) { w.WritePropertyName(c.ColumnName); w.WriteValue(c.DataType.ToString()); }
                     w.WriteEndObject();
+                    w.WritePropertyName("rows");
                 }
-                w.WritePropertyName(dt.TableName);
                 w.WriteStartArray();
                 foreach (DataRow r in dt.Rows)
                 {
-                    w.WriteStartArray();
+                    w.WriteStartObject();
                     foreach (DataColumn c in dt.Columns)
+                    {
+                        w.WritePropertyName(c.ColumnName);
                         if (r[c] == DBNull.Value) w.WriteNull(); else s.Serialize(w, r[c]);
-                    w.WriteEndArray();
+                    }
+                    w.WriteEndObject();
                 }
                 w.WriteEndArray();
-                w.WriteEndObject();
+                if (p.UseExtensions) w.WriteEndObject();
             }
         }
     }

@@ -7,7 +7,7 @@ namespace fastJSON
         public bool ShowReadOnlyProperties = false;
         /// <summary>Kept for the callers; this stand-in writes no type table, global or per object.</summary>
         public bool UsingGlobalTypes = true;
-        /// <summary>Write the "$schema" of a DataTable, which ToObject needs to rebuild its columns.</summary>
+        /// <summary>Write a DataTable's name and column types, which ToObject needs to rebuild its columns.</summary>
         public bool UseExtensions = true;
         /// <summary>Name given to a DataTable that has none, when FixTablesWithoutName is set.</summary>
         public string DefaultTableName = "Table";
