@@ -18,10 +18,10 @@ namespace talnoza.Login.Model
             addField(fieldTypes.String, "task_message", false, false, false);
             ((stringField)this["task_message"]).size = 1024;
             addField(fieldTypes.Decimal, "task_percent_progress", false, false, false);
-            ((decimalField)this["task_percent_progress"]).precision = 4;
+            ((decimalField)this["task_percent_progress"]).precision = 5;
             ((decimalField)this["task_percent_progress"]).scale = 2;
             addField(fieldTypes.Decimal, "task_progress", false, false, false);
-            ((decimalField)this["task_progress"]).precision = 4;
+            ((decimalField)this["task_progress"]).precision = 5;
             ((decimalField)this["task_progress"]).scale = 2;
         }
 		#region properties

@@ -327,11 +327,11 @@ namespace talnoza.ReXBack.Local
             try
             {
                 access.setDB(access.Engine.DefaultSchema);
+                var driver = new talnoza.Login.Model.Driver(access);
+                if (!driver.Struct.CreateAllTables() || !((Definition)access.getDataDefinition()).create_func_proc_view_system())
+                    throw new Exception("No se pudo crear el sistema predeterminado: " + DataModel.GetError(driver));
             }
-            catch (Exception) { };
-            var driver = new talnoza.Login.Model.Driver(access);
-            if (!driver.Struct.CreateAllTables() || !((Definition)access.getDataDefinition()).create_func_proc_view_system())
-                throw new Exception("No se pudo crear el sistema predeterminado: " + DataModel.GetError(driver));
+            finally { access.disconnect(); }
         }
         public void deleteObject(String objName)
         {       

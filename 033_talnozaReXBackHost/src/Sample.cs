@@ -35,15 +35,16 @@ namespace talnoza.ReXBack.Host
             if (access != null && ((Definition)access.getDataDefinition()).tableExist(db + ".tuser"))
             {
                 Console.WriteLine("La base de datos " + qname + " ya existe.");
+                access.disconnect();
                 return;
             }
+            if (access != null) access.disconnect();
             admin.CreateDataBase(db, "local", app);
+            admin.CreateDefaultFileSys(qname);
             admin.Connect(qname);
 
             access = set.NewAccess(qname);
             Check(access, access.setDB(access.Engine.DefaultSchema));
-            Check(access, new Driver(access).Struct.CreateAllTables());
-            Check(access, ((Definition)access.getDataDefinition()).create_func_proc_view_system());
             var model = DataModel.CreateDataDriver(qname, access);
             foreach (string xde in Directory.GetFiles(Path.Combine(DataModel.SchemaRepository, qname), "*.xde"))
                 Check(access, model.Struct.CreateTable(Path.GetFileName(xde)));

@@ -195,14 +195,14 @@ namespace talnoza.Connections.Adapters.MY_SQL
         /// </summary>
         public bool createEnumTable(string Name, Dictionary<string, int> DataEnum)
         {
-            List<string> sql = new List<string>();
-            sql.Add("CREATE TABLE " + Q(Name) + " (id INT NOT NULL, const VARCHAR(250) NULL, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4");
-            StringBuilder ins = new StringBuilder();
-            foreach (KeyValuePair<string, int> kv in DataEnum)
-                ins.Append(ins.Length == 0 ? "INSERT INTO " + Q(Name) + " (id,const) VALUES " : ",")
-                   .Append("(").Append(kv.Value).Append(",'").Append(kv.Key.Replace("\\", "\\\\").Replace("'", "''")).Append("')");
-            if (ins.Length > 0) sql.Add(ins.ToString());
-            return Run(sql.ToArray());
+            if (!Run("CREATE TABLE " + Q(Name) + " (id INT NOT NULL, const VARCHAR(250) NULL, PRIMARY KEY (id)) ENGINE=InnoDB DEFAULT CHARSET=utf8mb4")) return false;
+            try
+            {
+                foreach (KeyValuePair<string, int> kv in DataEnum)
+                    acc.Exec("INSERT INTO " + Q(Name) + " (id,const) VALUES (@id,@const)", "id", kv.Value, "const", kv.Key);
+                return true;
+            }
+            catch (Exception e) { acc.SetError(e); return false; }
         }
 
         /// <summary>
