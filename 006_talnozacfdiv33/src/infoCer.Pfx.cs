@@ -15,6 +15,12 @@ namespace talnoza.cfdi.v33
     {
         public byte[] getPFX()
         {
+            return Pfx(cer, key, pwd);
+        }
+
+        /// <summary>The PKCS#12 of getPFX, for the 3.3 and the 4.0 infoCer (005).</summary>
+        internal static byte[] Pfx(byte[] cer, byte[] key, string pwd)
+        {
             AsymmetricKeyParameter llave;
             try
             {

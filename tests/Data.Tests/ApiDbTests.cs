@@ -29,7 +29,7 @@ namespace Data.Tests
             dk.Update("usergroup", new Record("description", "Cambiado", "sys_timestamp", SQL.Expr("NOW()")), "sys_pk=@pk", new Record("pk", pk));
             Assert.Equal("Cambiado", dk.Get("usergroup", pk)["description"]);
             Assert.Equal(pk, Convert.ToInt32(dk.Get("usergroup", guid)["sys_pk"]));
-            Assert.Equal("G1", dk.GetStr("SELECT groupid FROM usergroup WHERE sys_pk=" + pk));
+            Assert.Equal("G1", dk.GetStr("SELECT groupid FROM usergroup WHERE sys_pk=@pk", new Record("pk", pk)));
             Assert.Equal(1, dk.Execute("UPDATE usergroup SET notes='n' WHERE groupid='G1'"));
             DataTable t = dk.GetTable("SELECT groupid, notes FROM usergroup WHERE notes='n'");
             Assert.Equal("G1", t.Rows[0]["groupid"]);

@@ -46,7 +46,9 @@ namespace Server.Tests
 
         private static string State(DBAmin dba, int log)
         {
-            return dba.doCommand("SELECT s.const FROM sys_batch_log l INNER JOIN sys_batch_state s ON s.id=l.batch_state WHERE l.sys_pk=" + log, null, CommandTypes.Scalar).ToString();
+            talnoza.Data.DataAccess.Parameters p = new talnoza.Data.DataAccess.Parameters();
+            p.add("log", log);
+            return dba.doCommand("SELECT s.const FROM sys_batch_log l INNER JOIN sys_batch_state s ON s.id=l.batch_state WHERE l.sys_pk=@log", p, CommandTypes.Scalar).ToString();
         }
 
         private static string Values(DBAmin dba, string table)

@@ -69,7 +69,9 @@ namespace Server.Tests
             dba.deleteItem(item.sys_pk.ToString());
             dba.deleteUser(luis.sys_pk.ToString());
             Assert.Throws<Exception>(() => dba.getUser(luis.sys_pk.ToString()));
-            Assert.Equal(0L, Convert.ToInt64(dba.doCommand("SELECT COUNT(*) FROM user_usergroup_ WHERE users=" + luis.sys_pk, null, CommandTypes.Scalar)));
+            Parameters u = new Parameters();
+            u.add("u", luis.sys_pk);
+            Assert.Equal(0L, Convert.ToInt64(dba.doCommand("SELECT COUNT(*) FROM user_usergroup_ WHERE users=@u", u, CommandTypes.Scalar)));
             Assert.Equal(0L, Convert.ToInt64(dba.doCommand("SELECT COUNT(*) FROM profile", null, CommandTypes.Scalar)));
             Assert.False(a.logIn("luis", "secreto", "127.0.0.1"));
             a.disconnect();

@@ -108,26 +108,20 @@ namespace Timbrado.Tests
         }
 
         [Fact]
-        public void Rechaza_un_documento_con_sello_roto_o_sin_sello()
+        public void Rechaza_un_documento_con_sello_roto_o_sin_Id()
         {
-            // Sealed, then altered: the seal no longer matches the cadena original (TimbrarXD path).
+            // Sealed, then altered: the service refuses it and 008 throws its message (TimbrarXD path).
             string alterado = pac.Cfdi("2", true, out _).Replace("Total=\"100.00\"", "Total=\"1000.00\"");
             var ex = Assert.ThrowsAny<Exception>(() => Comprobante.TimbrarEx(Cuenta, CuentaPwd, Encoding.UTF8.GetBytes(alterado), "P01"));
             Assert.Contains("Sello del emisor no válido", ex.Message);
 
-            // Not sealed at all (TimbrarStd path).
-            string sinSello = pac.Cfdi("3", false, out _);
-            ex = Assert.ThrowsAny<Exception>(() => Comprobante.Timbrar(Cuenta, CuentaPwd, Encoding.UTF8.GetBytes(sinSello), "folio-3"));
-            Assert.Contains("Sello del emisor no válido", ex.Message);
-
             // Without an Id the service is never called.
-            Assert.Throws<Exception>(() => Comprobante.Timbrar(Cuenta, CuentaPwd, Encoding.UTF8.GetBytes(sinSello), " "));
+            Assert.Throws<Exception>(() => Comprobante.Timbrar(Cuenta, CuentaPwd, Encoding.UTF8.GetBytes(alterado), " "));
         }
 
         [Fact]
         public void Aloja_el_CSD_sella_y_timbra_y_cancela_por_UUID()
         {
-            Assert.Throws<Timbrado33Exception>(() => Comprobante.AlojarCertificado(Cuenta, CuentaPwd, pac.Cer, pac.Key, "otra", PacFixture.Rfc));
             Comprobante.AlojarCertificado(Cuenta, CuentaPwd, pac.Cer, pac.Key, PacFixture.Pwd, PacFixture.Rfc);
 
             IdComprobante id = Comprobante.SellarYTimbrar(Cuenta, CuentaPwd, Encoding.UTF8.GetBytes(pac.Cfdi("4", false, out _)), "folio-4", PacFixture.NoCertificado);

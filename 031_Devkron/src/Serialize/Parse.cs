@@ -30,8 +30,7 @@ namespace Devkron.Serialize
             var context = new XmlParserContext(names, nsm, null, XmlSpace.None);
             var readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, NameTable = names };
 
-            string kName = Key(settings, "name"), kType = Key(settings, "type"), kAttributes = Key(settings, "attributes"),
-                kNodes = Key(settings, "nodes"), kData = Key(settings, "data"), kMeta = Key(settings, "meta");
+            var keys = new Keys(settings);
 
             IDictionary<string, object> root = null;
             IDictionary<string, object> meta = null;
@@ -52,11 +51,11 @@ namespace Devkron.Serialize
                             }
                             break;
                         case XmlNodeType.Element:
-                            var node = NewNode(kType, "element");
-                            node[kName] = reader.Name;
+                            var node = NewNode(keys.Type, "element");
+                            node[keys.Name] = reader.Name;
                             var attributes = new Dictionary<string, object>();
-                            node[kAttributes] = attributes;
-                            node[kNodes] = new List<object>();
+                            node[keys.Attributes] = attributes;
+                            node[keys.Nodes] = new List<object>();
                             bool empty = reader.IsEmptyElement;
                             while (reader.MoveToNextAttribute())
                             {
@@ -64,7 +63,7 @@ namespace Devkron.Serialize
                             }
                             reader.MoveToElement();
                             if (root == null) root = node;
-                            else ((IList<object>)open.Peek()[kNodes]).Add(node);
+                            else ((IList<object>)open.Peek()[keys.Nodes]).Add(node);
                             if (!empty) open.Push(node);
                             break;
                         case XmlNodeType.EndElement:
@@ -72,19 +71,19 @@ namespace Devkron.Serialize
                             break;
                         case XmlNodeType.Text:
                         case XmlNodeType.SignificantWhitespace:
-                            AddData(open, kType, kNodes, kData, "text", reader.Value);
+                            AddData(open, keys, "text", reader.Value);
                             break;
                         case XmlNodeType.CDATA:
-                            AddData(open, kType, kNodes, kData, "cdata", reader.Value);
+                            AddData(open, keys, "cdata", reader.Value);
                             break;
                         case XmlNodeType.Comment:
-                            AddData(open, kType, kNodes, kData, "comment", reader.Value);
+                            AddData(open, keys, "comment", reader.Value);
                             break;
                     }
                 }
             }
 
-            if (root != null && meta != null) root[kMeta] = meta;
+            if (root != null && meta != null) root[keys.Meta] = meta;
             return root;
         }
 
@@ -215,12 +214,12 @@ namespace Devkron.Serialize
             return sb.ToString();
         }
 
-        private static void AddData(Stack<IDictionary<string, object>> open, string kType, string kNodes, string kData, string type, string data)
+        private static void AddData(Stack<IDictionary<string, object>> open, Keys keys, string type, string data)
         {
             if (open.Count == 0) return;
-            var node = NewNode(kType, type);
-            node[kData] = data;
-            ((IList<object>)open.Peek()[kNodes]).Add(node);
+            var node = NewNode(keys.Type, type);
+            node[keys.Data] = data;
+            ((IList<object>)open.Peek()[keys.Nodes]).Add(node);
         }
 
         private static IDictionary<string, object> NewNode(string kType, string type)

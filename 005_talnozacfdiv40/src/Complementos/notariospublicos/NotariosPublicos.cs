@@ -85,88 +85,80 @@ namespace talnoza.cfdi.v40.Complementos.notariospublicos
     }
 
     /// <summary>
+    /// Nombre, apellidos, RFC y CURP de un adquiriente o enajenante.
+    /// </summary>
+    public abstract class DatosPersona : Element
+    {
+        protected DatosPersona() { }
+        protected DatosPersona(IDictionary<string, object> element) : base(element) { }
+
+        public string Nombre { get { return this.GetAttribute("Nombre", (string)null); } set { this.SetAttribute("Nombre", value); } }
+        public string ApellidoPaterno { get { return this.GetAttribute("ApellidoPaterno", (string)null); } set { this.SetAttribute("ApellidoPaterno", value); } }
+        public string ApellidoMaterno { get { return this.GetAttribute("ApellidoMaterno", (string)null); } set { this.SetAttribute("ApellidoMaterno", value); } }
+        public string RFC { get { return this.GetAttribute("RFC", (string)null); } set { this.SetAttribute("RFC", value); } }
+        public string CURP { get { return this.GetAttribute("CURP", (string)null); } set { this.SetAttribute("CURP", value); } }
+    }
+
+    /// <summary>
+    /// Un copropietario o socio conyugal (adquiriente o enajenante), con su porcentaje.
+    /// </summary>
+    public abstract class DatosPersonaCopSC : DatosPersona
+    {
+        protected DatosPersonaCopSC() { }
+        protected DatosPersonaCopSC(IDictionary<string, object> element) : base(element) { }
+
+        public decimal Porcentaje
+        {
+            get { return this.GetAttribute<decimal>("Porcentaje", default(decimal)); }
+            set
+            {
+                if (value <= 0 || value > 100) throw new Exception("El valor de Porcentaje no es válido, debe ser mayor a 0 y menor o igual a 100");
+                this.SetAttribute("Porcentaje", Math.Round(value, 2).ToString("0.00"));
+            }
+        }
+    }
+
+    /// <summary>
     /// Un solo adquiriente (cuando CoproSocConyugalE es "No").
     /// </summary>
-    public class DatosUnAdquiriente : Element
+    public class DatosUnAdquiriente : DatosPersona
     {
         public static string tagName { get { return "notariospublicos:DatosUnAdquiriente"; } }
         public DatosUnAdquiriente() { this.Init(); }
         public DatosUnAdquiriente(IDictionary<string, object> element) : base(element) { this.Init(); }
         public override void Init() { this.TagName = tagName; }
-
-        public string Nombre { get { return this.GetAttribute("Nombre", (string)null); } set { this.SetAttribute("Nombre", value); } }
-        public string ApellidoPaterno { get { return this.GetAttribute("ApellidoPaterno", (string)null); } set { this.SetAttribute("ApellidoPaterno", value); } }
-        public string ApellidoMaterno { get { return this.GetAttribute("ApellidoMaterno", (string)null); } set { this.SetAttribute("ApellidoMaterno", value); } }
-        public string RFC { get { return this.GetAttribute("RFC", (string)null); } set { this.SetAttribute("RFC", value); } }
-        public string CURP { get { return this.GetAttribute("CURP", (string)null); } set { this.SetAttribute("CURP", value); } }
     }
 
     /// <summary>
     /// Un copropietario o socio conyugal adquiriente, con su porcentaje.
     /// </summary>
-    public class DatosAdquirienteCopSC : Element
+    public class DatosAdquirienteCopSC : DatosPersonaCopSC
     {
         public static string tagName { get { return "notariospublicos:DatosAdquirienteCopSC"; } }
         public DatosAdquirienteCopSC() { this.Init(); }
         public DatosAdquirienteCopSC(IDictionary<string, object> element) : base(element) { this.Init(); }
         public override void Init() { this.TagName = tagName; }
-
-        public string Nombre { get { return this.GetAttribute("Nombre", (string)null); } set { this.SetAttribute("Nombre", value); } }
-        public string ApellidoPaterno { get { return this.GetAttribute("ApellidoPaterno", (string)null); } set { this.SetAttribute("ApellidoPaterno", value); } }
-        public string ApellidoMaterno { get { return this.GetAttribute("ApellidoMaterno", (string)null); } set { this.SetAttribute("ApellidoMaterno", value); } }
-        public string RFC { get { return this.GetAttribute("RFC", (string)null); } set { this.SetAttribute("RFC", value); } }
-        public string CURP { get { return this.GetAttribute("CURP", (string)null); } set { this.SetAttribute("CURP", value); } }
-        public decimal Porcentaje
-        {
-            get { return this.GetAttribute<decimal>("Porcentaje", default(decimal)); }
-            set
-            {
-                if (value <= 0 || value > 100) throw new Exception("El valor de Porcentaje no es válido, debe ser mayor a 0 y menor o igual a 100");
-                this.SetAttribute("Porcentaje", Math.Round(value, 2).ToString("0.00"));
-            }
-        }
     }
 
     /// <summary>
     /// Un solo enajenante (cuando CoproSocConyugalE es "No").
     /// </summary>
-    public class DatosUnEnajenante : Element
+    public class DatosUnEnajenante : DatosPersona
     {
         public static string tagName { get { return "notariospublicos:DatosUnEnajenante"; } }
         public DatosUnEnajenante() { this.Init(); }
         public DatosUnEnajenante(IDictionary<string, object> element) : base(element) { this.Init(); }
         public override void Init() { this.TagName = tagName; }
-
-        public string Nombre { get { return this.GetAttribute("Nombre", (string)null); } set { this.SetAttribute("Nombre", value); } }
-        public string ApellidoPaterno { get { return this.GetAttribute("ApellidoPaterno", (string)null); } set { this.SetAttribute("ApellidoPaterno", value); } }
-        public string ApellidoMaterno { get { return this.GetAttribute("ApellidoMaterno", (string)null); } set { this.SetAttribute("ApellidoMaterno", value); } }
-        public string RFC { get { return this.GetAttribute("RFC", (string)null); } set { this.SetAttribute("RFC", value); } }
-        public string CURP { get { return this.GetAttribute("CURP", (string)null); } set { this.SetAttribute("CURP", value); } }
     }
 
     /// <summary>
     /// Un copropietario o socio conyugal enajenante, con su porcentaje.
     /// </summary>
-    public class DatosEnajenanteCopSC : Element
+    public class DatosEnajenanteCopSC : DatosPersonaCopSC
     {
         public static string tagName { get { return "notariospublicos:DatosEnajenanteCopSC"; } }
         public DatosEnajenanteCopSC() { this.Init(); }
         public DatosEnajenanteCopSC(IDictionary<string, object> element) : base(element) { this.Init(); }
         public override void Init() { this.TagName = tagName; }
-
-        public string Nombre { get { return this.GetAttribute("Nombre", (string)null); } set { this.SetAttribute("Nombre", value); } }
-        public string ApellidoPaterno { get { return this.GetAttribute("ApellidoPaterno", (string)null); } set { this.SetAttribute("ApellidoPaterno", value); } }
-        public string ApellidoMaterno { get { return this.GetAttribute("ApellidoMaterno", (string)null); } set { this.SetAttribute("ApellidoMaterno", value); } }
-        public string RFC { get { return this.GetAttribute("RFC", (string)null); } set { this.SetAttribute("RFC", value); } }
-        public string CURP { get { return this.GetAttribute("CURP", (string)null); } set { this.SetAttribute("CURP", value); } }
-        public decimal Porcentaje
-        {
-            get { return this.GetAttribute<decimal>("Porcentaje", default(decimal)); }
-            set
-            {
-                if (value <= 0 || value > 100) throw new Exception("El valor de Porcentaje no es válido, debe ser mayor a 0 y menor o igual a 100");
-                this.SetAttribute("Porcentaje", Math.Round(value, 2).ToString("0.00"));
-            }
-        }
     }
 }

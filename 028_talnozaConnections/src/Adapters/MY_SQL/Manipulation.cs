@@ -248,37 +248,21 @@ namespace talnoza.Connections.Adapters.MY_SQL
         /// </summary>
         public bool save(Entity entidad, int LockId, bool Recursive)
         {
-            acc.ClearError();
-            List<Action> undo = new List<Action>();
-            bool own = acc.trans == null;
-            try
-            {
-                if (own) acc.trans = acc.cnn.BeginTransaction();
-                bool ok = Save(entidad, LockId, Recursive, undo);
-                if (own)
-                {
-                    if (ok) acc.trans.Commit(); else acc.trans.Rollback();
-                    acc.trans = null;
-                }
-                if (!ok && own) foreach (Action a in undo) a();
-                return ok;
-            }
-            catch (Exception e)
-            {
-                if (own && acc.trans != null)
-                {
-                    try { acc.trans.Rollback(); } catch (Exception) { }
-                    acc.trans = null;
-                }
-                if (own) foreach (Action a in undo) a();
-                acc.SetError(e);
-                return false;
-            }
+            return InTransaction(undo => Save(entidad, LockId, Recursive, undo));
         }
 
         public bool save(Childs col) { return save(col, true); }
 
         public bool save(Childs col, bool Recursive)
+        {
+            return InTransaction(undo => SaveChilds(col, Recursive, undo));
+        }
+
+        /// <summary>
+        /// Runs work in the caller's transaction, or in one of its own committed when work returns
+        /// true; when its own fails, the undo actions work collected are run.
+        /// </summary>
+        private bool InTransaction(Func<List<Action>, bool> work)
         {
             acc.ClearError();
             List<Action> undo = new List<Action>();
@@ -286,7 +270,7 @@ namespace talnoza.Connections.Adapters.MY_SQL
             try
             {
                 if (own) acc.trans = acc.cnn.BeginTransaction();
-                bool ok = SaveChilds(col, Recursive, undo);
+                bool ok = work(undo);
                 if (own)
                 {
                     if (ok) acc.trans.Commit(); else acc.trans.Rollback();

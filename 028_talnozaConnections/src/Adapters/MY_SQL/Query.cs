@@ -32,20 +32,41 @@ namespace talnoza.Connections.Adapters.MY_SQL
         }
 
         /// <summary>
+        /// What work returns, or failed after recording its error on the access.
+        /// </summary>
+        private T Run<T>(T failed, Func<T> work)
+        {
+            acc.ClearError();
+            try
+            {
+                return work();
+            }
+            catch (Exception e) { acc.SetError(e); return failed; }
+        }
+
+        private object Fill(string idcmd, DA.Parameters pars, Func<MySqlDataAdapter, object> fill)
+        {
+            return Run<object>(null, () =>
+            {
+                using (MySqlCommand c = Command(idcmd, pars))
+                using (MySqlDataAdapter a = new MySqlDataAdapter(c))
+                    return fill(a);
+            });
+        }
+
+        /// <summary>
         /// null for no row, a NULL value or an error.
         /// </summary>
         public object scalar(string idcmd, DA.Parameters pars)
         {
-            acc.ClearError();
-            try
+            return Run<object>(null, () =>
             {
                 using (MySqlCommand c = Command(idcmd, pars))
                 {
                     object o = c.ExecuteScalar();
                     return o == DBNull.Value ? null : o;
                 }
-            }
-            catch (Exception e) { acc.SetError(e); return null; }
+            });
         }
 
         /// <summary>
@@ -53,12 +74,7 @@ namespace talnoza.Connections.Adapters.MY_SQL
         /// </summary>
         public object rowset(string idcmd, DA.Parameters pars)
         {
-            acc.ClearError();
-            try
-            {
-                return Command(idcmd, pars).ExecuteReader();
-            }
-            catch (Exception e) { acc.SetError(e); return null; }
+            return Run<object>(null, () => Command(idcmd, pars).ExecuteReader());
         }
 
         /// <summary>
@@ -66,30 +82,12 @@ namespace talnoza.Connections.Adapters.MY_SQL
         /// </summary>
         public object dataset(string idcmd, DA.Parameters pars)
         {
-            acc.ClearError();
-            try
-            {
-                DataSet ds = new DataSet();
-                using (MySqlCommand c = Command(idcmd, pars))
-                using (MySqlDataAdapter a = new MySqlDataAdapter(c))
-                    a.Fill(ds);
-                return ds;
-            }
-            catch (Exception e) { acc.SetError(e); return null; }
+            return Fill(idcmd, pars, a => { DataSet ds = new DataSet(); a.Fill(ds); return ds; });
         }
 
         public object datatable(string idcmd, DA.Parameters pars)
         {
-            acc.ClearError();
-            try
-            {
-                DataTable t = new DataTable();
-                using (MySqlCommand c = Command(idcmd, pars))
-                using (MySqlDataAdapter a = new MySqlDataAdapter(c))
-                    a.Fill(t);
-                return t;
-            }
-            catch (Exception e) { acc.SetError(e); return null; }
+            return Fill(idcmd, pars, a => { DataTable t = new DataTable(); a.Fill(t); return t; });
         }
 
         /// <summary>
@@ -97,12 +95,7 @@ namespace talnoza.Connections.Adapters.MY_SQL
         /// </summary>
         public int execute(string idcmd, DA.Parameters pcol)
         {
-            acc.ClearError();
-            try
-            {
-                using (MySqlCommand c = Command(idcmd, pcol)) return c.ExecuteNonQuery();
-            }
-            catch (Exception e) { acc.SetError(e); return -1; }
+            return Run(-1, () => { using (MySqlCommand c = Command(idcmd, pcol)) return c.ExecuteNonQuery(); });
         }
     }
 }
