@@ -62,7 +62,7 @@ namespace PacTimbrado
             {
                 if (ctx.Request.HttpMethod != "POST")
                 {
-                    Responder(ctx, 200, "text/plain; charset=utf-8", "PacTimbrado: servicio SOAP de timbrado (sustituto local)");
+                    PacTimbrado.Soap.Responder(ctx, 200, "text/plain; charset=utf-8", "PacTimbrado: servicio SOAP de timbrado (sustituto local)");
                     return;
                 }
                 var doc = new XmlDocument();
@@ -77,9 +77,9 @@ namespace PacTimbrado
             catch (Exception ex)
             {
                 estado = 500;
-                respuesta = Falla(ex.Message);
+                respuesta = PacTimbrado.Soap.Falla(ex.Message);
             }
-            Responder(ctx, estado, "text/xml; charset=utf-8", respuesta);
+            PacTimbrado.Soap.Responder(ctx, estado, "text/xml; charset=utf-8", respuesta);
         }
 
         private Resultado Invocar(XmlElement op)
@@ -123,33 +123,6 @@ namespace PacTimbrado
                 w.WriteEndElement();
             }
             return "<?xml version=\"1.0\" encoding=\"utf-8\"?>" + sb;
-        }
-
-        private static string Falla(string mensaje)
-        {
-            var sb = new StringBuilder();
-            using (var w = XmlWriter.Create(sb, new XmlWriterSettings { OmitXmlDeclaration = true }))
-            {
-                w.WriteStartElement("soap", "Envelope", NS_SOAP);
-                w.WriteStartElement("soap", "Body", NS_SOAP);
-                w.WriteStartElement("soap", "Fault", NS_SOAP);
-                w.WriteElementString("faultcode", "soap:Client");
-                w.WriteElementString("faultstring", mensaje);
-                w.WriteEndElement();
-                w.WriteEndElement();
-                w.WriteEndElement();
-            }
-            return "<?xml version=\"1.0\" encoding=\"utf-8\"?>" + sb;
-        }
-
-        private static void Responder(HttpListenerContext ctx, int estado, string tipo, string cuerpo)
-        {
-            byte[] datos = new UTF8Encoding(false).GetBytes(cuerpo);
-            ctx.Response.StatusCode = estado;
-            ctx.Response.ContentType = tipo;
-            ctx.Response.ContentLength64 = datos.Length;
-            ctx.Response.OutputStream.Write(datos, 0, datos.Length);
-            ctx.Response.OutputStream.Close();
         }
 
         public void Dispose()

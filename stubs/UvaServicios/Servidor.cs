@@ -61,17 +61,17 @@ namespace UvaServicios
             try
             {
                 if (ctx.Request.HttpMethod != "POST")
-                    Responder(ctx, 200, "text/plain; charset=utf-8", "UvaServicios: servicio de certificados (uva.asmx) y cancelaciones (" + RutaCancelacion + "), sustitutos locales");
+                    PacTimbrado.Soap.Responder(ctx, 200, "text/plain; charset=utf-8", "UvaServicios: servicio de certificados (uva.asmx) y cancelaciones (" + RutaCancelacion + "), sustitutos locales");
                 else if (ruta.EndsWith(RutaCancelacion, StringComparison.OrdinalIgnoreCase) || ruta.EndsWith(RutaCancelacion.TrimEnd('/'), StringComparison.OrdinalIgnoreCase))
                     Cancelar(ctx);
                 else if (ruta.EndsWith(".asmx", StringComparison.OrdinalIgnoreCase))
                     Soap(ctx);
                 else
-                    Responder(ctx, 404, "text/plain; charset=utf-8", "No existe " + ruta);
+                    PacTimbrado.Soap.Responder(ctx, 404, "text/plain; charset=utf-8", "No existe " + ruta);
             }
             catch (Exception ex)
             {
-                try { Responder(ctx, 500, "text/plain; charset=utf-8", ex.Message); } catch (Exception) { }
+                try { PacTimbrado.Soap.Responder(ctx, 500, "text/plain; charset=utf-8", ex.Message); } catch (Exception) { }
             }
         }
 
@@ -90,7 +90,7 @@ namespace UvaServicios
                 res = new KeyValuePair<bool, string>(false, "La solicitud no es JSON válido: " + ex.Message);
             }
             string json = JsonConvert.SerializeObject(new Dictionary<string, object> { { "success", res.Key }, { "message", res.Value } });
-            Responder(ctx, 200, "application/json; charset=utf-8", json);
+            PacTimbrado.Soap.Responder(ctx, 200, "application/json; charset=utf-8", json);
         }
 
         private void Soap(HttpListenerContext ctx)
@@ -112,9 +112,9 @@ namespace UvaServicios
             catch (Exception ex)
             {
                 estado = 500;
-                respuesta = Falla(ex.Message);
+                respuesta = PacTimbrado.Soap.Falla(ex.Message);
             }
-            Responder(ctx, estado, "text/xml; charset=utf-8", respuesta);
+            PacTimbrado.Soap.Responder(ctx, estado, "text/xml; charset=utf-8", respuesta);
         }
 
         private static string Parametro(XmlElement op, string nombre)
@@ -142,33 +142,6 @@ namespace UvaServicios
                 w.WriteEndElement();
             }
             return "<?xml version=\"1.0\" encoding=\"utf-8\"?>" + sb;
-        }
-
-        private static string Falla(string mensaje)
-        {
-            var sb = new StringBuilder();
-            using (var w = XmlWriter.Create(sb, new XmlWriterSettings { OmitXmlDeclaration = true }))
-            {
-                w.WriteStartElement("soap", "Envelope", NS_SOAP);
-                w.WriteStartElement("soap", "Body", NS_SOAP);
-                w.WriteStartElement("soap", "Fault", NS_SOAP);
-                w.WriteElementString("faultcode", "soap:Client");
-                w.WriteElementString("faultstring", mensaje);
-                w.WriteEndElement();
-                w.WriteEndElement();
-                w.WriteEndElement();
-            }
-            return "<?xml version=\"1.0\" encoding=\"utf-8\"?>" + sb;
-        }
-
-        private static void Responder(HttpListenerContext ctx, int estado, string tipo, string cuerpo)
-        {
-            byte[] datos = new UTF8Encoding(false).GetBytes(cuerpo);
-            ctx.Response.StatusCode = estado;
-            ctx.Response.ContentType = tipo;
-            ctx.Response.ContentLength64 = datos.Length;
-            ctx.Response.OutputStream.Write(datos, 0, datos.Length);
-            ctx.Response.OutputStream.Close();
         }
 
         public void Dispose()
