@@ -469,8 +469,9 @@ namespace talnoza.Formulas
         /// <param name="E">estructura de 'la tabla'</param>
         /// <param name="idx">índice de inicio</param>
         /// <param name="rec">indica si se trata de una evaluación recursiva</param>
+        /// <param name="priorpadre">prioridad del operador que originó la evaluación recursiva</param>
         /// <returns>Retorna el resultado de la operación como un DataItem</returns>
-        private DataItem pEval(IList<ISymbol> E, ref int idx, bool rec)
+        private DataItem pEval(IList<ISymbol> E, ref int idx, bool rec, int priorpadre = 0)
         {
             // pEval folds the list from left to right as operand, operator, operand. When the
             // operator after the right operand binds tighter, it recurses so that part is solved
@@ -522,15 +523,15 @@ namespace talnoza.Formulas
                     {
                         // The recursive call moves idx past everything it consumed, so the outer
                         // loop picks up after it.
-                        der = pEval(E, ref idx, true);
+                        der = pEval(E, ref idx, true, prior);
                     }
                     else
                     {
                         der = asignar(E[idx]);
-                        // In a recursive call, a weaker operator coming next ends this subtree so
-                        // the caller applies it. Example: inside 3*4-1 the call returns 12 and the
-                        // outer level then does the subtraction.
-                        if (sigprior < prior & rec)
+                        // In a recursive call, a next operator no stronger than the caller's ends
+                        // this subtree so the caller applies it. Example: inside 2+3*4-1 the call
+                        // returns 12, while inside 1==2*3+4 it goes on to 10.
+                        if (sigprior < prior & rec & sigprior <= priorpadre)
                         {
                             resultado = operacion(izq, der, op);
                             break;

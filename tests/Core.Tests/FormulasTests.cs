@@ -27,6 +27,8 @@ namespace Core.Tests
             Assert.Equal(13m, new Engine("2 + 3 * 4 - 1").EVal().NumericValue);
             Assert.Equal(20m, new Engine("(2 + 3) * 4").EVal().NumericValue);
             Assert.Equal(1m, new Engine("10 / 4 * 2 == 5").EVal().NumericValue);
+            Assert.Equal(0m, new Engine("1 == 2 * 3 + 4").EVal().NumericValue);
+            Assert.Equal(1m, new Engine("20 > 2 * 3 + 4 * 2 - 1").EVal().NumericValue);
             Assert.Equal("ab", new Engine("\"a\" + \"b\"").EVal().StringValue);
         }
 
