@@ -207,6 +207,7 @@ namespace talnoza.cfdi.v33
             this.Attributes.Add("xmlns:retenciones", "http://www.sat.gob.mx/esquemas/retencionpago/1");
             this.Attributes.Add("xmlns:xsi", "http://www.w3.org/2001/XMLSchema-instance");
             this.Attributes.Add("xmlns:c_retenciones", "http://www.sat.gob.mx/esquemas/retencionpago/1/catalogos");
+            this.Attributes.Add("xsi:schemaLocation", "http://www.sat.gob.mx/esquemas/retencionpago/1 http://www.sat.gob.mx/esquemas/retencionpago/1/retencionpagov1.xsd");
 
             //Tributario
             this.Attributes.Add( "Version" , Version );
@@ -445,49 +446,59 @@ namespace talnoza.cfdi.v33
         {
             Totales oTotales = new Totales();
 
-            foreach ( XmlAttribute attr in XMLTotales.ChildNodes )
+            foreach ( XmlAttribute attr in XMLTotales.Attributes )
             {
                 oTotales.Attributes[ attr.Name ] = attr.Value;
-                AgregarTotales( oTotales );
             }
 
+            foreach ( XmlElement xmlItm in XMLTotales.ChildNodes )
+            {
+                ImpRetenidos oImpRetenidos = new ImpRetenidos();
+                createChilds( xmlItm, oImpRetenidos );
+                oTotales.agregarImpRetenidos( oImpRetenidos );
+            }
+
+            Totales = oTotales;
         }
 
         private void FillPeriodo( XmlElement XMLPeriodo )
         {
             Periodo oPeriodo = new Periodo();
-            foreach ( XmlAttribute attr in XMLPeriodo.ChildNodes )
+            foreach ( XmlAttribute attr in XMLPeriodo.Attributes )
             {
                 oPeriodo.Attributes[ attr.Name ] = attr.Value;
-                AgregarPeriodo( oPeriodo );
             }
+
+            Periodo = oPeriodo;
         }
 
         private void FillReceptor( XmlElement XMLReceptor )
         {
             ReceptorRetenciones oReceptor = new ReceptorRetenciones();
 
-            foreach ( XmlAttribute attr in XMLReceptor.ChildNodes )
+            foreach ( XmlAttribute attr in XMLReceptor.Attributes )
             {
                 oReceptor.Attributes[ attr.Name ] = attr.Value;
-                AgregarReceptor( oReceptor );
             }
+
+            foreach ( XmlElement xmlItm in XMLReceptor.ChildNodes )
+            {
+                createChilds( xmlItm, oReceptor.Childs[ xmlItm.LocalName ] );
+            }
+
+            ReceptorRetenciones = oReceptor;
         }
 
         private void FillEmisor( XmlElement XMLEmisor )
         {
             EmisorRetenciones oEmisor = new EmisorRetenciones();
 
-            foreach ( XmlAttribute attr in XMLEmisor.ChildNodes )
-            {
-                oEmisor.Attributes[ attr.Name ] = attr.Value;
-                AgregarEmisor( oEmisor );
-            }
-
             foreach ( XmlAttribute attr in XMLEmisor.Attributes )
             {
                 oEmisor.Attributes[ attr.Name ] = attr.Value;
             }
+
+            EmisorRetenciones = oEmisor;
         }
 
         /// <summary>
@@ -554,7 +565,7 @@ namespace talnoza.cfdi.v33
 
                     foreach ( XmlAttribute XMLAttr in oDocument.DocumentElement.Attributes )
                     {
-                        if ( XMLAttr.Name.Contains( "xmlns" ) && XMLAttr.Name != "xmlns:retenciones" && XMLAttr.Name != "xmlns:xsi" )
+                        if ( XMLAttr.Name.Contains( "xmlns" ) && !AttributesBack2.Exists( kv => kv.Key == XMLAttr.Name ) )
                         {
                             this.Attributes.Add( XMLAttr.Name, XMLAttr.Value );
                         }

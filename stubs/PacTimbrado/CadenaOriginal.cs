@@ -1,5 +1,5 @@
 // Part of the PAC stand-in (stubs/PacTimbrado): builds the cadena original that the SAT rules
-// define for a CFDI, the text whose RSA-SHA256 signature is the Sello. With an XSLT (the one the
+// define for a CFDI, the text whose RSA signature is the Sello. With an XSLT (the one the
 // CFDI 4.0 part ships) it applies it to 4.0 documents; otherwise it follows the same rules here:
 // "||" + the values of the attributes (spaces normalized, absent ones left out) of each node in
 // document order, in the SAT order for the cfdi nodes, leaving out Sello/Certificado, the Addenda

@@ -1,8 +1,8 @@
-// Part of the PAC stand-in (stubs/PacTimbrado): what the stamping service does. It checks the
-// seal (Sello: RSA-SHA256 over the cadena original, against the Certificado the document carries
-// and its NoCertificado/RFC), adds a TimbreFiscalDigital 1.1 with a new UUID, date and its own
-// SelloSAT, keeps the stamped documents (in memory) for ConsultarCFDI, hosts CSDs for
-// SellarYTimbrar and cancels by UUID. Works for CFDI 3.3/4.0 and Retenciones.
+// Part of the PAC stand-in (stubs/PacTimbrado): what the stamping service does. It checks the seal
+// (Sello: RSA-SHA256 over the cadena original, RSA-SHA1 in Retenciones 1.0, against the Certificado
+// the document carries and its NoCertificado/RFC), adds a TimbreFiscalDigital 1.1 with a new UUID,
+// date and its own SelloSAT, keeps the stamped documents (in memory) for ConsultarCFDI, hosts CSDs
+// for SellarYTimbrar and cancels by UUID. Works for CFDI 3.3/4.0 and Retenciones.
 using System;
 using System.Collections.Generic;
 using System.Globalization;
@@ -125,7 +125,7 @@ namespace PacTimbrado
                 XmlElement raiz = doc.DocumentElement;
                 raiz.SetAttribute(f.AtrNumero, csd.Numero);
                 raiz.SetAttribute(f.AtrCertificado, Convert.ToBase64String(csd.Der));
-                raiz.SetAttribute("Sello", Firma(cadenas.Generar(doc), csd.Llave));
+                raiz.SetAttribute("Sello", Firma(cadenas.Generar(doc), csd.Llave, Algoritmo(doc)));
                 return Timbra(doc, f, cuenta, idDoc, "");
             });
         }
@@ -233,7 +233,7 @@ namespace PacTimbrado
             string sello = raiz.GetAttribute("Sello");
             string cadena = cadenas.Generar(doc);
             string rfc = RfcEmisor(doc, f);
-            VerificaSello(cadena, sello, raiz.GetAttribute(f.AtrCertificado), raiz.GetAttribute(f.AtrNumero), rfc);
+            VerificaSello(cadena, sello, raiz.GetAttribute(f.AtrCertificado), raiz.GetAttribute(f.AtrNumero), rfc, Algoritmo(doc));
             lock (candado)
             {
                 // The same sealed document sent again gets the stamp it already has.
@@ -285,7 +285,10 @@ namespace PacTimbrado
             return c;
         }
 
-        private static void VerificaSello(string cadena, string sello, string certificado, string noCertificado, string rfcEmisor)
+        /// <summary>The algorithm of the issuer's seal: RSA-SHA1 in Retenciones 1.0, RSA-SHA256 in the other versions.</summary>
+        private static string Algoritmo(XmlDocument doc) => doc.DocumentElement.LocalName == "Retenciones" && doc.DocumentElement.GetAttribute("Version") == "1.0" ? "SHA1withRSA" : "SHA256withRSA";
+
+        private static void VerificaSello(string cadena, string sello, string certificado, string noCertificado, string rfcEmisor, string algoritmo)
         {
             if (string.IsNullOrEmpty(sello)) throw new Rechazo("Sello del emisor no válido: el documento no está sellado");
             X509Certificate cert;
@@ -305,7 +308,7 @@ namespace PacTimbrado
             bool valido;
             try
             {
-                ISigner s = SignerUtilities.GetSigner("SHA256withRSA");
+                ISigner s = SignerUtilities.GetSigner(algoritmo);
                 s.Init(false, cert.GetPublicKey());
                 byte[] datos = Encoding.UTF8.GetBytes(cadena);
                 s.BlockUpdate(datos, 0, datos.Length);
@@ -343,9 +346,9 @@ namespace PacTimbrado
             return valores[0].ToString().Split('/')[0].Trim();
         }
 
-        private static string Firma(string cadena, AsymmetricKeyParameter llave)
+        private static string Firma(string cadena, AsymmetricKeyParameter llave, string algoritmo = "SHA256withRSA")
         {
-            ISigner s = SignerUtilities.GetSigner("SHA256withRSA");
+            ISigner s = SignerUtilities.GetSigner(algoritmo);
             s.Init(true, llave);
             byte[] datos = Encoding.UTF8.GetBytes(cadena);
             s.BlockUpdate(datos, 0, datos.Length);

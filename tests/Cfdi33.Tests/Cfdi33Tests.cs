@@ -167,8 +167,7 @@ namespace Cfdi33.Tests
             Assert.EndsWith("|1.0|2021-03-15T12:00:00|03|MXN|116.00|970e4f32-0fe0-11e7-93ae-92361f002671|MXN|PPD|1|116.00|116.00|0||", CFDI.UltimaCadenaOriginal);
         }
 
-        [Fact]
-        public void Retenciones_ConDividendos_SelloCorrespondeALaCadenaOriginal()
+        static CFDIRetenciones Retencion()
         {
             var ret = new CFDIRetenciones();
             ret.FolioInt = "R-1";
@@ -187,7 +186,34 @@ namespace Cfdi33.Tests
             ret.Totales.montoTotGrav = 1000m;
             ret.Totales.montoTotExent = 0m;
             ret.Totales.montoTotRet = 100m;
+            return ret;
+        }
 
+        [Fact]
+        public void Retenciones_GuardadaPorLaClase_ValidaYSeCargaDeNuevo()
+        {
+            var ret = Retencion();
+            CFDIRetenciones.sellarEmisor(Csd(), ret, CFDIRetenciones.OriginalStringsGeneratingMethod.Offline);
+            string ruta = Path.GetTempFileName();
+            ret.save(ruta);
+
+            var cargada = new CFDIRetenciones();
+            cargada.Load(ruta);
+            Assert.Equal("EKU9003173C9", cargada.EmisorRetenciones.RFCEmisor);
+            Assert.Equal("XAXX010101000", cargada.ReceptorRetenciones.Nacional.RFCRecep);
+            Assert.Equal(2020, cargada.Periodo.Ejercicio);
+            Assert.Equal(100m, cargada.Totales.montoTotRet);
+            Assert.Equal(ret.XML(), cargada.XML());
+            Assert.True(cargada.Validate(), cargada.ValidateError);
+
+            cargada.Periodo.Attributes["Ejerc"] = null;
+            Assert.False(cargada.Validate());
+        }
+
+        [Fact]
+        public void Retenciones_ConDividendos_SelloCorrespondeALaCadenaOriginal()
+        {
+            var ret = Retencion();
             var div = new Dividendos();
             div.DividOUtil.CveTipDivOUtil = "01";
             div.DividOUtil.MontISRAcredRetMexico = 100m;

@@ -3,6 +3,7 @@ using System.IO;
 using System.Linq;
 using talnoza.cfdi.v40;
 using talnoza.cfdi.v40.Catalogos;
+using talnoza.cfdi.v40.Complementos.divisas;
 using talnoza.cfdi.v40.Complementos.nomina12;
 using Xunit;
 
@@ -131,6 +132,21 @@ namespace Cfdi40.Tests
             ns.AddNamespace("cfdi", "http://www.sat.gob.mx/cfd/4");
             ns.AddNamespace("nomina12", "http://www.sat.gob.mx/nomina12");
             Assert.Equal("700", doc.SelectSingleNode("/cfdi:Comprobante/cfdi:Complemento/nomina12:Nomina/@TotalDeducciones", ns).Value);
+        }
+
+        [Fact]
+        public void ComplementOtherThanNominaIsDeclaredAndReadsBack()
+        {
+            var c = new Comprobante();
+            c.Complemento.Add(new Divisas { tipoOperacion = "venta" });
+            string xml = c.toXml();
+
+            var leido = new Comprobante();
+            leido.fromXml(xml);
+            Assert.Equal("venta", Assert.IsType<Divisas>(leido.Complemento.Single()).tipoOperacion);
+            var doc = new System.Xml.XmlDocument();
+            doc.LoadXml(xml);
+            Assert.Equal("http://www.sat.gob.mx/divisas", doc.DocumentElement.FirstChild.FirstChild.NamespaceURI);
         }
 
         [Fact]

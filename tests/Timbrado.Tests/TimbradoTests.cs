@@ -120,6 +120,19 @@ namespace Timbrado.Tests
         }
 
         [Fact]
+        public void Timbra_una_Retenciones_10_sellada_con_SHA1()
+        {
+            string cadena = "||1.0|" + PacFixture.NoCertificado + "|2021-01-15T10:00:00-06:00|14|" + PacFixture.Rfc + "||";
+            string sello = Convert.ToBase64String(pac.Llave.SignData(Encoding.UTF8.GetBytes(cadena), HashAlgorithmName.SHA1, RSASignaturePadding.Pkcs1));
+            string xml = "<retenciones:Retenciones xmlns:retenciones=\"http://www.sat.gob.mx/esquemas/retencionpago/1\" Version=\"1.0\" Sello=\"" + sello
+                + "\" NumCert=\"" + PacFixture.NoCertificado + "\" Cert=\"" + Convert.ToBase64String(new X509Certificate2(pac.Cer).RawData)
+                + "\" FechaExp=\"2021-01-15T10:00:00-06:00\" CveRetenc=\"14\"><retenciones:Emisor RFCEmisor=\"" + PacFixture.Rfc + "\"/></retenciones:Retenciones>";
+
+            IdComprobante id = Comprobante.Timbrar(Cuenta, CuentaPwd, Encoding.UTF8.GetBytes(xml));
+            Assert.True(Guid.TryParse(id.UUId, out _));
+        }
+
+        [Fact]
         public void Aloja_el_CSD_sella_y_timbra_y_cancela_por_UUID()
         {
             Comprobante.AlojarCertificado(Cuenta, CuentaPwd, pac.Cer, pac.Key, PacFixture.Pwd, PacFixture.Rfc);
