@@ -16,7 +16,7 @@ namespace talnoza.Login.Model
             addField(fieldTypes.Int, "task_state", true, false, false);
             ((intField)this["task_state"]).enumeration = "sys_task_state";
             addField(fieldTypes.String, "task_message", false, false, false);
-            ((stringField)this["task_message"]).size = 1024;
+            ((stringField)this["task_message"]).size = 10000;
             addField(fieldTypes.Decimal, "task_percent_progress", false, false, false);
             ((decimalField)this["task_percent_progress"]).precision = 5;
             ((decimalField)this["task_percent_progress"]).scale = 2;

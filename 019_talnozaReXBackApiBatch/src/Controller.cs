@@ -334,25 +334,20 @@ namespace talnoza.ReXBack.ApiBatch
                 // and must share what is left of 100.
                 decimal suma = (decimal)dTasks.Compute("SUM(batch_task_percent)", "");
                 decimal contar = (decimal)((int)dTasks.Compute("COUNT(batch_task_percent)", "[batch_task_percent]=0"));
-                // If no task has 0, contar is 0 and this division throws DivideByZeroException.
-                // The catch below then rolls back and rethrows.
-                decimal delta = Math.Round((100 - suma) / contar, 2);
+                // If no task has 0, there is nothing to share and delta is not used.
+                decimal delta = contar == 0 ? 0 : Math.Round((100 - suma) / contar, 2);
                 // rem is the rounding leftover. With three tasks at 0: delta = round(100/3, 2) =
-                // 33.33 and rem = 100 - 99.99 = 0.01.
-                decimal rem = 100 - delta * contar;
-                int i = 1;
+                // 33.33 and rem = 100 - 0 - 99.99 = 0.01.
+                decimal rem = 100 - suma - delta * contar;
                 foreach (DataRow r in dTasks.Rows)
                 {
                     int pk = int.Parse(r[0].ToString());
                     decimal por = decimal.Parse(r[1].ToString());
-                    if (por == 0) por = delta;
-                    // The last task in batch_task_order always gets delta + rem, whatever its own
-                    // percent was, so the rounding leftover lands there. In the example it gets
-                    // 33.34, for a total of 100.00.
-                    if (i == dTasks.Rows.Count) por = delta + rem;
+                    // The last task at 0 in batch_task_order gets delta + rem, so the rounding
+                    // leftover lands there. In the example it gets 33.34, for a total of 100.00.
+                    if (por == 0) por = --contar == 0 ? delta + rem : delta;
                     // Keyed by task sys_pk. A repeated pk would make Add throw.
                     TaskDelta.Add(pk, por);
-                    i++;
                 }
                 /*Crear Instancia batch_log */
                 sys_batch_log slog = new sys_batch_log();

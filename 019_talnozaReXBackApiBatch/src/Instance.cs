@@ -272,28 +272,19 @@ namespace talnoza.ReXBack.ApiBatch
 
                     // When batch_task_result is set, the returned rows are stored as XML in
                     // task_message. Otherwise the affected-row count is stored, and a negative
-                    // count means failure.
+                    // count means failure. A failure throws the driver's error to the catch below.
                     if (sbt.batch_task_result.GetValueOrDefault())
                     {
                         DataTable dtAffect = (DataTable)DriverTask.Query.datatable(GUID, null);
-                        if (dtAffect != null)
-                            sbtl.task_message = Utils.SerializeObject(dtAffect);
-                        else
-                        {
-                            sbtl.task_message = GetErrorTask();
-                            edoTask = sys_task_state.TerminadoPorError;
-                        }
+                        if (dtAffect == null) throw (Exception)DriverTask.Access.LastException.Exception;
+                        dtAffect.TableName = "Resultado";
+                        sbtl.task_message = Utils.SerializeObject(dtAffect);
                     }
                     else
                     {
                         iN = DriverTask.Query.execute(GUID, null);
-                        if (iN < 0)
-                        {
-                            sbtl.task_message = GetErrorTask();
-                            edoTask = sys_task_state.TerminadoPorError;
-                        }
-                        else
-                            sbtl.task_message = iN.ToString();
+                        if (iN < 0) throw (Exception)DriverTask.Access.LastException.Exception;
+                        sbtl.task_message = iN.ToString();
                     }
 
                     // Just porque si
@@ -329,7 +320,7 @@ namespace talnoza.ReXBack.ApiBatch
                     }
 
                     // Preparar la sentencia.
-                    DriverTask.Access.Engine.SQLdictionary.add(GUID, ((String)sbt.batch_task_syntax).ToLower());
+                    DriverTask.Access.Engine.SQLdictionary.add(GUID, sbt.batch_task_syntax);
 
                     decimal decPorc;
                     decimal decTotalRows;
@@ -353,9 +344,12 @@ namespace talnoza.ReXBack.ApiBatch
                             DataTable dtAffect = (DataTable)DriverTask.Query.datatable(GUID, sbpDRV);
                             // A row's message replaces the previous one, so only the last row's
                             // result is kept. An error on one row does not stop the remaining
-                            // rows.
+                            // rows, unless the task is fatal.
                             if (dtAffect != null)
+                            {
+                                dtAffect.TableName = "Resultado";
                                 sbtl.task_message = Utils.SerializeObject(dtAffect);
+                            }
                             else
                             {
                                 sbtl.task_message = GetErrorTask();
@@ -373,6 +367,8 @@ namespace talnoza.ReXBack.ApiBatch
                             else
                                 sbtl.task_message = iN.ToString();
                         }
+                        if (edoTask == sys_task_state.TerminadoPorError && sbt.batch_task_fatal == true)
+                            throw (Exception)DriverTask.Access.LastException.Exception;
 
                         decPorc++;
                         // Scales row progress to this task's share. Example: 5 of 20 rows with a
@@ -400,6 +396,8 @@ namespace talnoza.ReXBack.ApiBatch
 
                 // A fatal task stops the batch as ERROR. A non-fatal failure only marks this task.
                 DriverTask.Manipulation.rollback();
+                // The rollback may also undo the progress saved by the rows: the task is loaded again.
+                DriverControl.Manipulation.load((Entity)sbtl, Task);
 
                 if (sbt.batch_task_fatal == true)
                 {

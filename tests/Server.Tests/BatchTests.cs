@@ -25,10 +25,11 @@ namespace Server.Tests
             return b;
         }
 
-        private static sys_batch_task NewTask(DBAmin dba, sys_batch b, int order, string sql, string cursor = null)
+        private static sys_batch_task NewTask(DBAmin dba, sys_batch b, int order, string sql, string cursor = null, decimal percent = 0,
+            bool result = false, bool fatal = false)
         {
             sys_batch_task t = new sys_batch_task { sys_batch = b.sys_pk, batch_task_description = "tarea " + order, batch_task_syntax = sql,
-                batch_task_cursor_source = cursor, batch_task_order = order, batch_task_percent = 0, batch_task_result = false, batch_task_fatal = false };
+                batch_task_cursor_source = cursor, batch_task_order = order, batch_task_percent = percent, batch_task_result = result, batch_task_fatal = fatal };
             dba.UpdateTask(t);
             return t;
         }
@@ -123,6 +124,68 @@ namespace Server.Tests
             Assert.Equal("9", Values(dba, "bt_pausa"));
             dba.CancelBatch(nlog);
             Assert.Empty(dba.GetInstances(night.sys_pk).Rows);
+        }
+
+        [Fact]
+        public void Instance_Weights_AddUpTo100_WithPresetPercents()
+        {
+            DBAmin dba = fx.Admin();
+            sys_batch b = NewBatch(dba, "pesos");
+            NewTask(dba, b, 1, "SELECT 1", null, 20);
+            NewTask(dba, b, 2, "SELECT 2");
+            NewTask(dba, b, 3, "SELECT 3");
+            sys_batch full = NewBatch(dba, "pesos fijos");
+            NewTask(dba, full, 1, "SELECT 1", null, 50);
+            NewTask(dba, full, 2, "SELECT 2", null, 50);
+            string sql = "SELECT GROUP_CONCAT(task_percent_progress ORDER BY sys_pk) FROM sys_batch_task_log WHERE batch_log=";
+            Assert.Equal("20.00,40.00,40.00", dba.doCommand(sql + NewInstance(dba, b), null, CommandTypes.Scalar));
+            Assert.Equal("50.00,50.00", dba.doCommand(sql + NewInstance(dba, full), null, CommandTypes.Scalar));
+        }
+
+        [Fact]
+        public void CursorTask_RunsItsStatement_AsWritten()
+        {
+            DBAmin dba = fx.Admin();
+            dba.doCommand("CREATE TABLE Resumen_Mensual (v VARCHAR(20))", null, CommandTypes.Void);
+            sys_batch b = NewBatch(dba, "resumen");
+            NewTask(dba, b, 1, "INSERT INTO Resumen_Mensual (v) VALUES (CONCAT('Cierre OK ', @n))", "SELECT 7 AS N");
+            dba.Run(NewInstance(dba, b));
+            Assert.Equal("Cierre OK 7", Values(dba, "Resumen_Mensual"));
+        }
+
+        [Fact]
+        public void FatalTask_SqlError_StopsTheBatch_AsError()
+        {
+            DBAmin dba = fx.Admin();
+            dba.doCommand("CREATE TABLE bt_fatal (v INT)", null, CommandTypes.Void);
+            sys_batch b = NewBatch(dba, "fatal");
+            NewTask(dba, b, 1, "INSERT INTO bt_no_existe (v) VALUES (1)", null, 0, false, true);
+            NewTask(dba, b, 2, "INSERT INTO bt_fatal (v) VALUES (2)");
+            int log = NewInstance(dba, b);
+            dba.Run(log);
+            Assert.Equal("TerminadoPorError", State(dba, log));
+            Assert.Equal("", Values(dba, "bt_fatal"));
+        }
+
+        [Fact]
+        public void ResultTask_StoresItsRows()
+        {
+            DBAmin dba = fx.Admin();
+            sys_batch b = NewBatch(dba, "resultado");
+            NewTask(dba, b, 1, "SELECT 'Cierre' AS nota, 3 AS n", null, 0, true);
+            int log = NewInstance(dba, b);
+            dba.Run(log);
+            DataRow r = dba.GetLog(log).Rows[0];
+            Assert.Equal("TerminadoConExito", r["Estado"]);
+            DataTable back = (DataTable)talnoza.ReXBack.ApiBatch.Utils.DeserializeObject(typeof(DataTable), r["Resultado"].ToString());
+            Assert.Equal("Cierre", back.Rows[0]["nota"]);
+        }
+
+        [Fact]
+        public void RemoveTask_Unknown_ThrowsTheDriversError()
+        {
+            DBAmin dba = fx.Admin();
+            Assert.Equal("No existe el registro 987654 en sys_batch_task", Assert.Throws<Exception>(() => dba.RemoveTask(987654)).Message);
         }
     }
 }

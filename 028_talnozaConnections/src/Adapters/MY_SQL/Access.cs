@@ -10,8 +10,8 @@ namespace talnoza.Connections.Adapters.MY_SQL
 {
     /// <summary>
     /// One MySqlConnection with its session (a sys_session row) and its transaction. Errors are
-    /// kept in LastException and reported by the result (false, null, -1); each call clears the
-    /// error of the call before.
+    /// kept in LastException and reported by the result (false, null, -1); each call but rollback
+    /// clears the error of the call before.
     /// </summary>
     public class Access : DA.Access
     {

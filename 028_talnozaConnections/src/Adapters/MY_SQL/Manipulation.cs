@@ -437,7 +437,8 @@ namespace talnoza.Connections.Adapters.MY_SQL
 
         private bool End(bool commit)
         {
-            acc.ClearError();
+            // A rollback keeps the error of the step it undoes, unless it fails itself.
+            if (commit) acc.ClearError();
             try
             {
                 if (acc.trans == null) throw new Exception("No hay una transacción en curso");
