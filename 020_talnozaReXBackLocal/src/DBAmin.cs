@@ -250,9 +250,9 @@ namespace talnoza.ReXBack.Local
                 case "._dbview":
                     return "";
                 case "._dbproc":
-                    return "DROP PROCEDURE IF EXIST " + Path.GetFileNameWithoutExtension(ObjName);
+                    return "DROP PROCEDURE IF EXISTS " + Path.GetFileNameWithoutExtension(ObjName);
                 case "._dbfunc":
-                    return "DROP FUNCTION IF EXIST " + Path.GetFileNameWithoutExtension(ObjName);
+                    return "DROP FUNCTION IF EXISTS " + Path.GetFileNameWithoutExtension(ObjName);
                 default:
                     return "";
             }
@@ -832,7 +832,8 @@ namespace talnoza.ReXBack.Local
             ilcnn_engine.DefaultSchema = sNameDataBase;
             var QyName = sNameDataBase + "@" + IdApp;
             var iProperties = AdaptersManager.EncryptBase64(ilcnn_engine.GetProperties());
-            if ((from n in myICnnSet.Connections(IdApp) select n).ToList().Exists(x => x == sNameDataBase) == false)
+            bool nueva = (from n in myICnnSet.Connections(IdApp) select n).ToList().Exists(x => x == sNameDataBase) == false;
+            if (nueva)
                 myICnnSet.AddConnection(IdApp, sNameDataBase, false, srv.engine, iProperties, "");
             talnoza.Data.DataAccess.Access Acss = myICnnSet.NewAccess(QyName);
             if (Acss.connect(ilcnn_engine) == false)
@@ -840,7 +841,8 @@ namespace talnoza.ReXBack.Local
             talnoza.Data.DataAccess.Definition Dfn = (talnoza.Data.DataAccess.Definition)Acss.getDataDefinition();
             if (!Dfn.createDatabase(sNameDataBase))
             {
-                myICnnSet.DelConnection(QyName);
+                if (nueva)
+                    myICnnSet.DelConnection(QyName);
                 throw new Exception("No se creo la base de datos: " + ((Acss.LastException.Exception as Exception)?.Message ?? ""));
             }
         }
@@ -875,7 +877,6 @@ namespace talnoza.ReXBack.Local
                 if (File.Exists(RutaTmp))
                 {
                     lstmtd = (List<methodInfo>)DeserializeObject(lstmtd.GetType(), File.ReadAllText(RutaTmp, Encoding.UTF8));
-                    ltsMethodInfo.AddRange(lstmtd);
                 }
                 else
                 {
@@ -896,7 +897,7 @@ namespace talnoza.ReXBack.Local
                     Type[] t;
                     try
                     {
-                        asb = Assembly.LoadFile(ass.file);
+                        asb = Assembly.LoadFile(Path.GetFullPath(ass.file));
                         t = asb.GetTypes();
                     }
                     catch (Exception ex)
@@ -923,13 +924,6 @@ namespace talnoza.ReXBack.Local
                         foreach (var Method in mttds)
                         {
                             if (Method.Attributes != (MethodAttributes.FamANDAssem | MethodAttributes.Family | MethodAttributes.HideBySig)) continue;
-                            if (exclude.IndexOf(Method.Name) >= 0) continue;
-                            if (ltsMethodInfo.Exists(e=>e.Method==Method.Name))
-                            {
-                                exclude += Method.Name + ",";
-                                ltsMethodInfo.RemoveAll(e => e.Method == Method.Name);
-                                continue;
-                            }                            
                             Tipo = GetTypeName(Method.ReturnType);
                             if (string.IsNullOrEmpty(Tipo))
                                 continue;
@@ -975,7 +969,19 @@ namespace talnoza.ReXBack.Local
                         }
                     }
                     File.WriteAllText(RutaTmp, SerializeObject(lstmtd), Encoding.UTF8);
-                    ltsMethodInfo.AddRange(lstmtd);
+                }
+                // The list of the assembly (read or cached) is merged here, so that a method also
+                // found in another assembly is left out the same way on every call.
+                foreach (var mtd in lstmtd)
+                {
+                    if (exclude.IndexOf(mtd.Method) >= 0) continue;
+                    if (ltsMethodInfo.Exists(e => e.Id != mtd.Id && e.Method == mtd.Method))
+                    {
+                        exclude += mtd.Method + ",";
+                        ltsMethodInfo.RemoveAll(e => e.Method == mtd.Method);
+                        continue;
+                    }
+                    ltsMethodInfo.Add(mtd);
                 }
             }
             ltsMethodInfo = (from o in ltsMethodInfo

@@ -160,11 +160,12 @@ namespace talnoza.ReXBack.Local
 						KeyValuePair<string, string> kv;
 						// Iterates backwards over ElementAt because entries are removed from
 						// oldProcs inside the loop; walking forwards would skip the entry that
-						// follows each removal.
+						// follows each removal. A trigger whose text changed is dropped too, so
+						// that the loop below can create it again under the same name.
 						for (int i = oldProcs.Count - 1; i >= 0; i--)
 						{
 							kv = oldProcs.ElementAt(i);
-							if (!newProcs.ContainsKey(kv.Key))
+							if (!newProcs.ContainsKey(kv.Key) || newProcs[kv.Key] != kv.Value)
 							{
 								guid = GetGUID();
 								drv.Access.Engine.SQLdictionary.add(guid, "DROP TRIGGER " + kv.Key);
@@ -191,7 +192,7 @@ namespace talnoza.ReXBack.Local
 							drv.Access.Engine.SQLdictionary.add(guid, kv.Value);
 							try
 							{
-								drv.Query.execute(guid, null);
+								if (drv.Query.execute(guid, null) < 0) throw (Exception)drv.Access.LastException.Exception;
 							}
 							catch (Exception)
 							{
@@ -227,7 +228,7 @@ namespace talnoza.ReXBack.Local
 						drv.Access.Engine.SQLdictionary.add(guid, kv.Value);
 						try
 						{
-							drv.Query.execute(guid, null);
+							if (drv.Query.execute(guid, null) < 0) throw (Exception)drv.Access.LastException.Exception;
 						}
 						catch (Exception)
 						{
@@ -402,7 +403,13 @@ namespace talnoza.ReXBack.Local
 						{
 							buff = string.Join(Environment.NewLine, db.Text).Trim();
 							if (!string.IsNullOrEmpty(buff.Replace(" ", "")))
-								buff = "";
+							{
+								name = tg.entity + "_BeforeUpdate";
+								sql = "CREATE TRIGGER " + name;
+								sql += " BEFORE UPDATE ON " + tg.entity + " FOR EACH ROW BEGIN ";
+								sql += buff + " END;";
+								procs.Add(name, sql);
+							}
 						}
 					}
 					break;
@@ -585,10 +592,11 @@ namespace talnoza.ReXBack.Local
 							nf = null;
 							foreach (t_field y in currEfen.@field)
 							{
-								// New fields are matched to stored ones by tablefield against
-								// name, so a renamed field, whose tablefield holds the old column
-								// name, is recognised and not added as a second column.
-								if (x.tablefield == y.name)
+								// New fields are matched to stored ones by tablefield (or name,
+								// when tablefield is null) against name, so a renamed field, whose
+								// tablefield holds the old column name, is recognised and not added
+								// as a second column.
+								if ((x.tablefield ?? x.name) == y.name)
 								{
 									nf = y;
 									break;
@@ -647,7 +655,7 @@ namespace talnoza.ReXBack.Local
 										if (!d.dropIndex(currEfen.name, cf.tablefield ?? cf.name))
 											throw new Exception("No se pudo actualizar el indice '" + nf.tablefield + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
 									FieldDef newField = ConvertField(nf);
-									if (!d.updateField(currEfen.name, nf.tablefield, newField))
+									if (!d.updateField(currEfen.name, nf.tablefield ?? nf.name, newField))
 										throw new Exception("No se pudo actualizar el campo '" + nf.tablefield + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
 									currEfen.@field.Remove(cf);
 									// After a successful update the new name becomes the stored

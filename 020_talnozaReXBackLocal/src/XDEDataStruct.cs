@@ -45,10 +45,11 @@ namespace talnoza.ReXBack.Local
             var fields = new List<object>();
 
 
-            // Fields of type entity are left out, so they get no column of their own.
+            // Collection fields (lists of child entities) are left out, so they get no column of
+            // their own; a reference to another entity is a column.
             foreach (object o in E)
             {
-                if (((IField)o).type != fieldTypes.Entity) fields.Add(o);
+                if (((IField)o).type != fieldTypes.Collection) fields.Add(o);
             }
 
             if (!Definition.createTable(E.table)) return false;
@@ -104,7 +105,7 @@ namespace talnoza.ReXBack.Local
 
             foreach (object o in E)
             {
-                if (((IField)o).type != fieldTypes.Entity) fields.Add(o);
+                if (((IField)o).type != fieldTypes.Collection) fields.Add(o);
             }
 
             // Fields are added only after update_table succeeds. Nothing is dropped if adding them

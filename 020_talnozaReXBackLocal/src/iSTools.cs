@@ -33,9 +33,10 @@ namespace talnoza.ReXBack.Local
                 // errDes with a false result.
                 var files = System.IO.Directory.GetFiles(DirSource);
 
-                // On this platform the method always ends here, so the result is false and errDes
-                // starts with "Error al comprimir: ".
-                throw new System.Exception("No implementado para .NET 5");
+                using (var zip = System.IO.Compression.ZipFile.Open(FileTarget, System.IO.Compression.ZipArchiveMode.Create))
+                    foreach (var f in files)
+                        System.IO.Compression.ZipFileExtensions.CreateEntryFromFile(zip, f, System.IO.Path.GetFileName(f));
+                return true;
 
             }
             catch (System.Exception ex)
@@ -47,8 +48,7 @@ namespace talnoza.ReXBack.Local
         }
 
         /// <summary>
-        /// The destination is checked before the zip path. On this platform every call returns
-        /// false with errDes set.
+        /// The destination is checked before the zip path.
         /// </summary>
         public bool Descomprimir(string FileZip, string DirTarget)
         {
@@ -66,9 +66,8 @@ namespace talnoza.ReXBack.Local
                     return false;
                 }
 
-                // Once both paths are non-empty, the catch below always runs and errDes starts
-                // with "Error: ".
-                throw new System.Exception("No implementado para .NET 5");
+                System.IO.Compression.ZipFile.ExtractToDirectory(FileZip, DirTarget);
+                return true;
 
             }
             catch (System.Exception ex)

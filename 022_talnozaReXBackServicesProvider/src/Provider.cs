@@ -1360,7 +1360,7 @@ namespace talnoza.ReXBack.ServicesProvider
                 throw new DKException("Error al procesar parámetros", err);
             }
 
-            var AssemblyTsvr = System.Reflection.Assembly.LoadFile(svrdef);
+            var AssemblyTsvr = System.Reflection.Assembly.LoadFile(System.IO.Path.GetFullPath(svrdef));
             Type classTsvr = AssemblyTsvr.GetType(tsvr.@namespace + "." + tsvr.@class);
             var mTsvr = classTsvr.GetMethod(tsvr.method);
 

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.IO;
+using System.Text.RegularExpressions;
 using talnoza.Connections;
 using talnoza.Data.DataAccess;
 using talnoza.Descriptors.XDE;
@@ -68,8 +69,10 @@ namespace Server.Tests
             dba.updateObject("estatus.enum", ServerFixture.Data("estatus.enum"));
             dba.updateObject("producto.xde", ServerFixture.Data("producto.xde"));
             Assert.Equal("clave varchar(20),descripcion varchar(40),estatus int(11)", Columns(dba, "producto"));
-            dba.updateObject("producto.xde", ServerFixture.Data("producto.xde").Replace("size=\"40\"", "size=\"80\""));
+            // without tablefield, as the sample's .xde: a field's column is its name
+            dba.updateObject("producto.xde", Regex.Replace(ServerFixture.Data("producto.xde"), " tablefield=\"\\w+\"", "").Replace("size=\"40\"", "size=\"80\""));
             Assert.Equal("clave varchar(20),descripcion varchar(80),estatus int(11)", Columns(dba, "producto"));
+            Assert.Equal(3, lxmd.Deserialize(dba.DBObjectDef("producto.xde")).entity[0].field.Count);
 
             dba.updateObject("estatus.enum", ServerFixture.Data("estatus.v2.enum"));
             DataTable est = (DataTable)dba.doCommand("SELECT id, const FROM estatus ORDER BY id", null, CommandTypes.Rowset);
@@ -82,6 +85,22 @@ namespace Server.Tests
             Assert.Equal("AB-1", row.Rows[0]["clave"]);
             Assert.Equal(32, row.Rows[0]["sys_guid"].ToString().Length);
             Assert.Equal("Baja", row.Rows[0]["const"]);
+
+            // BEFORE UPDATE; a changed body replaces the trigger; one the database refuses is reported
+            string upd = "<triggers><trigger entity=\"producto\"><beforeUpdate engine=\"MY_SQL\">SET NEW.descripcion = UPPER(NEW.descripcion);</beforeUpdate></trigger></triggers>";
+            foreach (string f in new[] { "UPPER", "LOWER" })
+            {
+                dba.updateObject("producto.xtg", upd.Replace("UPPER", f));
+                dba.doCommand("UPDATE producto SET descripcion='Tuerca'", null, CommandTypes.Void);
+                Assert.Equal(f == "UPPER" ? "TUERCA" : "tuerca", dba.doCommand("SELECT descripcion FROM producto", null, CommandTypes.Scalar));
+            }
+            Assert.Contains("no_existe", Assert.ThrowsAny<Exception>(() => dba.updateObject("producto.xtg", upd.Replace("NEW.descripcion =", "NEW.no_existe ="))).Message);
+
+            // the model exported as a zip creates its tables again when imported
+            byte[] zip = dba.ExportModel();
+            dba.deleteObject("producto.xde");
+            dba.ImportModel(zip);
+            Assert.Equal("clave varchar(20),estatus int(11),descripcion varchar(80)", Columns(dba, "producto"));
 
             string service = "<servicePack><service type=\"entityRequest\" permission=\"PRODUCTOS_VER\" /></servicePack>";
             dba.updateObject("producto.xsp", service);

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
+using talnoza.Descriptors.Kron;
 using talnoza.ReXBack.Local;
 using Xunit;
 using static talnoza.ReXBack.Interfaces.RXBackService;
@@ -79,6 +80,26 @@ namespace Server.Tests
                 Assert.True(File.Exists(cache));
             }
             finally { File.Delete(cache); }
+
+            // a method of two packs (FullQName of 007 and 016) is left out, also when the list comes from the caches
+            string kron = File.ReadAllText(fx.DevkronFile);
+            string[] packs = { typeof(talnoza.SE.ERP.ServiciosContabilidad.ServicioPoliza).Assembly.Location, typeof(talnoza.SE.RH.BackEnd.Nomina).Assembly.Location };
+            devkron withPacks = devkron.LoadFromFile(fx.DevkronFile);
+            withPacks.app[0].assembly.Add(new t_assembly { id = "contabilidad", file = packs[0] });
+            withPacks.app[0].assembly.Add(new t_assembly { id = "nomina", file = packs[1] });
+            File.WriteAllText(fx.DevkronFile, withPacks.Serialize());
+            try
+            {
+                string first = string.Join(",", dba.MethodsList().ConvertAll(m => m.Class + "." + m.Method));
+                Assert.Contains("ServicioPoliza.TipoDeCambio", first);
+                Assert.DoesNotContain("FullQName", first);
+                Assert.Equal(first, string.Join(",", dba.MethodsList().ConvertAll(m => m.Class + "." + m.Method)));
+            }
+            finally
+            {
+                File.WriteAllText(fx.DevkronFile, kron);
+                foreach (string p in packs) File.Delete(Path.ChangeExtension(p, null) + "_tmp.xml");
+            }
         }
 
         [Fact]
