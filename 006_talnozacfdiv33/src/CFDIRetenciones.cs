@@ -288,14 +288,6 @@ namespace talnoza.cfdi.v33
 
 
         /// <summary>
-        /// Agrega un nodo de Totales.
-        /// </summary>
-        private void AgregarTotales(Totales oTotales)
-        {
-            this.Childs[ "Totales" ].Childs.Add( string.Format( "Totales_{0}" , this.Childs[ "Totales" ].Childs.Count), oTotales );
-        }
-
-        /// <summary>
         /// Agrega un periodo del comprobante
         /// </summary>
         public void AgregarPeriodo( Periodo oPeriodo )
@@ -309,14 +301,6 @@ namespace talnoza.cfdi.v33
         public void AgregarReceptor( ReceptorRetenciones oReceptor )
         {
             this.Childs[ "Receptor" ].Childs.Add(string.Format("Receptor_{0}", this.Childs[ "Receptor" ].Childs.Count), oReceptor);
-        }
-
-        /// <summary>
-        /// Agrega un Emisor al comprobante
-        /// </summary>
-        private void AgregarEmisor( EmisorRetenciones oEmisor )
-        {
-            this.Childs[ "Emisor" ].Childs.Add( string.Format( "Emisor_{0}" , this.Childs[ "Emisor" ].Childs.Count), oEmisor);
         }
 
         /// <summary>
