@@ -365,46 +365,55 @@ namespace talnoza.cfdi.v33
             {
                 foreach ( XmlElement xmlItm in xmlComplemento.ChildNodes )
                 {
+                    Complemento oComplemento = null;
                     switch ( xmlItm.LocalName )
                     {
                         case "Arrendamientoenfideicomiso":
-                            new talnoza.cfdi.v33.complementos.retenciones.ArrendamientoEnFideicomiso( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
+                            oComplemento = new talnoza.cfdi.v33.complementos.retenciones.ArrendamientoEnFideicomiso( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
                             break;
                         case "Dividendos":
-                            new talnoza.cfdi.v33.complementos.retenciones.Dividendos( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
+                            oComplemento = new talnoza.cfdi.v33.complementos.retenciones.Dividendos( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
                             break;
                         case "EnajenaciondeAcciones":
-                            new talnoza.cfdi.v33.complementos.retenciones.EnajenacionDeAcciones( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
+                            oComplemento = new talnoza.cfdi.v33.complementos.retenciones.EnajenacionDeAcciones( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
                             break;
                         case "Fideicomisonoempresarial":
-                            new talnoza.cfdi.v33.complementos.retenciones.FideicomisoNoEmpresarial( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
+                            oComplemento = new talnoza.cfdi.v33.complementos.retenciones.FideicomisoNoEmpresarial( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
                             break;
                         case "Intereses":
-                            new talnoza.cfdi.v33.complementos.retenciones.Intereses( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
+                            oComplemento = new talnoza.cfdi.v33.complementos.retenciones.Intereses( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
                             break;
                         case "Intereseshipotecarios":
-                            new talnoza.cfdi.v33.complementos.retenciones.InteresesHipotecarios( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
+                            oComplemento = new talnoza.cfdi.v33.complementos.retenciones.InteresesHipotecarios( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
                             break;
                         case "Operacionesconderivados":
-                            new talnoza.cfdi.v33.complementos.retenciones.OperacionesConDerivados( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
+                            oComplemento = new talnoza.cfdi.v33.complementos.retenciones.OperacionesConDerivados( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
                             break;
                         case "Pagosaextranjeros":
-                            new talnoza.cfdi.v33.complementos.retenciones.PagosAExtranjeros( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
+                            oComplemento = new talnoza.cfdi.v33.complementos.retenciones.PagosAExtranjeros( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
                             break;
                         case "Planesderetiro":
-                            new talnoza.cfdi.v33.complementos.retenciones.PlanesDeRetiro( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
+                            oComplemento = new talnoza.cfdi.v33.complementos.retenciones.PlanesDeRetiro( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
                             break;
                         case "Premios":
-                            new talnoza.cfdi.v33.complementos.retenciones.Premios( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
+                            oComplemento = new talnoza.cfdi.v33.complementos.retenciones.Premios( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
                             break;
                         case "SectorFinanciero":
-                            new talnoza.cfdi.v33.complementos.retenciones.SectorFinanciero( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
+                            oComplemento = new talnoza.cfdi.v33.complementos.retenciones.SectorFinanciero( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
                             break;
                         case "TimbreFiscalDigital":
-                            new talnoza.cfdi.v33.complementos.retenciones.TimbradoFiscalDigital( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
+                            oComplemento = new talnoza.cfdi.v33.complementos.retenciones.TimbradoFiscalDigital( xmlItm.LocalName, xmlItm.Prefix, xmlItm.Attributes["version"] == null ? "1.0" : xmlItm.Attributes["version"].Value, xmlItm.NamespaceURI, xmlItm.NamespaceURI );
                             break;
                         default:
                             break;
+                    }
+
+                    if ( oComplemento != null )
+                    {
+                        // Quedan sólo los atributos del XML (el constructor agrega version, xsi y el prefijo).
+                        oComplemento.Attributes.Clear();
+                        createChilds( xmlItm, oComplemento );
+                        AgregarComplemento( oComplemento );
                     }
                 }
             }
