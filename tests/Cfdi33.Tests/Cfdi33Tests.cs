@@ -225,7 +225,7 @@ namespace Cfdi33.Tests
         }
 
         [Fact]
-        public void Retenciones_ConDividendos_SelloCorrespondeALaCadenaOriginal()
+        public void Retenciones_ConDividendos_SelloCorrespondeALaCadenaOriginalYSeCargaDeNuevo()
         {
             var ret = Retencion();
             var div = new Dividendos();
@@ -251,24 +251,12 @@ namespace Cfdi33.Tests
             Assert.Equal("||1.0|R-1|" + NoCertificadoCsd + "|2021-01-15T10:00:00-06:00|14|EKU9003173C9|ESCUELA KEMPER URGATE|Nacional|XAXX010101000|1|12|2020|1000|1000|0|100|1.0|01|100|0|Sociedad Nacional|50||", cadena.ToString());
             var rsa = (RSACryptoServiceProvider)new X509Certificate2(csd.Certificado).PublicKey.Key;
             Assert.True(rsa.VerifyData(Encoding.UTF8.GetBytes(cadena.ToString()), new SHA1CryptoServiceProvider(), Convert.FromBase64String(ret.Sello)));
-        }
 
-        [Fact]
-        public void Retenciones_ConDividendos_SeCargaConSuComplemento()
-        {
-            var ret = Retencion();
-            var div = new Dividendos();
-            div.DividOUtil.CveTipDivOUtil = "02";
-            div.DividOUtil.MontISRAcredRetMexico = 2500m;
-            div.Remanente.ProporcionRem = 12.5m;
-            ret.Attributes.Add("xmlns:dividendos", "http://www.sat.gob.mx/esquemas/retencionpago/1/dividendos");
-            ret.AgregarComplemento(div);
-
+            // Loaded back, the complement is written again as it was.
             var cargada = new CFDIRetenciones();
-            cargada.LoadFromString(ret.XML());
-            var complemento = Assert.Single(cargada.Complementos).Value;
-            Assert.Equal(div.XML(), complemento.XML());
-            Assert.Contains("<dividendos:DividOUtil  CveTipDivOUtil=\"02\"  MontISRAcredRetMexico=\"2500\" />", cargada.XML());
+            cargada.LoadFromString(xml);
+            Assert.Equal(div.XML(), Assert.Single(cargada.Complementos).Value.XML());
+            Assert.Contains("<dividendos:DividOUtil  CveTipDivOUtil=\"01\"", cargada.XML());
         }
     }
 }
