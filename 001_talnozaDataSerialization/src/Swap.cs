@@ -132,6 +132,16 @@ namespace talnoza.Data.Serialization
                 //Debo de transformarla en un arreglo de parametros XML puesto que el tipo no esta explicito en el valor
                 foreach (KeyValuePair<string, dynamic> item in parameters)
                 {
+                    if (item.Value == null)
+                    {
+                        nuevo = new parametrosXML();
+                        nuevo.key = item.Key;
+                        nuevo.value = null;
+                        nuevo.type = "string";
+                        listaNueva.Add(nuevo);
+                        continue;
+                    }
+
                     if (item.Value.GetType().Name == "Int16")
                     {
                         nuevo = new parametrosXML();
@@ -428,7 +438,7 @@ namespace talnoza.Data.Serialization
         public static string JSConstantExpr(object value)
         {
             if (value is string)
-                return "\"" + value.ToString() + "\"";
+                return fastJSON.JSON.ToJSON(value);
             else
             if (value is bool)
                 return Convert.ToBoolean(value) ? "true" : "false";
@@ -636,7 +646,7 @@ namespace talnoza.Data.Serialization
                         if (result[f.name] is talnoza.Data.DataModel.shortField) ((talnoza.Data.DataModel.shortField)result[f.name]).value = f.value != null ? new System.Nullable<System.Int16>(System.Int16.Parse(f.value)) : (Int16?)null;
                         if (result[f.name] is talnoza.Data.DataModel.intField) ((talnoza.Data.DataModel.intField)result[f.name]).value = f.value != null ? new System.Nullable<System.Int32>(System.Int32.Parse(f.value)) : (Int32?)null;
                         if (result[f.name] is talnoza.Data.DataModel.longField) ((talnoza.Data.DataModel.longField)result[f.name]).value = f.value != null ? new System.Nullable<System.Int64>(System.Int64.Parse(f.value)) : (Int64?)null;
-                        if (result[f.name] is talnoza.Data.DataModel.decimalField) ((talnoza.Data.DataModel.decimalField)result[f.name]).value = f.value != null ? new System.Nullable<System.Decimal>(System.Decimal.Parse(f.value)) : (Decimal?)null;
+                        if (result[f.name] is talnoza.Data.DataModel.decimalField) ((talnoza.Data.DataModel.decimalField)result[f.name]).value = f.value != null ? new System.Nullable<System.Decimal>(System.Decimal.Parse(f.value, CultureInfo.InvariantCulture)) : (Decimal?)null;
                         if (result[f.name] is talnoza.Data.DataModel.stringField) ((talnoza.Data.DataModel.stringField)result[f.name]).value = f.value == null ? null : f.value;
                         if (result[f.name] is talnoza.Data.DataModel.binaryField) ((talnoza.Data.DataModel.binaryField)result[f.name]).value = f.value == null ? null : Convert.FromBase64String(f.value);
                         if (result[f.name] is talnoza.Data.DataModel.datetimeField) ((talnoza.Data.DataModel.datetimeField)result[f.name]).value = f.value != null ? new System.Nullable<System.DateTime>(System.DateTime.Parse(f.value)) : (System.DateTime?)null;
