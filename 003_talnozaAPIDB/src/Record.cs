@@ -78,7 +78,7 @@ namespace talnoza.API.DB
                     IDictionary<string, object> d = (IDictionary<string, object>)o;
                     if (d.ContainsKey(field))
                     {
-                        if (d[field].Equals(value))
+                        if (Object.Equals(d[field], value))
                         {
                             return d;
                         }
@@ -104,7 +104,7 @@ namespace talnoza.API.DB
                 if (this.ContainsKey(kv.Key))
                 {
                     // The type is checked first, so an int 1 and a long 1 count as different.
-                    if (kv.Value.GetType() != this[kv.Key].GetType())
+                    if (kv.Value?.GetType() != this[kv.Key]?.GetType())
                     {
                         res.Add(kv.Key, kv.Value);
                     }
@@ -192,7 +192,7 @@ namespace talnoza.API.DB
             if ((this.ContainsKey("sys_guid")) && (r.ContainsKey("sys_guid")))
             {
                 // Values are compared as text, so a Guid equals its string form.
-                if (this["sys_guid"].ToString() == r["sys_guid"].ToString())
+                if (this["sys_guid"]?.ToString() == r["sys_guid"]?.ToString())
                 {
                     return true;
                 }
