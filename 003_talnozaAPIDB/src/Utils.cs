@@ -292,13 +292,12 @@ namespace talnoza.API.DB
                                             ((stringField)result[kp.Key]).value = kp.Value.ToString();
                                             break;
                                         }
-                                    // A byte array reports TypeCode.Object, not Byte, so it never
-                                    // reaches this branch and falls to the default case, which
-                                    // throws; this branch only sees a single byte, which also
-                                    // throws.
+                                    // A byte array reports TypeCode.Object, not Byte, so both codes
+                                    // reach this branch; anything other than a byte array throws.
+                                    case TypeCode.Object:
                                     case TypeCode.Byte:
                                         {
-                                            if (kp.Value.GetType().IsArray)
+                                            if (kp.Value is byte[])
                                             {
                                                 result.addField(fieldTypes.Binary, kp.Key);
                                                 ((binaryField)result[kp.Key]).value = (byte[])kp.Value;
