@@ -12,8 +12,8 @@ namespace talnoza.cfdi.v40.Complementos.cce11
     {
         public static string tagName => "cce11:ComercioExterior";
         /// <summary>
-        /// Read-only here; Init writes the lowercase "version" attribute, so this getter reads a
-        /// different key than the one Init sets.
+        /// Read-only here; Init writes the "Version" attribute, so this getter reads the same key
+        /// that Init sets.
         /// </summary>
         public string Version { get { return GetAttribute("Version", null); } }
         public string MotivoTraslado
@@ -157,9 +157,9 @@ namespace talnoza.cfdi.v40.Complementos.cce11
         private Mercancias _Mercancias;
         public Mercancias Mercancias => GetChildByType(Mercancias.tagName, ref _Mercancias);
         /// <summary>
-        /// Init runs in both constructors, so loading an existing element also overwrites "version"
+        /// Init runs in both constructors, so loading an existing element also overwrites "Version"
         /// with "1.1".
         /// </summary>
-        public ComercioExterior() { Init(); } public ComercioExterior(IDictionary<string, object> element) : base(element) { Init(); } public override void Init() { TagName = tagName; SetAttribute("version", "1.1"); }
+        public ComercioExterior() { Init(); } public ComercioExterior(IDictionary<string, object> element) : base(element) { Init(); } public override void Init() { TagName = tagName; SetAttribute("Version", "1.1"); }
     }
 }
