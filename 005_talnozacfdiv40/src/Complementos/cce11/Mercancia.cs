@@ -45,9 +45,9 @@ namespace talnoza.cfdi.v40.Complementos.cce11
                 if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,16}(.[0-9]{1,2})?") || value < 0)
                     throw new Exception("El valor de Valor Unitario Aduana no es válido, el valor mínimo aceptado es: 0.00, máximo 16 digitos antes del punto decimal y 2 como máximo despues del punto.");
 
-                // Rounded with the default banker's rule, so 2.125 becomes "2.12"; "#" drops a
-                // leading zero, giving ".50" for 0.5.
-                SetAttribute("ValorUnitarioAduana", value.HasValue ? Math.Round(value.Value, 2).ToString("#.00") : null);
+                // Rounded with the default banker's rule, so 2.125 becomes "2.12"; "0" keeps a
+                // leading zero, giving "0.50" for 0.5.
+                SetAttribute("ValorUnitarioAduana", value.HasValue ? Math.Round(value.Value, 2).ToString("0.00") : null);
             }
         }
         public decimal ValorDolares
@@ -60,8 +60,8 @@ namespace talnoza.cfdi.v40.Complementos.cce11
                 if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,16}(.[0-9]{1,2})?") || value < 0)
                     throw new Exception("El valor de Valor Dolares no es válido, el valor mínimo aceptado es: 0.00, máximo 16 digitos antes del punto decimal y 2 como máximo despues del punto.");
 
-                // Same rounding and format as the unit value, so 0 is written as ".00".
-                SetAttribute("ValorDolares", Math.Round(value, 2).ToString("#.00"));
+                // Same rounding and format as the unit value, so 0 is written as "0.00".
+                SetAttribute("ValorDolares", Math.Round(value, 2).ToString("0.00"));
             }
         }
         private DescripcionesEspecificas _DescripcionesEspecificas;
