@@ -87,10 +87,10 @@ namespace talnoza.cfdi.v40.Complementos.consumodecombustibles11
             get { return this.GetAttribute<Decimal>("cantidad"); }
             set 
             {
-                // Requires a "." followed by at least three digits in the invariant form; with a
+                // Allows an optional "." followed by one to three digits in the invariant form; with a
                 // comma decimal separator the "." wildcard still matches. The value must be at
                 // least 0.001.
-                if (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.([0-9]{3}))") || value < Convert.ToDecimal(0.001))
+                if (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.([0-9]{1,3}))?") || value < Convert.ToDecimal(0.001))
                 {
                     throw new Exception("El valor de Cantidad no es válido, debe contener ser mayor o igual a 0.001, puede contener hasta 14 cifras antes del punto decimal y 3 despues del punto");
                 }
