@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace talnoza.cfdi.v40.Complementos.destruccion
 {
@@ -50,12 +51,12 @@ namespace talnoza.cfdi.v40.Complementos.destruccion
             set
             {
                 // DateTime.ToString() never yields an empty string, so this check cannot fail. The
-                // stored text follows the current culture's format.
+                // stored text uses the yyyy-MM-dd format.
                 if(value.ToString() == "")
                 {
                     throw new Exception("El valor de Fecha es requerido");
                 }
-                SetAttribute("Fecha", value.ToString());
+                SetAttribute("Fecha", value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture));
             }
         }
 
