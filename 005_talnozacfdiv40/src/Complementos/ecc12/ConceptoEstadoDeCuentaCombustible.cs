@@ -103,9 +103,9 @@ namespace talnoza.cfdi.v40.Complementos.ecc12
             {
                 // decimal.ToString depends on the current culture, so with a comma decimal
                 // separator the "." in the pattern still matches any character. The pattern is
-                // unanchored, so a whole number such as 5 fails because it has no separator, while
-                // 5.0 passes.
-                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.([0-9]{1,3}))") || (double)value < 0.001 ) 
+                // unanchored and the decimal part is optional, so a whole number such as 5 passes,
+                // as does 5.0.
+                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.([0-9]{1,3}))?") || (double)value < 0.001 ) 
                 {
                     throw new System.Exception(@"El valor de Cantidad no es válido, el valor mínimo permitido es 0.001, puede ingresar hasta 14 digitos antes del punto decimal y 3 como máximo despues del punto.");
                 }
@@ -200,7 +200,7 @@ namespace talnoza.cfdi.v40.Complementos.ecc12
             {
                 // Same culture and unanchored-pattern rules as Cantidad, with the same minimum of
                 // 0.001 before rounding to three places.
-                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.([0-9]{1,3}))") || (double)value < 0.001 ) 
+                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.([0-9]{1,3}))?") || (double)value < 0.001 ) 
                 {
                     throw new System.Exception(@"El valor de Valor Unitario no es válido, el valor mínimo permitido es 0.001, puede ingresar hasta 14 digitos antes del punto decimal y 3 como máximo despues del punto.");
                 }
@@ -220,8 +220,8 @@ namespace talnoza.cfdi.v40.Complementos.ecc12
             set
             {
                 // There is no minimum here, unlike Cantidad. A value such as 3 without a decimal
-                // part fails the pattern, while 3.00 passes. 2.005 is stored as "2.01".
-                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.([0-9]{1,2}))")) 
+                // part passes the pattern, as does 3.00. 2.005 is stored as "2.01".
+                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.([0-9]{1,2}))?")) 
                 {
                     throw new System.Exception(@"El valor de Importe no es válido, debe ingresar hasta 14 digitos antes del punto decimal y 2 como máximo despues del punto.");
                 }
