@@ -71,10 +71,10 @@ namespace talnoza.cfdi.v40.Complementos.ecc12
             }
             set
             {
-                // The pattern checks culture-dependent text and needs a fractional part in the
+                // The pattern checks culture-dependent text and accepts an optional fractional part in the
                 // string. Banker's rounding then applies, so 10.125 becomes "10.12", unlike the
                 // AwayFromZero rounding of the concept Importe.
-                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.([0-9]{1,2}))")) 
+                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.([0-9]{1,2}))?")) 
                 {
                     throw new System.Exception(@"El valor de SubTotal no es válido, puede ingresar hasta 14 digitos antes del punto decimal y 2 como máximo despues del punto.");
                 }
@@ -93,7 +93,7 @@ namespace talnoza.cfdi.v40.Complementos.ecc12
             {
                 // Same pattern and banker's rounding as SubTotal. Nothing ties Total to SubTotal
                 // or to the concept amounts.
-                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.([0-9]{1,2}))")) 
+                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.([0-9]{1,2}))?")) 
                 {
                     throw new System.Exception(@"El valor de Total no es válido, puede ingresar hasta 14 digitos antes del punto decimal y 2 como máximo despues del punto.");
                 }
