@@ -43,12 +43,13 @@ namespace talnoza.cfdi.v40.Complementos.ieeh
             get { return this.GetAttribute("FolioFiscalVinculado"); }
             set
             {
-                // Clearing the folio also clears MontoTotalIVA, but execution then reaches
-                // Regex.IsMatch, which throws ArgumentNullException on null and the format
-                // exception on an empty string.
+                // Clearing the folio also clears MontoTotalIVA and removes the attribute without
+                // format validation.
                 if ( String.IsNullOrEmpty(value))
                 {
                     this.MontoTotalIVA = null;
+                    this.SetAttribute("FolioFiscalVinculado", null);
+                    return;
                 }
 
                 // The pattern is unanchored, so the length check of 36 is what stops extra
@@ -138,13 +139,15 @@ namespace talnoza.cfdi.v40.Complementos.ieeh
             get { return this.GetAttribute("NumeroPedimentoVinculado"); }
             set
             {
-                // Clearing the pedimento number clears its three dependent attributes first; the
-                // regex call below still receives the null or empty value.
+                // Clearing the pedimento number clears its three dependent attributes first, then
+                // removes the attribute without format validation.
                 if (String.IsNullOrEmpty(value))
                 {
                     this.ClavePedimentoVinculado = null;
                     this.ClavePagoPedimentoVinculado = null;
                     this.MontoIVAPedimento = null;
+                    this.SetAttribute("NumeroPedimentoVinculado", null);
+                    return;
                 }
                 // Expects groups of 2, 2, 4 and 7 digits separated by single spaces, for example
                 // "21 47 3807 8003832". Unanchored, so surrounding text is accepted.
