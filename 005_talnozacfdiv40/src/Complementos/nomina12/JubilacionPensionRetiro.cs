@@ -37,7 +37,7 @@ namespace talnoza.cfdi.v40.Complementos.nomina12
             }
             set
             {
-                if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
+                if (value.HasValue && !Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
                     throw new Exception("El valor de Total Una Exhibición no tiene el formato correcto, se esperaba: " + @"[0-9]{1,18}.[0-9]{1,2}");
 
                 // The "0.00" format always writes two decimals: 1500 becomes "1500.00", and 12.345
@@ -55,7 +55,7 @@ namespace talnoza.cfdi.v40.Complementos.nomina12
             }
             set
             {
-                if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
+                if (value.HasValue && !Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
                     throw new Exception("El valor de Total Parcialidad no contiene el formato correcto, se esperaba: " + @"[0-9]{1,18}.[0-9]{1,2}");
 
                 SetAttribute("TotalParcialidad", value.HasValue ? Math.Round(value.Value, 2).ToString("0.00") : null);
@@ -71,7 +71,7 @@ namespace talnoza.cfdi.v40.Complementos.nomina12
             }
             set
             {
-                if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
+                if (value.HasValue && !Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
                     throw new Exception("El valor de Monto Diario no contiene el formato correcto, se esperaba: " + @"[0-9]{1,18}.[0-9]{1,2}");
 
                 SetAttribute("MontoDiario", value.HasValue ? Math.Round(value.Value, 2).ToString("0.00") : null);
