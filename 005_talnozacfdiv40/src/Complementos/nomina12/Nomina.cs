@@ -129,7 +129,7 @@ namespace talnoza.cfdi.v40.Complementos.nomina12
             }
             set
             {
-                if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
+                if (value.HasValue && !Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
                     throw new Exception("El valor de Total Percepciones no tiene el formato correcto, se esperaba: " + @"[0-9]{1,18}.[0-9]{1,2}");
 
                 SetAttribute("TotalPercepciones", value.HasValue ? Math.Round(value.Value, 2).ToString("0.00") : null);
@@ -145,7 +145,7 @@ namespace talnoza.cfdi.v40.Complementos.nomina12
             }
             set
             {
-                if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
+                if (value.HasValue && !Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
                     throw new Exception("El valor de Total Deducciones no tiene el formato correcto, se esperaba: " + @"[0-9]{1,18}.[0-9]{1,2}");
 
                 // Uses the default ToString, not "0.00", so the decimal's own scale is kept: 100m
@@ -163,7 +163,7 @@ namespace talnoza.cfdi.v40.Complementos.nomina12
             }
             set
             {
-                if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
+                if (value.HasValue && !Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
                     throw new Exception("El valor de Total Otros Pagos no tiene el formato correcto, se esperaba: " + @"[0-9]{1,18}.[0-9]{1,2}");
 
                 // Same formatting as TotalDeducciones: the output follows the input's scale, not a
