@@ -37,7 +37,7 @@ namespace talnoza.cfdi.v40.Complementos.nomina12
             }
             set
             {
-                if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
+                if (value.HasValue && !Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
                     throw new Exception("El valor de Total Sueldos no tiene el formato correcto, se esperaba: " + @"[0-9]{1,18}.[0-9]{1,2}");
 
                 // Two decimals via "0.00", e.g. 250 is stored as "250.00".
@@ -54,7 +54,7 @@ namespace talnoza.cfdi.v40.Complementos.nomina12
             }
             set
             {
-                if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
+                if (value.HasValue && !Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
                     throw new Exception("El valor de Total Separación Indemnizacion no tiene el formato correcto, se esperaba: " + @"[0-9]{1,18}.[0-9]{1,2}");
 
                 // Rounded half to even to two places, e.g. 0.125 becomes "0.13"? No: it becomes
@@ -72,7 +72,7 @@ namespace talnoza.cfdi.v40.Complementos.nomina12
             }
             set
             {
-                if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
+                if (value.HasValue && !Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?"))
                     throw new Exception("El valor de Total Jubilación Pensión Retiro no tiene el formato correcto, se esperaba: " + @"[0-9]{1,18}.[0-9]{1,2}");
 
                 SetAttribute("TotalJubilacionPensionRetiro", value.HasValue ? Math.Round(value.Value, 2).ToString("0.00") : null);
