@@ -110,21 +110,21 @@ namespace talnoza.cfdi.v40.Complementos.notariospublicos
             get { return this.GetAttribute<decimal>("MontoOperacion", default(decimal)); }
             // The amount is rounded to six decimals with the default to-even rule and then always
             // written with six places; for example, 1234.5 becomes "1234.500000".
-            set { this.SetAttribute("MontoOperacion", Math.Round(value, 6).ToString("#.000000")); }
+            set { this.SetAttribute("MontoOperacion", Math.Round(value, 6).ToString("0.000000")); }
         }
 
         public decimal Subtotal
         {
             get { return this.GetAttribute<decimal>("Subtotal", default(decimal)); }
             // Subtotal uses the same six-decimal rounding and format as MontoOperacion.
-            set { this.SetAttribute("Subtotal", Math.Round(value, 6).ToString("#.000000")); }
+            set { this.SetAttribute("Subtotal", Math.Round(value, 6).ToString("0.000000")); }
         }
 
         public decimal IVA
         {
             get { return this.GetAttribute<decimal>("IVA", default(decimal)); }
             // IVA uses the same six-decimal rounding and format as the other amounts.
-            set { this.SetAttribute("IVA", Math.Round(value, 6).ToString("#.000000")); }
+            set { this.SetAttribute("IVA", Math.Round(value, 6).ToString("0.000000")); }
         }
     }
 }
