@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace talnoza.cfdi.v40.Complementos.obrasarte
 {
@@ -83,23 +84,22 @@ namespace talnoza.cfdi.v40.Complementos.obrasarte
         {
             get { return GetAttribute<decimal?>("Subtotal"); }
 
-            // Null is handed to SetAttribute as null. Otherwise the "#.000000" pattern keeps six
-            // decimals and drops a leading zero: 0.5 becomes ".500000" and 12.3 becomes
+            // Null is handed to SetAttribute as null. Otherwise the "0.000000" pattern keeps six
+            // decimals and keeps a leading zero: 0.5 becomes "0.500000" and 12.3 becomes
             // "12.300000".
-            set { SetAttribute("Subtotal", value.HasValue ? Math.Round(value.Value, 6).ToString("#.000000") : null); }
+            set { SetAttribute("Subtotal", value.HasValue ? Math.Round(value.Value, 6).ToString("0.000000") : null); }
         }
         public decimal? IVA
         {
             get { return GetAttribute<decimal?>("IVA"); }
 
-            set { SetAttribute("IVA", value.HasValue ? Math.Round(value.Value, 6).ToString("#.000000") : null); }
+            set { SetAttribute("IVA", value.HasValue ? Math.Round(value.Value, 6).ToString("0.000000") : null); }
         }
         public DateTime FechaAdquisicion
         {
             get { return GetAttribute<DateTime>("FechaAdquisicion"); }
-            // This is stored with the parameterless DateTime.ToString(), so the text follows the
-            // current culture's date format.
-            set { SetAttribute("FechaAdquisicion", value.ToString()); }
+            // This is stored as an ISO date (yyyy-MM-dd) with the invariant culture.
+            set { SetAttribute("FechaAdquisicion", value.ToString("yyyy-MM-dd", CultureInfo.InvariantCulture)); }
         }
         public string CaracterísticasDeObraoPieza
         {
