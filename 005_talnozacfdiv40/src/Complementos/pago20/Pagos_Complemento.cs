@@ -89,7 +89,7 @@ namespace talnoza.cfdi.v40.Complementos.pago20
             {
                 // Assigning the key already stored returns early, which skips the catalog lookup
                 // and the EquivalenciaDR reset below.
-                if (value == MonedaDR) return;
+                if (value == MonedaDR && _monedaDR != null) return;
 
                 // An empty key falls back to "MXN", and that is the key both looked up and stored.
                 if (value == "")
@@ -418,7 +418,7 @@ namespace talnoza.cfdi.v40.Complementos.pago20
             set
             {
                 // Setting the same key again returns early, so TipoCambioP is not reset.
-                if (value == MonedaP) return;
+                if (value == MonedaP && _monedaP != null) return;
 
                 // Unlike MonedaDR, there is no fallback here for an empty key.
                 _monedaP = Base<Moneda>.Find(DatosCatalogos.Monedas, value);
