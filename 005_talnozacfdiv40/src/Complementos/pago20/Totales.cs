@@ -37,7 +37,7 @@ namespace talnoza.cfdi.v40.Complementos.pago20
             {
                 // The regex has no anchors, so any string that contains one digit matches. In
                 // practice the sign test is the only check that rejects a value.
-                if (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0)
+                if (value.HasValue && (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0))
                 {
                     throw new Exception("El valor de Total Retenciones IVA no es válido, no se permiten valores negativos, puede contener hasta 18 cifras antes del punto decimal y 2 después del punto");
                 }
@@ -56,7 +56,7 @@ namespace talnoza.cfdi.v40.Complementos.pago20
             }
             set
             {
-                if (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0)
+                if (value.HasValue && (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0))
                 {
                     throw new Exception("El valor de Total Retenciones ISR no es válido, no se permiten valores negativos, puede contener hasta 18 cifras antes del punto decimal y 2 después del punto");
                 }
@@ -73,7 +73,7 @@ namespace talnoza.cfdi.v40.Complementos.pago20
             }
             set
             {
-                if (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0)
+                if (value.HasValue && (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0))
                 {
                     throw new Exception("El valor de Total Retenciones IEPS no es válido, no se permiten valores negativos, puede contener hasta 18 cifras antes del punto decimal y 2 después del punto");
                 }
@@ -90,7 +90,7 @@ namespace talnoza.cfdi.v40.Complementos.pago20
             }
             set
             {
-                if (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0)
+                if (value.HasValue && (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0))
                 {
                     throw new Exception("El valor de Total Traslados Base IVA16 no es válido, no se permiten valores negativos, puede contener hasta 18 cifras antes del punto decimal y 2 después del punto");
                 }
@@ -107,7 +107,7 @@ namespace talnoza.cfdi.v40.Complementos.pago20
             }
             set
             {
-                if (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0)
+                if (value.HasValue && (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0))
                 {
                     throw new Exception("El valor de Total Traslados Impuesto IVA16 no es válido, no se permiten valores negativos, puede contener hasta 18 cifras antes del punto decimal y 2 después del punto");
                 }
@@ -124,7 +124,7 @@ namespace talnoza.cfdi.v40.Complementos.pago20
             }
             set
             {
-                if (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0)
+                if (value.HasValue && (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0))
                 {
                     throw new Exception("El valor de Total Traslados Base IVA8 no es válido, no se permiten valores negativos, puede contener hasta 18 cifras antes del punto decimal y 2 después del punto");
                 }
@@ -141,7 +141,7 @@ namespace talnoza.cfdi.v40.Complementos.pago20
             }
             set
             {
-                if (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0)
+                if (value.HasValue && (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0))
                 {
                     throw new Exception("El valor de Total Traslados Impuesto IVA8 no es válido, no se permiten valores negativos, puede contener hasta 18 cifras antes del punto decimal y 2 después del punto");
                 }
@@ -158,7 +158,7 @@ namespace talnoza.cfdi.v40.Complementos.pago20
             }
             set
             {
-                if (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0)
+                if (value.HasValue && (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0))
                 {
                     throw new Exception("El valor de Total Traslados Base IVA0 no es válido, no se permiten valores negativos, puede contener hasta 18 cifras antes del punto decimal y 2 después del punto");
                 }
@@ -175,7 +175,7 @@ namespace talnoza.cfdi.v40.Complementos.pago20
             }
             set
             {
-                if (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0)
+                if (value.HasValue && (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0))
                 {
                     throw new Exception("El valor de Total Traslados Impuesto IVA0 no es válido, no se permiten valores negativos, puede contener hasta 18 cifras antes del punto decimal y 2 después del punto");
                 }
@@ -192,7 +192,7 @@ namespace talnoza.cfdi.v40.Complementos.pago20
             }
             set
             {
-                if (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0)
+                if (value.HasValue && (!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,2})?") || value.Value < 0))
                 {
                     throw new Exception("El valor de Total Traslados Base IVA Exento no es válido, no se permiten valores negativos, puede contener hasta 18 cifras antes del punto decimal y 2 después del punto");
                 }
