@@ -64,15 +64,14 @@ namespace talnoza.cfdi.v40.Complementos.spei
             }
             set
             {
-                // decimal.ToString keeps trailing zeros, so 12.0 becomes "12.0" and fails. Single
-                // digits fail too, because 5 yields "5", so the range in practice is 10 to 99.
-                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"^[0-9]{2}$"))
+                // The printed value is padded with leading zeros to two digits, so 5 yields "05";
+                // values with decimals throw.
+                string digitos = value.ToString().PadLeft(2, '0');
+                if(!System.Text.RegularExpressions.Regex.IsMatch(digitos, @"^[0-9]{2}$"))
                 {
                     throw new System.Exception(@"El valor de Tipo Cuenta no es válido, debe contener únicamente 2 caracteres numéricos");
                 }
-                // The value is stored as decimal.ToString(). A leading zero such as "05" cannot
-                // come out of a decimal.
-                SetAttribute("TipoCuenta", value.ToString());
+                SetAttribute("TipoCuenta", digitos);
             }
         }
 
@@ -86,14 +85,15 @@ namespace talnoza.cfdi.v40.Complementos.spei
             }
             set
             {
-                // Only decimals printed with exactly 20 digits pass. A value with leading zeros
-                // loses them and fails. decimal can hold up to about 7.9e28, which is enough for
-                // 20 digits.
-                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"^[0-9]{20}$"))
+                // The printed value is padded with leading zeros to 20 digits; values with decimals
+                // or more than 20 digits fail. decimal can hold up to about 7.9e28, which is
+                // enough for 20 digits.
+                string digitos = value.ToString().PadLeft(20, '0');
+                if(!System.Text.RegularExpressions.Regex.IsMatch(digitos, @"^[0-9]{20}$"))
                 {
                     throw new System.Exception(@"El valor de Cuenta no es válido, debe contener únicamente 20 caracteres numéricos");
                 }
-                SetAttribute("Cuenta", value.ToString());
+                SetAttribute("Cuenta", digitos);
             }
         }
 
