@@ -66,13 +66,14 @@ namespace talnoza.cfdi.v40.Complementos.spei
             }
             set
             {
-                // ToString must print exactly two digits, so 1 to 9 and values with decimals
-                // throw. In practice this accepts 10 to 99.
-                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"^[0-9]{2}$"))
+                // The printed value is padded with leading zeros to two digits; values with decimals
+                // throw. In practice this accepts 0 to 99.
+                string digitos = value.ToString().PadLeft(2, '0');
+                if(!System.Text.RegularExpressions.Regex.IsMatch(digitos, @"^[0-9]{2}$"))
                 {
                     throw new System.Exception(@"El valor de Tipo Cuenta no es válido, debe contener únicamente 2 caracteres numéricos");
                 }
-                SetAttribute("TipoCuenta", value.ToString());
+                SetAttribute("TipoCuenta", digitos);
             }
         }
 
@@ -86,13 +87,14 @@ namespace talnoza.cfdi.v40.Complementos.spei
             }
             set
             {
-                // Exactly 20 printed digits are required. Leading zeros are lost in a decimal, so
-                // such accounts fail.
-                if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"^[0-9]{20}$"))
+                // Exactly 20 printed digits are required. Leading zeros lost in a decimal are
+                // restored by padding.
+                string digitos = value.ToString().PadLeft(20, '0');
+                if(!System.Text.RegularExpressions.Regex.IsMatch(digitos, @"^[0-9]{20}$"))
                 {
                     throw new System.Exception(@"El valor de Cuenta no es válido, debe contener únicamente 20 caracteres numéricos");
                 }
-                SetAttribute("Cuenta", value.ToString());
+                SetAttribute("Cuenta", digitos);
             }
         }
 
