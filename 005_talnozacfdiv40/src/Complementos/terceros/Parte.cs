@@ -131,9 +131,9 @@ namespace talnoza.cfdi.v40.Complementos.terceros
             }
             set
             {
-                // Rounded to six places and printed as "#.000000", for example 0.5 becomes
-                // ".500000". A null value is passed on as null.
-                SetAttribute("valorUnitario", value.HasValue ? Math.Round(value.Value, 6).ToString("#.000000") : null);
+                // Rounded to six places and printed as "0.000000", for example 0.5 becomes
+                // "0.500000". A null value is passed on as null.
+                SetAttribute("valorUnitario", value.HasValue ? Math.Round(value.Value, 6).ToString("0.000000") : null);
             }
         }
 
@@ -148,7 +148,7 @@ namespace talnoza.cfdi.v40.Complementos.terceros
             }
             set
             {
-                SetAttribute("importe", value.HasValue ? Math.Round(value.Value, 6).ToString("#.000000") : null);
+                SetAttribute("importe", value.HasValue ? Math.Round(value.Value, 6).ToString("0.000000") : null);
             }
         }
         #endregion Propiedades
