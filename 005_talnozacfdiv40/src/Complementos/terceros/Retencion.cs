@@ -61,7 +61,7 @@ namespace talnoza.cfdi.v40.Complementos.terceros
             set
             {
                 // Rounded to six places, for example 16 becomes "16.000000".
-                SetAttribute("importe", Math.Round(value, 6).ToString("#.000000"));
+                SetAttribute("importe", Math.Round(value, 6).ToString("0.000000"));
             }
         }
         #endregion Propiedades
