@@ -39,14 +39,14 @@ namespace talnoza.cfdi.v40.Complementos.terceros
         /// cuatro enteros y seis decimales y ser igual a las tasas establecidas 
         /// en el artículo 16-B de la LIVA, para el caso de LIEPS.
         /// </summary>
-        public decimal tasa { get { return this.GetAttribute<decimal>("tasa", default(decimal)); } set { this.SetAttribute("tasa", Math.Round(value, 6).ToString("#.000000")); } }
+        public decimal tasa { get { return this.GetAttribute<decimal>("tasa", default(decimal)); } set { this.SetAttribute("tasa", Math.Round(value, 6).ToString("0.000000")); } }
 
         /// <summary>
         /// The value is rounded to six places and then written with six fixed decimals, so 12.5 is
-        /// stored as "12.500000". The "#" format leaves no leading zero, so 0.16 is stored as
-        /// ".160000".
+        /// stored as "12.500000". The "0" format keeps a leading zero, so 0.16 is stored as
+        /// "0.160000".
         /// </summary>
-        public decimal importe { get { return this.GetAttribute<decimal>("importe", default(decimal)); } set { this.SetAttribute("importe", Math.Round(value, 6).ToString("#.000000")); } }
+        public decimal importe { get { return this.GetAttribute<decimal>("importe", default(decimal)); } set { this.SetAttribute("importe", Math.Round(value, 6).ToString("0.000000")); } }
     }
 
 }
