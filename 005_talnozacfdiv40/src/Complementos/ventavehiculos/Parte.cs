@@ -118,9 +118,9 @@ namespace talnoza.cfdi.v40.Complementos.ventavehiculos
 			set
             {
 				// Rounds to six places and always prints six decimals: 12.3456789 becomes
-				// "12.345679". Because "#" drops a leading zero, 0.5 becomes ".500000". A null
+				// "12.345679". A leading zero is kept, so 0.5 becomes "0.500000". A null
 				// value is passed on as null.
-				SetAttribute("valorUnitario", value.HasValue ? Math.Round(value.Value, 6).ToString("#.000000") : null);
+				SetAttribute("valorUnitario", value.HasValue ? Math.Round(value.Value, 6).ToString("0.000000") : null);
             }
         }
 
@@ -134,7 +134,7 @@ namespace talnoza.cfdi.v40.Complementos.ventavehiculos
 			set
 			{
 				// Same rounding and format as valorUnitario: 100 becomes "100.000000".
-				SetAttribute("importe", value.HasValue ? Math.Round(value.Value, 6).ToString("#.000000") : null);
+				SetAttribute("importe", value.HasValue ? Math.Round(value.Value, 6).ToString("0.000000") : null);
 			}
 		}
 
