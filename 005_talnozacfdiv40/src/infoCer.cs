@@ -128,12 +128,12 @@ namespace talnoza.cfdi.v40
             FileCer = CerPath;
             FileKey = KeyPath;
             // A single Read call is relied on to fill the whole buffer with the file contents.
-            FileStream CerFile = File.Open(CerPath, FileMode.Open);
+            FileStream CerFile = File.Open(CerPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             cer = new byte[CerFile.Length];
             CerFile.Read(cer, 0, cer.Length);
             CerFile.Close();
             CerFile.Dispose();
-            FileStream KeyFile = File.Open(KeyPath, FileMode.Open);
+            FileStream KeyFile = File.Open(KeyPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             key = new byte[KeyFile.Length];
             KeyFile.Read(key, 0, key.Length);
             KeyFile.Close();
