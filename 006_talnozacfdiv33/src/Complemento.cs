@@ -167,7 +167,7 @@ namespace talnoza.cfdi.v33
             {
                 WebRequest wr = WebRequest.Create(Data);
 
-                wr.GetResponse();
+                wr.GetResponse().Close();
 
                 return true;
             }
