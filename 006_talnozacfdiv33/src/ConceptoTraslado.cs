@@ -34,10 +34,10 @@ namespace talnoza.cfdi.v33
 		/// <param name="exento"></param>
 		public ConceptoTraslado(int exento)
         {
-            // The int argument is not used. Decimales stays 0 here, so Base is formatted with no
-            // fractional digits unless Decimales is set first.
+            // The int argument is not used. Base is formatted to Decimales places when assigned.
             this.Id = "Traslado";
             this.Prefix = "cfdi";
+            Decimales = 2;
 
             Attributes.Add("Base", null);
             // Only Base and TipoFactor exist in this form. The Impuesto, TasaOCuota and Importe
