@@ -159,10 +159,11 @@ namespace talnoza.cfdi.v33
                     this.load(el, child);
                     dest.Childs.Add(Guid.NewGuid().ToString("N"), child);
                 }
-                else
+                else if (!(n is XmlComment || n is XmlProcessingInstruction))
                 {
-                    // The first non-element node, such as text, whitespace or a comment, discards
-                    // the children loaded so far, stores its text and stops reading siblings.
+                    // The first non-element node other than a comment or processing instruction,
+                    // such as text or whitespace, discards the children loaded so far, stores its
+                    // text and stops reading siblings.
                     dest.Childs.Clear();
                     dest.Text = n.InnerText;
                     break;
@@ -303,7 +304,7 @@ namespace talnoza.cfdi.v33
                     {
                         obj.Append(">");
 
-                        obj.Append(this.Text);
+                        obj.Append(this.Text.Replace("&", "&amp;").Replace("<", "&lt;").Replace(">", "&gt;"));
 
                         obj.AppendLine(string.Format("</{0}>",
                            ((this.Prefix == null || string.IsNullOrEmpty(this.Prefix.Trim()) ? "" : this.Prefix.Trim() + ":") + this.Id.Trim())));
