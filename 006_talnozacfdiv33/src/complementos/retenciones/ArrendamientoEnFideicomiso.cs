@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace talnoza.cfdi.v33.complementos.retenciones
 {
@@ -36,40 +37,40 @@ namespace talnoza.cfdi.v33.complementos.retenciones
         }
         public decimal PagProvEfecPorFiduc
         {
-            get { if (Attributes["PagProvEfecPorFiduc"] != null) return Convert.ToDecimal(Attributes["PagProvEfecPorFiduc"]); else return 0; }
-            // Uses the current culture's ToString with no fixed decimals, unlike Impuestos, so the
-            // text depends on the thread culture.
-            set { Attributes["PagProvEfecPorFiduc"] = value.ToString(); }
+            get { if (Attributes["PagProvEfecPorFiduc"] != null) return Convert.ToDecimal(Attributes["PagProvEfecPorFiduc"], CultureInfo.InvariantCulture); else return 0; }
+            // Uses the invariant culture's ToString with no fixed decimals, unlike Impuestos, so the
+            // text does not depend on the thread culture.
+            set { Attributes["PagProvEfecPorFiduc"] = value.ToString(CultureInfo.InvariantCulture); }
         }
 
         public decimal RendimFideicom
         {
-            get { if (Attributes["RendimFideicom"] != null) return Convert.ToDecimal(Attributes["RendimFideicom"]); else return 0; }
-            set { Attributes["RendimFideicom"] = value.ToString(); }
+            get { if (Attributes["RendimFideicom"] != null) return Convert.ToDecimal(Attributes["RendimFideicom"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["RendimFideicom"] = value.ToString(CultureInfo.InvariantCulture); }
         }
 
         public decimal DeduccCorresp
         {
-            get { if (Attributes["DeduccCorresp"] != null) return Convert.ToDecimal(Attributes["DeduccCorresp"]); else return 0; }
-            set { Attributes["DeduccCorresp"] = value.ToString(); }
+            get { if (Attributes["DeduccCorresp"] != null) return Convert.ToDecimal(Attributes["DeduccCorresp"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["DeduccCorresp"] = value.ToString(CultureInfo.InvariantCulture); }
         }
 
         public decimal MontTotRet
         {
-            get { if (Attributes["MontTotRet"] != null) return Convert.ToDecimal(Attributes["MontTotRet"]); else return 0; }
-            set { Attributes["MontTotRet"] = value.ToString(); }
+            get { if (Attributes["MontTotRet"] != null) return Convert.ToDecimal(Attributes["MontTotRet"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["MontTotRet"] = value.ToString(CultureInfo.InvariantCulture); }
         }
 
         public decimal MontResFiscDistFibras
         {
-            get { if (Attributes["MontResFiscDistFibras"] != null) return Convert.ToDecimal(Attributes["MontResFiscDistFibras"]); else return 0; }
-            set { Attributes["MontResFiscDistFibras"] = value.ToString(); }
+            get { if (Attributes["MontResFiscDistFibras"] != null) return Convert.ToDecimal(Attributes["MontResFiscDistFibras"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["MontResFiscDistFibras"] = value.ToString(CultureInfo.InvariantCulture); }
         }
 
         public decimal MontOtrosConceptDistr
         {
-            get { if (Attributes["MontOtrosConceptDistr"] != null) return Convert.ToDecimal(Attributes["MontOtrosConceptDistr"]); else return 0; }
-            set { Attributes["MontOtrosConceptDistr"] = value.ToString(); }
+            get { if (Attributes["MontOtrosConceptDistr"] != null) return Convert.ToDecimal(Attributes["MontOtrosConceptDistr"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["MontOtrosConceptDistr"] = value.ToString(CultureInfo.InvariantCulture); }
         }
 
         public string DescrMontOtrosConceptDistr
