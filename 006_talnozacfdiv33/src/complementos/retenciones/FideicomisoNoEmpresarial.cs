@@ -3,8 +3,8 @@ using System;
 namespace talnoza.cfdi.v33.complementos.retenciones
 {
     /// <summary>
-    /// The default constructor stores a plain ElementCFDI under DeduccOSalidas, so the
-    /// DeduccOSalidas getter's cast fails until a real instance is assigned.
+    /// The default constructor stores a DeduccOSalidas instance under DeduccOSalidas, so the
+    /// DeduccOSalidas getter's cast succeeds.
     /// </summary>
     public class FideicomisoNoEmpresarial : Complemento
     {
@@ -20,7 +20,7 @@ namespace talnoza.cfdi.v33.complementos.retenciones
             Attributes.Add("Version", "1.0");
 
             IngresosOEntradas ingresosoentradas = new IngresosOEntradas();
-            ElementCFDI deduccosalidas = new ElementCFDI();
+            DeduccOSalidas deduccosalidas = new DeduccOSalidas();
             RetEfectFideicomiso retefectfideic = new RetEfectFideicomiso();
 
             Childs.Add("IngresosOEntradas", ingresosoentradas);
