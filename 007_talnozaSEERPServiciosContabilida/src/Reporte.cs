@@ -36,7 +36,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
         
         public Reporte() 
         {
-            this.Add("sys_timestamp", DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
+            this.Add("sys_timestamp", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             // A new uppercase GUID without dashes: 32 hex chars.
             this.Add("sys_guid", Guid.NewGuid().ToString().ToUpper().Replace("-", ""));
         }
@@ -47,7 +47,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
         public Reporte(talnoza.API.DB.Devkron dkDataBase)
         {
             this.dkDataBase = dkDataBase;
-            this.Add("sys_timestamp", DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
+            this.Add("sys_timestamp", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
             this.Add("sys_guid", Guid.NewGuid().ToString().ToUpper().Replace("-", ""));
         }
 
@@ -263,14 +263,14 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
                             }
                             // A row is added only when there are at most two values after the
                             // blank: one or two titles.
-                            if (titles1.Count < 3) { table.Rows.Add(titles1.ToArray()); }
+                            if (titles1.Count <= 3) { table.Rows.Add(titles1.ToArray()); }
                         }
                         #endregion                        
                         break;
                     case '#':
                         // The line minus its '#' characters is the account code, matched on
                         // cc.codigo.
-                        AccountCode = Line.Replace("#", "");
+                        AccountCode = Line.Replace("#", "").Replace("\r", "");
                         var row = this.dkDataBase.GetRecord(BuildTableStructure(null, AccountCode), new Record("Cuenta", AccountCode));
                         // The record's values are added by position, so their order must follow
                         // the column order built by BuildTableStructure().
