@@ -162,8 +162,8 @@ namespace talnoza.Timbrado33
         private static infoCancelacion prepareInfoCancelacion(ActionResult r)
         {
             infoCancelacion ret = new infoCancelacion();
-            // Stays 99 when the status field is not numeric only if parsing is skipped; a failed
-            // TryParse sets 0, which maps to Cancelado.
+            // Falls back to 99 when the status field is empty or not numeric, which maps to
+            // NoEncontrado.
             int status = 99;
             char[] sepChars = "/\\".ToArray();
 
@@ -171,7 +171,7 @@ namespace talnoza.Timbrado33
             // would be cut, leaving fewer pipe fields.
             string[] infos = r.Data.Split(sepChars)[0].Split('|');
 
-            int.TryParse(infos[1], out status);
+            if (!int.TryParse(infos[1], out status)) status = 99;
 
             switch (status)
             {
