@@ -101,15 +101,21 @@ namespace talnoza.Timbrado33
         }
 
         /// <summary>
-        /// The bytes are written to a temporary file that is loaded but never deleted, so each call
-        /// leaves one file in the temp folder.
+        /// The bytes are written to a temporary file that is loaded and then deleted.
         /// </summary>
         public DatosCFDI33(byte[] xml)
         {
             string ruta = Path.GetTempPath() + Guid.NewGuid().ToString().Replace("-", "") + ".xml";
             File.WriteAllBytes(ruta, xml);
             XmlDocument odoc = new XmlDocument();
-            odoc.Load(ruta);
+            try
+            {
+                odoc.Load(ruta);
+            }
+            finally
+            {
+                File.Delete(ruta);
+            }
             Init(odoc);
         }
         
