@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Xml;
 using System.Xml.XPath;
 
@@ -87,16 +88,16 @@ namespace talnoza.Timbrado33
         public decimal Subtotal { get {
                 string subtotal = getValue("cfdi:Comprobante/@subTotal");
                 decimal retorno = 0;
-                // TryParse uses the current culture, so under a culture with a comma decimal
-                // separator "1500.50" may parse to a different number or fail and give 0.
-                decimal.TryParse(subtotal, out retorno);
+                // TryParse uses the invariant culture, so "1500.50" reads the same under any
+                // current culture.
+                decimal.TryParse(subtotal, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
                 return retorno;
             } }
         public decimal Descuentos { get
             {
                 string descuentos = getValue("cfdi:Comprobante/@descuento");
                 decimal retorno = 0;
-                decimal.TryParse(descuentos, out retorno);
+                decimal.TryParse(descuentos, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
                 return retorno;
             }
         }
@@ -105,7 +106,7 @@ namespace talnoza.Timbrado33
                 // Reads the totals of the local-tax complement; a document without it returns 0.
                 string ordr = getValue("cfdi:Comprobante/cfdi:Complemento/implocal:ImpuestosLocales/@TotaldeRetenciones");
                 decimal retorno= 0;
-                decimal.TryParse(ordr, out retorno);
+                decimal.TryParse(ordr, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
                 return retorno;
             }
         }
@@ -113,7 +114,7 @@ namespace talnoza.Timbrado33
             {
                 string otrosTraslados = getValue("cfdi:Comprobante/cfdi:Complemento/implocal:ImpuestosLocales/@TotaldeTraslados");
                 decimal retorno = 0;
-                decimal.TryParse(otrosTraslados, out retorno);
+                decimal.TryParse(otrosTraslados, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
                 return retorno;
             }
         }
@@ -122,7 +123,7 @@ namespace talnoza.Timbrado33
             {
                 string isrR = getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Retenciones/cfdi:Retencion[@impuesto='ISR']/@importe");
                 decimal retorno = 0;
-                decimal.TryParse(isrR, out retorno);
+                decimal.TryParse(isrR, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
                 return retorno;
             }
         }
@@ -130,7 +131,7 @@ namespace talnoza.Timbrado33
             {
                 string isrR = getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Retenciones/cfdi:Retencion[@impuesto='IVA']/@importe");
                 decimal retorno = 0;
-                decimal.TryParse(isrR, out retorno);
+                decimal.TryParse(isrR, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
                 return retorno;
             }
         }
@@ -138,7 +139,7 @@ namespace talnoza.Timbrado33
             {
                 string isrR = getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Traslados/cfdi:Traslado[@impuesto='IEPS']/@importe");
                 decimal retorno = 0;
-                decimal.TryParse(isrR, out retorno);
+                decimal.TryParse(isrR, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
                 return retorno;
             }
         }
@@ -146,14 +147,14 @@ namespace talnoza.Timbrado33
             {
                 string isrR = getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Traslados/cfdi:Traslado[@impuesto='IVA']/@importe");
                 decimal retorno = 0;
-                decimal.TryParse(isrR, out retorno);
+                decimal.TryParse(isrR, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
                 return retorno;
             }
         }
         public decimal Total { get
             {
                 decimal retorno = 0;
-                decimal.TryParse(getValue("cfdi:Comprobante/@total"), out retorno);
+                decimal.TryParse(getValue("cfdi:Comprobante/@total"), NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
                 return retorno;
             }
         }
