@@ -112,7 +112,9 @@ namespace talnoza.Timbrado33 {
                 }
                 // An unlisted or missing Version leaves Version at its default value. In that case
                 // no CFDI object is built further down.
-                switch (((XmlElement)xnl[0]).GetAttribute("Version").Trim()) {
+                XmlElement raiz = (XmlElement)xnl[0];
+                string ver = raiz.HasAttribute("Version") ? raiz.GetAttribute("Version") : raiz.GetAttribute("version");
+                switch (ver.Trim()) {
                     case "1.0": this.Version = VersionComprobante.v1_0; break;
                     case "2.0": this.Version = VersionComprobante.v2_0; break;
                     case "3.2": this.Version = VersionComprobante.v3_2; break;
