@@ -498,11 +498,13 @@ namespace talnoza.Services
                throw new Exception(e.Message);
          }
 
-         if (!pDriver.Manipulation.TransactionInProgress())
+         bool ownTransaction = !pDriver.Manipulation.TransactionInProgress();
+         if (ownTransaction)
             pDriver.Manipulation.begin();
          if (!pDriver.Manipulation.delete(Entity.table, Entity.sys_pk))
          {
-            pDriver.Manipulation.rollback();
+            if (ownTransaction)
+               pDriver.Manipulation.rollback();
             throw new Exception("No se elimin\u00f3 el registro " + GetErrors());
          }
 
@@ -510,12 +512,14 @@ namespace talnoza.Services
          {
             if (!pDriver.Manipulation.remove(Entity.table, Entity.sys_pk))
             {
-               pDriver.Manipulation.rollback();
+               if (ownTransaction)
+                  pDriver.Manipulation.rollback();
                throw new Exception("No se elimin\u00f3 el registro " + GetErrors());
             }
          }
 
-         pDriver.Manipulation.commit();
+         if (ownTransaction)
+            pDriver.Manipulation.commit();
 
          e = new RequestEventInfo();
          e.ActionId = String.Empty;
@@ -545,11 +549,13 @@ namespace talnoza.Services
                throw new Exception(e.Message);
          }
          
-         if (!pDriver.Manipulation.TransactionInProgress())
+         bool ownTransaction = !pDriver.Manipulation.TransactionInProgress();
+         if (ownTransaction)
             pDriver.Manipulation.begin();
          if (!pDriver.Manipulation.delete(TableName, sys_pk))
          {
-            pDriver.Manipulation.rollback();
+            if (ownTransaction)
+               pDriver.Manipulation.rollback();
             throw new Exception("No se Elimin\u00f3 el registro " +  GetErrors());
          }
          
@@ -557,12 +563,14 @@ namespace talnoza.Services
          {
             if (!pDriver.Manipulation.remove(TableName, sys_pk))
             {
-               pDriver.Manipulation.rollback();
+               if (ownTransaction)
+                  pDriver.Manipulation.rollback();
                throw new Exception("No se Elimin\u00f3 el registro " + GetErrors());
             }
          }
 
-         pDriver.Manipulation.commit();
+         if (ownTransaction)
+            pDriver.Manipulation.commit();
 
          e = new RequestEventInfo();
          e.ActionId = String.Empty;
