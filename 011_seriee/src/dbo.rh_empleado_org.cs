@@ -33,8 +33,8 @@ namespace serie.e
     }
 
     /// <summary>
-    /// sat_cp has a property but is absent from _Updatable_Fields, so values assigned here are kept
-    /// only in the dictionary.
+    /// sat_cp is listed in _Updatable_Fields, so values assigned here are persisted with the
+    /// record.
     /// </summary>
     public string sat_cp {
       get { return ContainsKey("sat_cp") ? (string) this["sat_cp"] : null; }
@@ -238,7 +238,7 @@ namespace serie.e
     public static new string _Updatable_Fields {
       // Every persisted employee column must be listed here by its exact key; a property left out
       // is never written even though its setter succeeds.
-      get { return "codigo,nombre,apellido1,apellido2,rfc,curp,fnacimiento,fingreso,fcontratacion,nss,sat_regimenfiscal,foto,factualizacionfoto,nacionalidad,edocivil,conyuge,depeconomicos,hijos,pension,ingresonecesario,tipovivienda,gastofamiliarmensual,aportaciongasto,fechaestudiosocioe,escolaridad,titulos,competencias,estrellas,cerebros,focos,tachas,notas,totalmiembrosfam,obs_socio,ref_categoria"; }
+      get { return "codigo,nombre,apellido1,apellido2,rfc,curp,fnacimiento,fingreso,fcontratacion,nss,sat_regimenfiscal,foto,factualizacionfoto,nacionalidad,edocivil,conyuge,depeconomicos,hijos,pension,ingresonecesario,tipovivienda,gastofamiliarmensual,aportaciongasto,fechaestudiosocioe,escolaridad,titulos,competencias,estrellas,cerebros,focos,tachas,notas,totalmiembrosfam,obs_socio,ref_categoria,sat_cp"; }
     }
 
     /// <summary>
