@@ -30,7 +30,7 @@ namespace talnoza.cfdi.v33.complementos
         {
             get
             {
-                return System.Convert.ToDecimal(this.Attribute("MontoRecursoPropio"));
+                return System.Convert.ToDecimal(this.Attribute("MontoRecursoPropio"), System.Globalization.CultureInfo.InvariantCulture);
             }
             set
             {
