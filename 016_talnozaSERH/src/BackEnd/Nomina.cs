@@ -183,8 +183,8 @@ namespace talnoza.SE.RH.BackEnd
         o.EmisorFactuDesk loc_emisor = new o.EmisorFactuDesk(Connection,false);
         if (string.IsNullOrWhiteSpace(uuids)) throw new k.DKException("La lista de UUIDs está vacía");
         // Both ';' and ',' act as separators, so "a;b,c" gives three UUIDs.
-        string[] loc_uuids = uuids.Replace(";", ",").Split(',');
-        if (loc_uuids == null) throw new k.DKException("La lista de UUIDs está vacía");
+        string[] loc_uuids = uuids.Replace(";", ",").Replace(" ", "").Split(new[] { ',' }, StringSplitOptions.RemoveEmptyEntries);
+        if (loc_uuids.Length == 0) throw new k.DKException("La lista de UUIDs está vacía");
         OpenConnection();
 
         // Each UUID is processed and saved on its own. A failure stops the loop, and the UUIDs
