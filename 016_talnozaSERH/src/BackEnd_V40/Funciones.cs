@@ -29,7 +29,7 @@ namespace talnoza.SE.RH.BackEnd_V40
         public static decimal between(object nombTabla, object valorBuscar, object columnaIni, object columnaFin, object colDevolver)
         {
             decimal valorBuscarDec = Convert.ToDecimal(valorBuscar);
-            p = new Record();
+            Record p = new Record();
             p.Add("@nomTable", nombTabla);
             // The table is kept as a serialized string in rh_tabla_calculo and rebuilt on each
             // call.
