@@ -241,12 +241,12 @@ namespace talnoza.SE.RH.BackEnd_V40
             {
 
             }
-            // Convert.ToDateTime on an empty inicio_contrato throws before the emptiness check
-            // below is reached.
-            complemento.Receptor.Antigüedad = CadenaDeAntiguedad(complemento.FechaFinalPago, Convert.ToDateTime(recibo["inicio_contrato"]));
-
+            // Antigüedad and FechaInicioRelLaboral are only set when inicio_contrato is not empty.
             if (recibo["inicio_contrato"] != null && recibo["inicio_contrato"].ToString() !="")
+            {
+                complemento.Receptor.Antigüedad = CadenaDeAntiguedad(complemento.FechaFinalPago, Convert.ToDateTime(recibo["inicio_contrato"]));
                 complemento.Receptor.FechaInicioRelLaboral = Convert.ToDateTime(recibo["inicio_contrato"]);
+            }
 
             complemento.Receptor.SalarioDiarioIntegrado = Convert.ToDecimal(recibo["sdi"] ?? 0);
             complemento.Receptor.RiesgoPuesto = recibo["riesgopuesto"].ToString();
@@ -256,7 +256,8 @@ namespace talnoza.SE.RH.BackEnd_V40
             complemento.Receptor.TipoContrato = recibo["tipocontrato"].ToString();
             complemento.Receptor.TipoJornada = recibo["tipojornada"].ToString();
             complemento.Receptor.TipoRegimen = recibo["tiporegimen"].ToString();
-            complemento.Receptor.Antigüedad = CadenaDeAntiguedad(complemento.FechaFinalPago, Convert.ToDateTime(recibo["inicio_contrato"]));
+            if (recibo["inicio_contrato"] != null && recibo["inicio_contrato"].ToString() != "")
+                complemento.Receptor.Antigüedad = CadenaDeAntiguedad(complemento.FechaFinalPago, Convert.ToDateTime(recibo["inicio_contrato"]));
 
             complemento.Receptor.SetAttribute("Sindicalizado", (Convert.ToBoolean(recibo["sindicalizado"]) ? "Sí" : "No"));
             complemento.Receptor.NumEmpleado = recibo["numempleado"].ToString();
