@@ -62,9 +62,8 @@ namespace talnoza.SE.RH.BackEnd_V40
             variables["@TipoNomina"] = generales["sys_pk_tipo"];
             variables["@Contrato"] = contrato.referencia;
             variables["@Empleado"] = contrato.ref_empleado;
-            // Antiguedad.Days / 365 is integer division, so the years are already whole before
-            // rounding: 730 days gives 2, and 729 gives 1.
-            variables["@Antiguedad"] = Math.Round(Convert.ToDecimal(Antiguedad.Days / 365), 2);
+            // Antiguedad.Days / 365m keeps the fraction of a year before rounding to two places.
+            variables["@Antiguedad"] = Math.Round(Convert.ToDecimal(Antiguedad.Days / 365m), 2);
             variables["@Nomina"] = fila.Table.TableName;
             variables["@SalarioBaseCot"] = contrato.sbc;
             variables.AddFrom(generales, "@");
@@ -135,16 +134,32 @@ namespace talnoza.SE.RH.BackEnd_V40
             return result.NumericValue;
         }
 
+        [ThreadStatic]
+        private static HashSet<string> varsEnEvaluacion;
+
         /// <summary>
         /// Resolves an unknown name from the rh_variable formulas by evaluating it recursively; a
-        /// variable that refers to itself recurses without end.
+        /// variable that refers to itself raises an error.
         /// </summary>
         private static void Core_OnGetVar(object sender, EventGetVar e)
         {
             if (e.IsUndefined)
             {
                 if (dicVars.ContainsKey(e.VarName))
-                    e.VarValue.NumericValue = EjecutarFormula(dicVars[e.VarName], ((Formulas.eSolver)sender).Vars);
+                {
+                    if (varsEnEvaluacion == null)
+                        varsEnEvaluacion = new HashSet<string>();
+                    if (!varsEnEvaluacion.Add(e.VarName))
+                        throw new Exception("Referencia circular en: " + e.VarName);
+                    try
+                    {
+                        e.VarValue.NumericValue = EjecutarFormula(dicVars[e.VarName], ((Formulas.eSolver)sender).Vars);
+                    }
+                    finally
+                    {
+                        varsEnEvaluacion.Remove(e.VarName);
+                    }
+                }
             }
         }
 
