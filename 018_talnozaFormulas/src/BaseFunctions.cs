@@ -315,11 +315,11 @@ namespace talnoza.Formulas
             Int32 m = Convert.ToInt32(Convert.ToInt32(n - ((y * 10000))) / 100);
             Int32 d = Convert.ToInt32(n - ((Convert.ToInt32(n / 100)) * 100));
             
-            // The fraction holds HHmmss in the form yyyyMMdd.HHmmss, but Convert.ToInt32(n)
-            // rounds, so the fractional part can be negative once it reaches .5.
-            Int32 hh = Convert.ToInt32((n - Convert.ToInt32(n )) * 100);
-            Int32 mm = Convert.ToInt32(((n - Convert.ToInt32(n)) * 100 - Convert.ToInt32((n - Convert.ToInt32(n)) * 100)) * 100);
-            Int32 ss = Convert.ToInt32(((n - Convert.ToInt32(n)) * 100 - Convert.ToInt32((n - Convert.ToInt32(n)) * 100))*100 - ((Convert.ToInt32(((n - Convert.ToInt32(n)) * 100 - Convert.ToInt32((n - Convert.ToInt32(n)) * 100))*100)*100)));
+            // The fraction holds HHmmss in the form yyyyMMdd.HHmmss; each part is truncated,
+            // not rounded.
+            Int32 hh = Convert.ToInt32(Math.Truncate((n - Math.Truncate(n)) * 100));
+            Int32 mm = Convert.ToInt32(Math.Truncate(((n - Math.Truncate(n)) * 100 - Math.Truncate((n - Math.Truncate(n)) * 100)) * 100));
+            Int32 ss = Convert.ToInt32((((n - Math.Truncate(n)) * 100 - Math.Truncate((n - Math.Truncate(n)) * 100)) * 100 - Math.Truncate(((n - Math.Truncate(n)) * 100 - Math.Truncate((n - Math.Truncate(n)) * 100)) * 100)) * 100);
 
             DateTime dt = Convert.ToDateTime(y.ToString("0000") + "/" + m.ToString("00") + "/" + d.ToString("00") + "T" + hh.ToString("00") + ":" + mm.ToString("00") + ":" + ss.ToString("00"));
 
@@ -340,7 +340,7 @@ namespace talnoza.Formulas
 
             // The decimal drops trailing zeros, so the seconds digits are lost when they are zero
             // at the end.
-            return Convert.ToDecimal(dt.ToString("yyyyMMdd.HHmmss"));
+            return Convert.ToDecimal(dt.ToString("yyyyMMdd.HHmmss"), System.Globalization.CultureInfo.InvariantCulture);
         }
 
         private static decimal TIMEDIFF(object NDT1, object NDT2, object tipo)
@@ -349,18 +349,18 @@ namespace talnoza.Formulas
             Int32 y = Convert.ToInt32(n / 10000);
             Int32 m = Convert.ToInt32(Convert.ToInt32(n - ((y * 10000))) / 100);
             Int32 d = Convert.ToInt32(n - ((Convert.ToInt32(n / 100)) * 100));
-            Int32 hh = Convert.ToInt32((n - Convert.ToInt32(n)) * 100);
-            Int32 mm = Convert.ToInt32(((n - Convert.ToInt32(n)) * 100 - Convert.ToInt32((n - Convert.ToInt32(n)) * 100)) * 100);
-            Int32 ss = Convert.ToInt32(((n - Convert.ToInt32(n)) * 100 - Convert.ToInt32((n - Convert.ToInt32(n)) * 100)) * 100 - ((Convert.ToInt32(((n - Convert.ToInt32(n)) * 100 - Convert.ToInt32((n - Convert.ToInt32(n)) * 100)) * 100) * 100)));
+            Int32 hh = Convert.ToInt32(Math.Truncate((n - Math.Truncate(n)) * 100));
+            Int32 mm = Convert.ToInt32(Math.Truncate(((n - Math.Truncate(n)) * 100 - Math.Truncate((n - Math.Truncate(n)) * 100)) * 100));
+            Int32 ss = Convert.ToInt32((((n - Math.Truncate(n)) * 100 - Math.Truncate((n - Math.Truncate(n)) * 100)) * 100 - Math.Truncate(((n - Math.Truncate(n)) * 100 - Math.Truncate((n - Math.Truncate(n)) * 100)) * 100)) * 100);
 
             DateTime dt1 = Convert.ToDateTime(y.ToString("0000") + "/" + m.ToString("00") + "/" + d.ToString("00") + "T" + hh.ToString("00") + ":" + mm.ToString("00") + ":" + ss.ToString("00"));
             n = Convert.ToDecimal(NDT2);
             y = Convert.ToInt32(n / 10000);
             m = Convert.ToInt32(Convert.ToInt32(n - ((y * 10000))) / 100);
             d = Convert.ToInt32(n - ((Convert.ToInt32(n / 100)) * 100));
-            hh = Convert.ToInt32((n - Convert.ToInt32(n)) * 100);
-            mm = Convert.ToInt32(((n - Convert.ToInt32(n)) * 100 - Convert.ToInt32((n - Convert.ToInt32(n)) * 100)) * 100);
-            ss = Convert.ToInt32(((n - Convert.ToInt32(n)) * 100 - Convert.ToInt32((n - Convert.ToInt32(n)) * 100)) * 100 - ((Convert.ToInt32(((n - Convert.ToInt32(n)) * 100 - Convert.ToInt32((n - Convert.ToInt32(n)) * 100)) * 100) * 100)));
+            hh = Convert.ToInt32(Math.Truncate((n - Math.Truncate(n)) * 100));
+            mm = Convert.ToInt32(Math.Truncate(((n - Math.Truncate(n)) * 100 - Math.Truncate((n - Math.Truncate(n)) * 100)) * 100));
+            ss = Convert.ToInt32((((n - Math.Truncate(n)) * 100 - Math.Truncate((n - Math.Truncate(n)) * 100)) * 100 - Math.Truncate(((n - Math.Truncate(n)) * 100 - Math.Truncate((n - Math.Truncate(n)) * 100)) * 100)) * 100);
             DateTime dt2 = Convert.ToDateTime(y.ToString("0000") + "/" + m.ToString("00") + "/" + d.ToString("00") + "T" + hh.ToString("00") + ":" + mm.ToString("00") + ":" + ss.ToString("00"));
 
             TimeSpan diff = dt1 - dt2;
@@ -381,7 +381,7 @@ namespace talnoza.Formulas
         private static decimal NOW()
         {
             // Uses local time in the same yyyyMMdd.HHmmss layout that TIMEADD and TIMEDIFF read.
-            return Convert.ToDecimal(DateTime.Now.ToString("yyyyMMdd.HHmmss"));
+            return Convert.ToDecimal(DateTime.Now.ToString("yyyyMMdd.HHmmss"), System.Globalization.CultureInfo.InvariantCulture);
         }
         private static decimal YEAR(object NDT)
         {
