@@ -5,7 +5,7 @@ namespace talnoza.Formulas
 {
     /// <summary>
     /// Recursive-descent builder over tokens; idx and anidacion are instance state shared by the
-    /// recursive calls, so reuse needs Init, which resets idx but not anidacion.
+    /// recursive calls, so reuse needs Init, which resets idx and anidacion.
     /// </summary>
     public class eGrammatic
     {
@@ -33,7 +33,7 @@ namespace talnoza.Formulas
 
         int idx = 0;
         int anidacion = 0;
-        public void Init() { idx = 0; ClearErrors(); }
+        public void Init() { idx = 0; anidacion = 0; ClearErrors(); }
 
         public IList<ISymbol> Tree()
         {
