@@ -89,19 +89,19 @@ namespace talnoza.ReXBack.ApiBatch
                 if (!this.CheckProcessPreviousValid())
                     return;
 
-            // Every 60000 ms (one minute) this checks the hour window and the timeout. The timer
-            // is never stopped or disposed, so it keeps firing after DoBatch returns.
-            Timer t = new Timer();
-            t.Interval = 60000;
-            t.Elapsed += new System.Timers.ElapsedEventHandler(OnTimerBatchLog);
-            t.Start();
-
             DataTable dt = GetTaskBatchLog(((Entity)sbl).sys_pk);
             if (dt == null)
                 return;
 
             if (dt.Rows.Count <= 0)
                 return;
+
+            // Every 60000 ms (one minute) this checks the hour window and the timeout. The timer
+            // is stopped and disposed when the run finishes.
+            Timer t = new Timer();
+            t.Interval = 60000;
+            t.Elapsed += new System.Timers.ElapsedEventHandler(OnTimerBatchLog);
+            t.Start();
 
             // The start time is taken after the task list is loaded, so the timeout counts only
             // from here. DONE is the result unless a task or the timer changes edoCurrent.
@@ -157,6 +157,9 @@ namespace talnoza.ReXBack.ApiBatch
 
             DriverControl.Manipulation.save((Entity)sbl);
             DriverControl.Manipulation.save((Entity)sb);
+
+            t.Stop();
+            t.Dispose();
 
         }
 
@@ -301,6 +304,7 @@ namespace talnoza.ReXBack.ApiBatch
                     DataTable dtCursor = (DataTable)DriverControl.Query.datatable(GUID, null);
                     if (dtCursor == null)
                     {
+                        DriverTask.Manipulation.rollback();
                         sbtl.task_progress = sbtl.task_percent_progress;
                         sbtl.task_state = sys_task_state.TerminadoConExito;
                         sbtl.task_message = "Nada que procesar";
@@ -311,6 +315,7 @@ namespace talnoza.ReXBack.ApiBatch
 
                     if (dtCursor.Rows.Count <= 0)
                     {
+                        DriverTask.Manipulation.rollback();
                         sbtl.task_progress = sbtl.task_percent_progress;
                         sbtl.task_state = sys_task_state.TerminadoConExito;
                         sbtl.task_message = "Nada que procesar";
