@@ -63,8 +63,8 @@ namespace talnoza.ReXBack.Local
             var unico = false;
 
             // Indexes come from the matching dictionary entry, keyed by table name or by entity
-            // name when the table is blank. After the first index added, the inner loop breaks and
-            // then so does the outer loop, so at most one index is added per call.
+            // name when the table is blank. Every index of the matching entry is added, and then
+            // the outer loop breaks.
             foreach (var ei in EntitiesInfo)
             {
                 var out_edi = string.IsNullOrWhiteSpace(E.table) ? E.name : E.table;
@@ -78,7 +78,6 @@ namespace talnoza.ReXBack.Local
                             Definition.dropTable(E.table);
                             return false;
                         }
-                        break;
                     }
                 if (unico)
                 {
