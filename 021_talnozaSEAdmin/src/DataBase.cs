@@ -139,13 +139,13 @@ namespace talnoza.SE.Admin
         private void HiloCreacion(Record dbreg, Record recUserInfo, ApiDatabase Epifania)
         {
             ReXBack.Local.DBAmin DBA = new ReXBack.Local.DBAmin();
-            DBA.CreateDataBase(dbreg["id"].ToString(), Config.var_se_server_name, Config.var_se_app_name);
-            DBA.CreateDefaultFileSys(dbreg["id"].ToString() + "@" + Config.var_se_app_name);
 
             string msg = "Iniciando el proceso";
             string log = "";
             try
             {
+                DBA.CreateDataBase(dbreg["id"].ToString(), Config.var_se_server_name, Config.var_se_app_name);
+                DBA.CreateDefaultFileSys(dbreg["id"].ToString() + "@" + Config.var_se_app_name);
                 DBA.Connect(dbreg["id"].ToString() + "@" + Config.var_se_app_name);
                 msg = "Crear sistema de archivos predeterminado.";
 
@@ -189,6 +189,7 @@ namespace talnoza.SE.Admin
                 catch (Exception ex1)
                 {
                     log += logAdd(msg, ex1);
+                    throw;
                 }
 
                 msg = "Actualizar catálogo de bases de datos de la Serie E";
@@ -197,7 +198,10 @@ namespace talnoza.SE.Admin
             catch (Exception ex)
             {
                 log += logAdd(msg, ex);
-                System.IO.File.WriteAllText(System.IO.Path.Combine(DBA.CurrentRepository(), "_oncreation.log"),log);
+                try {
+                    System.IO.File.WriteAllText(System.IO.Path.Combine(DBA.CurrentRepository(), "_oncreation.log"),log);
+                }
+                catch(Exception ex2){ }
                 try {
                     Epifania.Execute("UPDATE epifania.serie_dbs SET id=concat('_',id), disponible=false, error=true WHERE id=@id;", dbreg);
                 }
