@@ -42,9 +42,9 @@ public class Processor
             try
             {
                 //yes. there is directive
-                if (kv.Value.Trim().IndexOf("#") == 0)
+                if (kv.Value.Trim().IndexOf(Mark) == 0)
                 {
-                    // A directive is detected by a literal '#' and not by Mark. After "default",
+                    // A directive is detected by Mark. After "default",
                     // the first non-blank char and the last char are dropped, leaving
                     // "name|source" or "name=text".
                     if (kv.Value.Substring(1).ToLower().IndexOf("default") == 0)
@@ -364,7 +364,8 @@ public class Processor
                     string val = null;
 
 
-                    while (text[i + j] != closeBlock && j < text.Length) j++;
+                    while (i + j < text.Length && text[i + j] != closeBlock) j++;
+                    if (i + j >= text.Length) break;
 
                     //extract the mark expression from main string
                     val = text.Substring(i + 1, j);
@@ -441,7 +442,7 @@ public class Processor
     public Processor()
     {
         GlobalMarks = new System.Collections.Generic.Dictionary<string, string>();
-        // The default Mark is '#', which matches the literal '#' used when directives are
+        // The default Mark is '#', which is also used when directives are
         // detected.
         Mark = '#';
     }
