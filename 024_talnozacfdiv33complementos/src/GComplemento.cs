@@ -32,9 +32,9 @@ namespace talnoza.cfdi.v33.complementos
                         foreach (System.Xml.XmlAttribute atti in node.Attributes)
                             dest.Attributes.Add(atti.Name, atti.Value);
                         ElementCFDI newCh;
-                        // Casting each child node to XmlElement throws on text, comment or
-                        // whitespace nodes, so mixed content makes the constructor fail.
-                        foreach (System.Xml.XmlElement child in node.ChildNodes)
+                        // Only element children are copied; text, comment or whitespace nodes
+                        // are skipped.
+                        foreach (System.Xml.XmlElement child in System.Linq.Enumerable.OfType<System.Xml.XmlElement>(node.ChildNodes))
                         {
                                 newCh = new ElementCFDI();
                                 newCh.Id = child.LocalName;
