@@ -17,8 +17,8 @@ namespace talnoza.cfdi.v33.complementos
         {
             Prefix = "ine";
             Id = "INE";
-            // Written as "Version" here but as "version" by the other constructor, so the
-            // attribute name depends on which constructor was used.
+            // Written as "Version" here and by the other constructor, so the attribute name
+            // does not depend on which constructor was used.
             Attributes.Add("Version", "1.1");
 
             Attributes.Add("TipoProceso",null);
@@ -42,7 +42,7 @@ namespace talnoza.cfdi.v33.complementos
         {
             Id = id;
             Prefix = prefix;
-            Attributes.Add("version", version);
+            Attributes.Add("Version", version);
             Attributes.Add("xmlns:xsi", "http://www.w3.org/2001/XMLSchema-instance");
             Attributes.Add("xsi:schemaLocation", "" + xmlns + " " + xsd + "");
             Attributes.Add("xmlns:" + prefix + "", xmlns);
