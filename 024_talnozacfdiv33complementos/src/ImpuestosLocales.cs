@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System;
 
@@ -18,13 +19,13 @@ namespace talnoza.cfdi.v33.complementos
             // missing key or null rather than as zero.
             get
             {
-            return Convert.ToDecimal(Attributes["TotaldeRetenciones"]);
+            return Convert.ToDecimal(Attributes["TotaldeRetenciones"], CultureInfo.InvariantCulture);
             }
             set
             {
-                // Stored with the current culture's decimal separator, so under a culture that
-                // uses a comma, 12.5 is written as "12,5".
-                Attributes["TotaldeRetenciones"] = value.ToString();
+                // Stored with the invariant culture's decimal separator, so 12.5 is always
+                // written as "12.5".
+                Attributes["TotaldeRetenciones"] = value.ToString(CultureInfo.InvariantCulture);
             }
         }
 
@@ -33,10 +34,10 @@ namespace talnoza.cfdi.v33.complementos
         /// </summary>
         public decimal TotaldeTraslados{
             get {
-                return Convert.ToDecimal(Attributes["TotaldeTraslados"]);
+                return Convert.ToDecimal(Attributes["TotaldeTraslados"], CultureInfo.InvariantCulture);
             }
             set {
-                Attributes["TotaldeTraslados"] = value.ToString();
+                Attributes["TotaldeTraslados"] = value.ToString(CultureInfo.InvariantCulture);
             }
         }
 
@@ -158,13 +159,13 @@ namespace talnoza.cfdi.v33.complementos
             {
                 // Truncates to two decimals rather than rounding, so a stored 0.129 reads back as
                 // 0.12.
-                return Utils.TruncateDecimal(Convert.ToDecimal(Attributes["TasadeRetencion"]),2);
+                return Utils.TruncateDecimal(Convert.ToDecimal(Attributes["TasadeRetencion"], CultureInfo.InvariantCulture),2);
             }
             set
             {
                 // Truncated before being stored, so the attribute written to XML already carries
                 // at most two decimals.
-                Attributes["TasadeRetencion"] = Utils.TruncateDecimal(value,2).ToString();
+                Attributes["TasadeRetencion"] = Utils.TruncateDecimal(value,2).ToString(CultureInfo.InvariantCulture);
             }
         }
 
@@ -173,10 +174,10 @@ namespace talnoza.cfdi.v33.complementos
         /// </summary>
         public decimal Importe {
             get {
-                return Utils.TruncateDecimal(Convert.ToDecimal(Attributes["Importe"]), 2);
+                return Utils.TruncateDecimal(Convert.ToDecimal(Attributes["Importe"], CultureInfo.InvariantCulture), 2);
             }
             set {
-                Attributes["Importe"] = Utils.TruncateDecimal(value, 2).ToString();
+                Attributes["Importe"] = Utils.TruncateDecimal(value, 2).ToString(CultureInfo.InvariantCulture);
             }
         }
 
@@ -251,11 +252,11 @@ namespace talnoza.cfdi.v33.complementos
             get
             {
                 // Same two-decimal truncation as the retention rate: 0.169 is read back as 0.16.
-                return Utils.TruncateDecimal(Convert.ToDecimal(Attributes["TasadeTraslado"]), 2);
+                return Utils.TruncateDecimal(Convert.ToDecimal(Attributes["TasadeTraslado"], CultureInfo.InvariantCulture), 2);
             }
             set
             {
-                Attributes["TasadeTraslado"] = Utils.TruncateDecimal(value, 2).ToString();
+                Attributes["TasadeTraslado"] = Utils.TruncateDecimal(value, 2).ToString(CultureInfo.InvariantCulture);
             }
         }
 
@@ -266,11 +267,11 @@ namespace talnoza.cfdi.v33.complementos
         {
             get
             {
-                return Utils.TruncateDecimal(Convert.ToDecimal(Attributes["Importe"]), 2);
+                return Utils.TruncateDecimal(Convert.ToDecimal(Attributes["Importe"], CultureInfo.InvariantCulture), 2);
             }
             set
             {
-                Attributes["Importe"] = Utils.TruncateDecimal(value, 2).ToString();
+                Attributes["Importe"] = Utils.TruncateDecimal(value, 2).ToString(CultureInfo.InvariantCulture);
             }
         }
 
