@@ -38,6 +38,8 @@ namespace talnoza.cfdi.v33.complementos
 
 			stNamespace = xmlns;
 			stxsd = xsd;
+			Leyenda _le = new Leyenda();
+			Childs.Add("Leyenda", _le);
 
 		}
 
