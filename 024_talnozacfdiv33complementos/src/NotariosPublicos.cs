@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using System.Xml;
 using System.Xml.XPath;
@@ -61,9 +62,8 @@ namespace talnoza.cfdi.v33.complementos
 				foreach (XPathNavigator i in descInmuebles)
 				{
 					XmlElement descInmueblesElement = (XmlElement)i.UnderlyingObject;
-					// The cast in this foreach throws InvalidCastException if a comment or
-					// whitespace node appears among the children.
-					foreach (XmlElement inmueble in descInmueblesElement.ChildNodes)
+					// Only element children are read; comment and whitespace nodes are skipped.
+					foreach (XmlElement inmueble in descInmueblesElement.ChildNodes.OfType<XmlElement>())
 					{
 						DescInmueble descInmueble = new DescInmueble();
 						descInmueble.TipoInmueble = getAtt(inmueble, "TipoInmueble");
@@ -90,9 +90,9 @@ namespace talnoza.cfdi.v33.complementos
 			// Parsed with the current culture; the setter later writes it back as yyyy-MM-dd and
 			// drops any time part.
 			datosoperacion.FechaInstNotarial = DateTime.Parse(node.getValue("notariospublicos:NotariosPublicos/notariospublicos:DatosOperacion/@FechaInstNotarial"));
-			datosoperacion.MontoOperacion = Convert.ToDecimal(node.getValue("notariospublicos:NotariosPublicos/notariospublicos:DatosOperacion/@MontoOperacion"));
-			datosoperacion.Subtotal = Convert.ToDecimal(node.getValue("notariospublicos:NotariosPublicos/notariospublicos:DatosOperacion/@Subtotal"));
-			datosoperacion.IVA = Convert.ToDecimal(node.getValue("notariospublicos:NotariosPublicos/notariospublicos:DatosOperacion/@IVA"));
+			datosoperacion.MontoOperacion = Convert.ToDecimal(node.getValue("notariospublicos:NotariosPublicos/notariospublicos:DatosOperacion/@MontoOperacion"), CultureInfo.InvariantCulture);
+			datosoperacion.Subtotal = Convert.ToDecimal(node.getValue("notariospublicos:NotariosPublicos/notariospublicos:DatosOperacion/@Subtotal"), CultureInfo.InvariantCulture);
+			datosoperacion.IVA = Convert.ToDecimal(node.getValue("notariospublicos:NotariosPublicos/notariospublicos:DatosOperacion/@IVA"), CultureInfo.InvariantCulture);
 
 			datosnotario.CURP = node.getValue("notariospublicos:NotariosPublicos/notariospublicos:DatosNotario/@CURP");
 			// Same as above: a missing or non-numeric NumNotaria makes this constructor throw.
@@ -109,7 +109,7 @@ namespace talnoza.cfdi.v33.complementos
 				foreach (XPathNavigator i in datosEnajenantesCopSC)
 				{
 					XmlElement datosEnajenantesCopSCElement = (XmlElement)i.UnderlyingObject;
-					foreach (XmlElement enajenante in datosEnajenantesCopSCElement.ChildNodes)
+					foreach (XmlElement enajenante in datosEnajenantesCopSCElement.ChildNodes.OfType<XmlElement>())
 					{
 						DatosEnajenanteCopSC descEnajenante = new DatosEnajenanteCopSC();
 						descEnajenante.Nombre = getAtt(enajenante, "Nombre");
@@ -142,7 +142,7 @@ namespace talnoza.cfdi.v33.complementos
 				foreach (XPathNavigator i in datosAdquirientesCopSC)
 				{
 					XmlElement datosAdquirientesCopSCElement = (XmlElement)i.UnderlyingObject;
-					foreach (XmlElement adquiriente in datosAdquirientesCopSCElement.ChildNodes)
+					foreach (XmlElement adquiriente in datosAdquirientesCopSCElement.ChildNodes.OfType<XmlElement>())
 					{
 						DatosAdquirienteCopSC descAdquiriente = new DatosAdquirienteCopSC();
 						descAdquiriente.Nombre = getAtt(adquiriente, "Nombre");
