@@ -19,8 +19,8 @@ Childs.Add("Inmueble", inmuebleChild); }
 public ParcialesConstruccion(string id, string prefix, string version, string xmlns, string xsd) {
 Id = id;
 Prefix = prefix;
-// Lowercase "version" here, unlike "Version" in the default constructor.
-Attributes.Add("version", version);
+// Same "Version" attribute name as in the default constructor.
+Attributes.Add("Version", version);
 Attributes.Add("xmlns:xsi", "http://www.w3.org/2001/XMLSchema-instance");
 // schemaLocation pairs the namespace and schema path, separated by one space.
 Attributes.Add("xsi:schemaLocation", xmlns + " " + xsd);
