@@ -119,8 +119,8 @@ namespace talnoza.cfdi.v33.complementos
                         // Save overwrites Prefix and Id before serializing, so the instance keeps
                         // these values after the call and the output uses them, not the ones set
                         // by the constructor.
-                        this.Prefix  = "pagos10";
-                        this.Id = "Pagos ";
+                        this.Prefix  = "pago10";
+                        this.Id = "Pagos";
 
                         // XML() is called with its default, so the declaration always includes the
                         // encoding whatever WithEncondigInfo holds.
@@ -302,12 +302,11 @@ namespace talnoza.cfdi.v33.complementos
                       
 
                         /// <summary>
-                        /// Clears the children of this payment's "Pago" child rather than this
-                        /// element's own children.
+                        /// Clears this payment's own children, which hold its related documents.
                         /// </summary>
                         public void vaciarRelacionados()
                         {
-                                this.Childs["Pago"].Childs.Clear();
+                                this.Childs.Clear();
                         }
 
                 }
