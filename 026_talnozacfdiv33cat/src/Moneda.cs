@@ -94,10 +94,12 @@ namespace talnoza.cfdi.v33.cat
         /// the existing dictionary as it is. Validar calls it, so callers may use it directly or
         /// rely on that call.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static void PoblarCatalogo()
         {
-            // The null check is the only guard. Once Catalogo has been assigned, this method never
-            // refills it, even if entries have since been changed through the getter.
+            // The fill runs under the method's lock, so a second caller waits and then finds the
+            // catalogue full. Once Catalogo has been assigned, this method never refills it, even
+            // if entries have since been changed through the getter.
             if (Catalogo != null)
                 return;
             // The dictionary is assigned to the property before any entries are added.
