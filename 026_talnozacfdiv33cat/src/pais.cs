@@ -71,18 +71,16 @@ namespace talnoza.cfdi.v33.cat
 		/// Public so callers can force the load early; calling it again does nothing once the
 		/// catalog exists.
 		/// </summary>
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public static void PoblarCatalogo()
 		{
 			// Lazy load runs once per process: after the first call every caller shares the same
-			// dictionary. The check and the assignment are not synchronized, so two threads
-			// calling for the first time at once can each build a catalog, and one may read
-			// Catalogo while the other is still adding to it.
+			// dictionary. The load runs under the method's lock, so a caller that comes while
+			// another thread is filling the catalog waits for it to finish.
 			if (Catalogo != null) return;
-			// Catalogo is assigned before it is filled, so another thread seeing it non-null here
-			// may find it still partly populated. Add throws ArgumentException on a repeated key,
-			// so adding a duplicate code below would fail the first load and leave Catalogo
-			// assigned but incomplete; later calls would then return early with that partial
-			// catalog.
+			// Add throws ArgumentException on a repeated key, so adding a duplicate code below
+			// would fail the first load and leave Catalogo assigned but incomplete; later calls
+			// would then return early with that partial catalog.
 			Catalogo = new Dictionary<string, Pais>();
 			// Every entry sets only code and description, so FormatoCodigoPostal, FormatoNIF and
 			// Agrupaciones are empty strings for all countries. Code that reads those fields gets
