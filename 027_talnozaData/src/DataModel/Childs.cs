@@ -171,7 +171,7 @@ namespace talnoza.Data.DataModel
                 coll.Add((Entity)obj);
             }
             ((Entity)obj).isdirtyChange += new EventHandler<isdistyEventArgs>(OnIsDirtyChange);
-            if (((Entity)obj).sys_pk < 0 || ((Entity)obj).isdirty)
+            if (((Entity)obj).sys_pk < 1 || ((Entity)obj).isdirty)
             { 
                 if (!p_isdirty) 
                 { 
