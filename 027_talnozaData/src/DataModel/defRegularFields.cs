@@ -829,12 +829,14 @@ namespace talnoza.Data.DataModel
         }
 
         /// <summary>
-        /// Unlike the other fields, this goes through the value setter, so loading or clearing
-        /// marks the field dirty.
+        /// Like the other fields, this loads a value as clean and still raises the event, so
+        /// loading or clearing does not mark the field dirty.
         /// </summary>
         internal void setValue(byte[] v)
         {
-            value = v;
+            p_value = v;
+            p_isdirty = false;
+            OnisdirtyChange(new isdistyEventArgs(name));
 		}
 
 		internal void setValue(byte[] current, bool pisdirty, bool fireIsdirtyEvent)
