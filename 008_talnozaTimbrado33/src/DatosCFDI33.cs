@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Xml;
@@ -48,7 +49,7 @@ namespace talnoza.Timbrado33
                 {
                     sTC = "1";
                 }
-                decimal.TryParse(sTC, out dTC);
+                decimal.TryParse(sTC, NumberStyles.Number, CultureInfo.InvariantCulture, out dTC);
 
                 return dTC;
             }
@@ -293,7 +294,7 @@ namespace talnoza.Timbrado33
             {
                 string sVal = getValue("cfdi:Comprobante/@SubTotal");
                 decimal Res = 0;
-                decimal.TryParse(sVal, out Res);
+                decimal.TryParse(sVal, NumberStyles.Number, CultureInfo.InvariantCulture, out Res);
                 return Res;
             }
         }
@@ -304,7 +305,7 @@ namespace talnoza.Timbrado33
             {
                 string sVal = getValue("cfdi:Comprobante/@Descuento");
                 decimal Res = 0;
-                decimal.TryParse(sVal, out Res);
+                decimal.TryParse(sVal, NumberStyles.Number, CultureInfo.InvariantCulture, out Res);
                 return Res;
             }
         }
@@ -315,7 +316,7 @@ namespace talnoza.Timbrado33
             {
                 string sVal = getValue("cfdi:Comprobante/cfdi:Complemento/implocal:ImpuestosLocales/@TotaldeRetenciones");
                 decimal Res = 0;
-                decimal.TryParse(sVal, out Res);
+                decimal.TryParse(sVal, NumberStyles.Number, CultureInfo.InvariantCulture, out Res);
                 return Res;
             }
         }
@@ -326,7 +327,7 @@ namespace talnoza.Timbrado33
             {
                 string sVal = getValue("cfdi:Comprobante/cfdi:Complemento/implocal:ImpuestosLocales/@TotaldeTraslados");
                 decimal Res = 0;
-                decimal.TryParse(sVal, out Res);
+                decimal.TryParse(sVal, NumberStyles.Number, CultureInfo.InvariantCulture, out Res);
                 return Res;
             }
         }
@@ -341,7 +342,7 @@ namespace talnoza.Timbrado33
             {
                 string sVal = getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Retenciones/cfdi:Retencion[@Impuesto='001']/@Importe");
                 decimal Res = 0;
-                decimal.TryParse(sVal, out Res);
+                decimal.TryParse(sVal, NumberStyles.Number, CultureInfo.InvariantCulture, out Res);
                 return Res;
             }
         }
@@ -352,7 +353,7 @@ namespace talnoza.Timbrado33
             {
                 string sVal = getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Retenciones/cfdi:Retencion[@Impuesto='002']/@Importe");
                 decimal Res = 0;
-                decimal.TryParse(sVal, out Res);
+                decimal.TryParse(sVal, NumberStyles.Number, CultureInfo.InvariantCulture, out Res);
                 return Res;
             }
         }
@@ -362,7 +363,7 @@ namespace talnoza.Timbrado33
             get
             {
                 decimal ret = 0;
-                decimal.TryParse(getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Traslados/cfdi:Traslado[@Impuesto='003']/@Importe"), out ret);
+                decimal.TryParse(getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Traslados/cfdi:Traslado[@Impuesto='003']/@Importe"), NumberStyles.Number, CultureInfo.InvariantCulture, out ret);
                 return ret;
             }
         }
@@ -372,7 +373,7 @@ namespace talnoza.Timbrado33
             get
             {
                 decimal ret = 0;
-                decimal.TryParse(getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Traslados/cfdi:Traslado[@Impuesto='002']/@Importe"), out ret);
+                decimal.TryParse(getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Traslados/cfdi:Traslado[@Impuesto='002']/@Importe"), NumberStyles.Number, CultureInfo.InvariantCulture, out ret);
                 return ret;
             }
         }
@@ -381,7 +382,7 @@ namespace talnoza.Timbrado33
         {
             get {
                 decimal ret = 0;
-                decimal.TryParse(getValue("cfdi:Comprobante/@Total"), out ret);
+                decimal.TryParse(getValue("cfdi:Comprobante/@Total"), NumberStyles.Number, CultureInfo.InvariantCulture, out ret);
                 return ret;
                  }
         }

@@ -2,6 +2,7 @@ using System.Xml;
 using System.Xml.XPath;
 using System.Xml.Xsl;
 using System;
+using System.Globalization;
 using System.IO;
 
 namespace talnoza.Timbrado33 {
@@ -75,10 +76,10 @@ namespace talnoza.Timbrado33 {
         /// same amount twice.
         /// </summary>
         public decimal Otros { get { string nm = getValue("sum(retenciones:Retenciones/retenciones:Totales/retenciones:ImpRetenidos[@Impuesto != '01' and @Impuesto != '02' and @Impuesto != '03']/@montoRet)"); decimal m = 0; decimal.TryParse(nm, out m); return m; } }
-        public decimal MontoGravado { get { string nm = getValue("retenciones:Retenciones/retenciones:Totales/@montoTotGrav"); decimal m = 0; decimal.TryParse(nm, out m); return m; } }
-        public decimal MontoExcento { get { string nm = getValue("retenciones:Retenciones/retenciones:Totales/@montoTotExent"); decimal m = 0; decimal.TryParse(nm, out m); return m; } }
-        public decimal MontoRetenido { get { string nm = getValue("retenciones:Retenciones/retenciones:Totales/@montoTotRet"); decimal m = 0; decimal.TryParse(nm, out m); return m; } }
-        public decimal MontoOperacion { get { string nm = getValue("retenciones:Retenciones/retenciones:Totales/@montoTotOperacion"); decimal m = 0; decimal.TryParse(nm, out m); return m; } }
+        public decimal MontoGravado { get { string nm = getValue("retenciones:Retenciones/retenciones:Totales/@montoTotGrav"); decimal m = 0; decimal.TryParse(nm, NumberStyles.Number, CultureInfo.InvariantCulture, out m); return m; } }
+        public decimal MontoExcento { get { string nm = getValue("retenciones:Retenciones/retenciones:Totales/@montoTotExent"); decimal m = 0; decimal.TryParse(nm, NumberStyles.Number, CultureInfo.InvariantCulture, out m); return m; } }
+        public decimal MontoRetenido { get { string nm = getValue("retenciones:Retenciones/retenciones:Totales/@montoTotRet"); decimal m = 0; decimal.TryParse(nm, NumberStyles.Number, CultureInfo.InvariantCulture, out m); return m; } }
+        public decimal MontoOperacion { get { string nm = getValue("retenciones:Retenciones/retenciones:Totales/@montoTotOperacion"); decimal m = 0; decimal.TryParse(nm, NumberStyles.Number, CultureInfo.InvariantCulture, out m); return m; } }
         /// <summary>
         /// Node-set results are read through the iterator's first node. Scalar results such as
         /// sum() have no MoveNext, so the dynamic call throws and the scalar's ToString is returned
