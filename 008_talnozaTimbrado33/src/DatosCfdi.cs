@@ -22,12 +22,13 @@ namespace talnoza.Timbrado33
         }
         public DatosCFDI(byte[] xml)
         {
-            // The bytes are written to a uniquely named file in the temp folder and loaded from
-            // there; the file is not deleted afterwards.
+            // The bytes are written to a uniquely named file in the temp folder, loaded from there
+            // and deleted.
             string tmpfile = System.IO.Path.GetTempPath()+ Guid.NewGuid().ToString().Replace("-","")+  ".xml";
             System.IO.File.WriteAllBytes(tmpfile, xml);
             XmlDocument odoc = new XmlDocument();
             odoc.Load(tmpfile);
+            System.IO.File.Delete(tmpfile);
             Init(odoc);
         }
 
