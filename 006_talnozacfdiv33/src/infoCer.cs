@@ -137,13 +137,13 @@ namespace talnoza.cfdi.v33
             stCerPath = CerPath;
             FileCer = CerPath;
 
-            FileStream fi = File.Open(CerPath, FileMode.Open);
+            FileStream fi = File.Open(CerPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             cer = new byte[fi.Length];
             fi.Read(cer, 0, cer.Length);
             fi.Close();
             fi.Dispose();
 
-            FileStream fk = File.Open(KeyPath, FileMode.Open);
+            FileStream fk = File.Open(KeyPath, FileMode.Open, FileAccess.Read, FileShare.ReadWrite);
             key = new byte[fk.Length];
             fk.Read(key, 0, key.Length);
             fk.Close();
