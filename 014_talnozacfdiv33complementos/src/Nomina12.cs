@@ -639,13 +639,13 @@ namespace talnoza.cfdi.v33.complementos
             get { return Convert.ToDecimal(Attribute("ValorMercado")); }
             // Market value and grant price keep six decimals, not the two used for money amounts.
             // Example: 12.3456789 becomes "12.345679".
-            set { Attribute("ValorMercado", Math.Round(value, 6).ToString("#.000000", CultureInfo.InvariantCulture)); }
+            set { Attribute("ValorMercado", Math.Round(value, 6).ToString("0.000000", CultureInfo.InvariantCulture)); }
         }
 
         public decimal PrecioAlOtorgarse
         {
             get { return Convert.ToDecimal(Attribute("PrecioAlOtorgarse")); }
-            set { Attribute("PrecioAlOtorgarse", Math.Round(value, 6).ToString("#.000000", CultureInfo.InvariantCulture)); }
+            set { Attribute("PrecioAlOtorgarse", Math.Round(value, 6).ToString("0.000000", CultureInfo.InvariantCulture)); }
         }
     }
 

@@ -40,9 +40,9 @@ namespace talnoza.cfdi.v40.Complementos.aerolineas
             }
             set
             {
-                // The "#" format drops the leading zero, so 0.5 is written as ".500000" and 0 as
-                // ".000000". Negative values are not rejected.
-                SetAttribute("TUA", Math.Round(value, 6).ToString("#.000000"));
+                // The "0" format keeps the leading zero, so 0.5 is written as "0.500000" and 0 as
+                // "0.000000". Negative values are not rejected.
+                SetAttribute("TUA", Math.Round(value, 6).ToString("0.000000"));
             }
         }
 

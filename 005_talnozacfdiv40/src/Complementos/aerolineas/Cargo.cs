@@ -48,8 +48,8 @@ namespace talnoza.cfdi.v40.Complementos.aerolineas
             }
             set
             {
-                // Same format as TUA: 0.25 becomes ".250000". There is no sign check.
-                SetAttribute("Importe", Math.Round(value, 6).ToString("#.000000"));
+                // Same format as TUA: 0.25 becomes "0.250000". There is no sign check.
+                SetAttribute("Importe", Math.Round(value, 6).ToString("0.000000"));
             }
         }
     }

@@ -32,7 +32,7 @@ namespace talnoza.cfdi.v40.Complementos.aerolineas
             }
             set
             {
-                SetAttribute("TotalCargos", Math.Round(value, 6).ToString("#.000000"));
+                SetAttribute("TotalCargos", Math.Round(value, 6).ToString("0.000000"));
             }
         }
 

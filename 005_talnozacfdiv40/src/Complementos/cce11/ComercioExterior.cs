@@ -124,9 +124,9 @@ namespace talnoza.cfdi.v40.Complementos.cce11
                 if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,6})?") || value < 0)
                     throw new Exception("El valor de Tipo Cambio USD no es válido, el valor mínimo aceptado es: 0.00, máximo 18 digitos antes del punto decimal y 6 como máximo despues del punto.");
 
-                // Always written with six decimals, for example 19.5 becomes "19.500000"; the "#"
-                // format drops a zero integer part, so 0.5 becomes ".500000".
-                SetAttribute("TipoCambioUSD", value.HasValue ? Math.Round(value.Value, 6).ToString("#.000000") : null);
+                // Always written with six decimals, for example 19.5 becomes "19.500000"; the "0"
+                // format keeps a zero integer part, so 0.5 becomes "0.500000".
+                SetAttribute("TipoCambioUSD", value.HasValue ? Math.Round(value.Value, 6).ToString("0.000000") : null);
             }
         }
         public decimal? TotalUSD
@@ -139,7 +139,7 @@ namespace talnoza.cfdi.v40.Complementos.cce11
 
                 // Rounded half away from zero to two places, so 10.005 becomes "10.01"; null
                 // removes the attribute.
-                SetAttribute("TotalUSD", value.HasValue ? Math.Round(value.Value, 2, MidpointRounding.AwayFromZero).ToString("#.00") : null);
+                SetAttribute("TotalUSD", value.HasValue ? Math.Round(value.Value, 2, MidpointRounding.AwayFromZero).ToString("0.00") : null);
             }
         }
         private Emisor _Emisor;

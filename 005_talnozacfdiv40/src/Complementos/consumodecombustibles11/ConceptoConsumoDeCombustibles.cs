@@ -130,14 +130,14 @@ namespace talnoza.cfdi.v40.Complementos.consumodecombustibles11
         public Decimal valorUnitario
         {
             get { return this.GetAttribute<Decimal>("valorUnitario"); }
-            // Rounds half away from zero, so 2.345 becomes "2.35"; the "#" format turns 0.5 into
-            // ".50".
-            set { this.SetAttribute("valorUnitario", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString("#.00")); }
+            // Rounds half away from zero, so 2.345 becomes "2.35"; the "0" format turns 0.5 into
+            // "0.50".
+            set { this.SetAttribute("valorUnitario", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString("0.00")); }
         }
         public Decimal importe 
         { 
             get { return this.GetAttribute<Decimal>("importe"); }
-            set { this.SetAttribute("importe", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString("#.00")); }
+            set { this.SetAttribute("importe", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString("0.00")); }
         }
         
         Determinados _Determinados;

@@ -48,13 +48,13 @@ namespace talnoza.cfdi.v40.Complementos.consumodecombustibles11
             get { return this.GetAttribute<Decimal?>("subTotal"); }
             // Null is passed to SetAttribute; otherwise the value is rounded half away from zero
             // to two decimals, so 10.005 becomes "10.01".
-            set { this.SetAttribute("subTotal", value == null ? null : Math.Round( value.Value, 2, MidpointRounding.AwayFromZero).ToString("#.00")); }
+            set { this.SetAttribute("subTotal", value == null ? null : Math.Round( value.Value, 2, MidpointRounding.AwayFromZero).ToString("0.00")); }
         }
         public Decimal total
         {
             get { return this.GetAttribute<Decimal>("total"); }
-            // Required total; 0 is written as ".00".
-            set { this.SetAttribute("total", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString("#.00")); }
+            // Required total; 0 is written as "0.00".
+            set { this.SetAttribute("total", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString("0.00")); }
         }
 
         Conceptos _Conceptos;

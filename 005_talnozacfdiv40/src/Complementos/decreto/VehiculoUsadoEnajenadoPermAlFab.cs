@@ -25,15 +25,15 @@ namespace talnoza.cfdi.v40.Complementos.decreto
         }
 
         /// <summary>
-        /// Rounded to six decimals and written with "#.000000", so values below 1 lose their
-        /// leading zero; for example, 0.25 is written as ".250000".
+        /// Rounded to six decimals and written with "0.000000", so values below 1 keep their
+        /// leading zero; for example, 0.25 is written as "0.250000".
         /// </summary>
         public Decimal PrecioVehUsado
         {
             get { return GetAttribute("PrecioVehUsado", (Decimal)0); }
             set
             {
-                SetAttribute("PrecioVehUsado", Math.Round(value, 6).ToString("#.000000"));
+                SetAttribute("PrecioVehUsado", Math.Round(value, 6).ToString("0.000000"));
             }
         }
 

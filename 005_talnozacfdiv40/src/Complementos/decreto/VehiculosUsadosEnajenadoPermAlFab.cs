@@ -31,9 +31,9 @@ namespace talnoza.cfdi.v40.Complementos.decreto
             get { return GetAttribute("PrecioVehUsado", (Decimal)0); }
             set
             {
-                // "#.000000" drops a leading zero, so 0.5 is written as ".500000" and 0 as
-                // ".000000", while 1234.5 becomes "1234.500000".
-                SetAttribute("PrecioVehUsado", Math.Round(value, 6).ToString("#.000000"));
+                // "0.000000" keeps a leading zero, so 0.5 is written as "0.500000" and 0 as
+                // "0.000000", while 1234.5 becomes "1234.500000".
+                SetAttribute("PrecioVehUsado", Math.Round(value, 6).ToString("0.000000"));
             }
         }
 

@@ -110,8 +110,8 @@ namespace talnoza.cfdi.v40.Complementos.ecc12
                     throw new System.Exception(@"El valor de Cantidad no es válido, el valor mínimo permitido es 0.001, puede ingresar hasta 14 digitos antes del punto decimal y 3 como máximo despues del punto.");
                 }
                 // Rounded to three places with AwayFromZero. For example, 1.2345 becomes "1.235"
-                // and 0.5 becomes ".500" because of the "#" format.
-                SetAttribute("Cantidad", Math.Round(value, 3, MidpointRounding.AwayFromZero).ToString(@"#.000"));
+                // and 0.5 becomes "0.500".
+                SetAttribute("Cantidad", Math.Round(value, 3, MidpointRounding.AwayFromZero).ToString(@"0.000"));
             }
         }
 
@@ -204,7 +204,7 @@ namespace talnoza.cfdi.v40.Complementos.ecc12
                 {
                     throw new System.Exception(@"El valor de Valor Unitario no es válido, el valor mínimo permitido es 0.001, puede ingresar hasta 14 digitos antes del punto decimal y 3 como máximo despues del punto.");
                 }
-                SetAttribute("ValorUnitario", Math.Round(value, 3, MidpointRounding.AwayFromZero).ToString(@"#.000"));
+                SetAttribute("ValorUnitario", Math.Round(value, 3, MidpointRounding.AwayFromZero).ToString(@"0.000"));
             }
         }
 
@@ -225,7 +225,7 @@ namespace talnoza.cfdi.v40.Complementos.ecc12
                 {
                     throw new System.Exception(@"El valor de Importe no es válido, debe ingresar hasta 14 digitos antes del punto decimal y 2 como máximo despues del punto.");
                 }
-                SetAttribute("Importe", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString(@"#.00"));
+                SetAttribute("Importe", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString(@"0.00"));
             }
         }
 //***** Childs **************************’

@@ -78,7 +78,7 @@ namespace talnoza.cfdi.v40.Complementos.ecc12
                 {
                     throw new System.Exception(@"El valor de SubTotal no es válido, puede ingresar hasta 14 digitos antes del punto decimal y 2 como máximo despues del punto.");
                 }
-                SetAttribute("SubTotal", Math.Round(value, 2).ToString(@"#.00"));
+                SetAttribute("SubTotal", Math.Round(value, 2).ToString(@"0.00"));
             }
         }
 
@@ -97,7 +97,7 @@ namespace talnoza.cfdi.v40.Complementos.ecc12
                 {
                     throw new System.Exception(@"El valor de Total no es válido, puede ingresar hasta 14 digitos antes del punto decimal y 2 como máximo despues del punto.");
                 }
-                SetAttribute("Total", Math.Round(value, 2).ToString(@"#.00"));
+                SetAttribute("Total", Math.Round(value, 2).ToString(@"0.00"));
             }
         }
 //***** Childs **************************’

@@ -64,8 +64,7 @@ namespace talnoza.cfdi.v40.Complementos.ecc12
             set
             {
                 // The minimum of 0.01 is checked before rounding. "0.00" keeps a leading zero,
-                // unlike the "#.00" format used elsewhere in this namespace, and rounding is
-                // banker's.
+                // as the other amounts of this namespace do, and rounding is banker's.
                 if(!System.Text.RegularExpressions.Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.([0-9]{1,2}))?") || (double)value < 0.01)
                 {
                     throw new System.Exception(@"El valor de Importe no es válido, el mínimo aceptado es 0.01, hasta 14 digitos antes del punto decimal y 2 como máximo despues del punto.");

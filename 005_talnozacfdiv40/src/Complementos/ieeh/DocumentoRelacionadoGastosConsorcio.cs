@@ -91,8 +91,8 @@ namespace talnoza.cfdi.v40.Complementos.ieeh
                 }
 
                 // Stored with exactly six decimals, for example 1234.5 becomes "1234.500000". The
-                // "#" part drops a leading zero, so 0.5 becomes ".500000" and 0 becomes ".000000".
-                this.SetAttribute("MontoTotalIVA", value == null ? null : Math.Round(value.Value, 6).ToString("#.000000")); 
+                // "0" part keeps a leading zero, so 0.5 becomes "0.500000" and 0 becomes "0.000000".
+                this.SetAttribute("MontoTotalIVA", value == null ? null : Math.Round(value.Value, 6).ToString("0.000000")); 
             }
         }
         public Decimal? MontoRetencionISR
@@ -105,7 +105,7 @@ namespace talnoza.cfdi.v40.Complementos.ieeh
                     throw new Exception("El valor de Monto Retención ISR no es válido, puede ingresar hasta 18 digitos antes del punto decimal y 6 como máximo despues del punto.");
                 }
 
-                this.SetAttribute("MontoRetencionISR", value == null ? null : Math.Round(value.Value, 6).ToString("#.000000"));
+                this.SetAttribute("MontoRetencionISR", value == null ? null : Math.Round(value.Value, 6).ToString("0.000000"));
             }
         }
         public Decimal? MontoRetencionIVA
@@ -118,7 +118,7 @@ namespace talnoza.cfdi.v40.Complementos.ieeh
                     throw new Exception("El valor de Monto Retención IVA no es válido, puede ingresar hasta 18 digitos antes del punto decimal y 6 como máximo despues del punto.");
                 }
 
-                this.SetAttribute("MontoRetencionIVA", value == null ? null : Math.Round(value.Value, 6).ToString("#.000000"));
+                this.SetAttribute("MontoRetencionIVA", value == null ? null : Math.Round(value.Value, 6).ToString("0.000000"));
             }
         }
         public Decimal? MontoRetencionOtrosImpuestos
@@ -131,7 +131,7 @@ namespace talnoza.cfdi.v40.Complementos.ieeh
                     throw new Exception("El valor de Monto Retención Otros Impuestos no es válido, puede ingresar hasta 18 digitos antes del punto decimal y 6 como máximo despues del punto.");
                 }
 
-                this.SetAttribute("MontoRetencionOtrosImpuestos", value == null ? null : Math.Round(value.Value, 6).ToString("#.000000"));
+                this.SetAttribute("MontoRetencionOtrosImpuestos", value == null ? null : Math.Round(value.Value, 6).ToString("0.000000"));
             }
         }
         public String NumeroPedimentoVinculado
@@ -188,7 +188,7 @@ namespace talnoza.cfdi.v40.Complementos.ieeh
                     throw new Exception("El valor de Monto IVA Pedimento no es válido, puede ingresar hasta 18 digitos antes del punto decimal y 6 como máximo despues del punto.");
                 }
 
-                this.SetAttribute("MontoIVAPedimento", value == null ? null : Math.Round(value.Value, 6).ToString("#.000000"));
+                this.SetAttribute("MontoIVAPedimento", value == null ? null : Math.Round(value.Value, 6).ToString("0.000000"));
             }
         }
         public Decimal? OtrosImpuestosPagadosPedimento
@@ -201,7 +201,7 @@ namespace talnoza.cfdi.v40.Complementos.ieeh
                     throw new Exception("El valor de Otros Impuestos Pagados Pedimento no es válido, puede ingresar hasta 18 digitos antes del punto decimal y 6 como máximo despues del punto.");
                 }
 
-                this.SetAttribute("OtrosImpuestosPagadosPedimento", value == null ? null : Math.Round(value.Value, 6).ToString("#.000000"));
+                this.SetAttribute("OtrosImpuestosPagadosPedimento", value == null ? null : Math.Round(value.Value, 6).ToString("0.000000"));
             }
         }
         public DateTime FechaFolioFiscalVinculado
@@ -246,8 +246,8 @@ namespace talnoza.cfdi.v40.Complementos.ieeh
                     throw new Exception("El valor de Monto Total Erogaciones no es válido, puede ingresar hasta 18 digitos antes del punto decimal y 6 como máximo despues del punto.");
                 }
 
-                // Required amount, stored with six decimals; 0 is written as ".000000".
-                this.SetAttribute("MontoTotalErogaciones", Math.Round(value, 6).ToString("#.000000"));
+                // Required amount, stored with six decimals; 0 is written as "0.000000".
+                this.SetAttribute("MontoTotalErogaciones", Math.Round(value, 6).ToString("0.000000"));
             }
         }
     }

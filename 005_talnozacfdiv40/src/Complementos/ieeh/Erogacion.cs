@@ -43,7 +43,7 @@ namespace talnoza.cfdi.v40.Complementos.ieeh
                     throw new Exception("El valor de Monto Cu. Erogación no es válido, puede ingresar hasta 18 digitos antes del punto decimal y 6 como máximo despues del punto.");
                 }
 
-                this.SetAttribute("MontocuErogacion", Math.Round(value, 6).ToString("#.000000")); 
+                this.SetAttribute("MontocuErogacion", Math.Round(value, 6).ToString("0.000000")); 
             }
         }
         public Decimal Porcentaje
@@ -58,9 +58,9 @@ namespace talnoza.cfdi.v40.Complementos.ieeh
                     throw new Exception("El valor de Porcentaje no es válido, el mínimo aceptado es 00.001 y como máximo 99.999");
                 }
 
-                // Three decimals, for example 12.5 becomes "12.500"; values below 1 lose the
-                // leading zero, 0.25 becomes ".250".
-                this.SetAttribute("Porcentaje", Math.Round(value, 3).ToString("#.000")); 
+                // Three decimals, for example 12.5 becomes "12.500"; values below 1 keep the
+                // leading zero, 0.25 becomes "0.250".
+                this.SetAttribute("Porcentaje", Math.Round(value, 3).ToString("0.000")); 
             }
         }
 

@@ -57,7 +57,7 @@ namespace talnoza.cfdi.v40.Complementos.ieeh
                 }
 
                 // Six decimals, for example 250 becomes "250.000000".
-                this.SetAttribute("ContraprestacionPagadaOperador", Math.Round(value, 6).ToString("#.000000"));
+                this.SetAttribute("ContraprestacionPagadaOperador", Math.Round(value, 6).ToString("0.000000"));
             }
         }
         public Decimal Porcentaje
@@ -71,7 +71,7 @@ namespace talnoza.cfdi.v40.Complementos.ieeh
                     throw new Exception("El valor de Porcentaje no es válido, el mínimo aceptado es 0.001 y como máximo 100.000");
                 }
 
-                this.SetAttribute("Porcentaje", Math.Round(value, 3).ToString("#.000"));
+                this.SetAttribute("Porcentaje", Math.Round(value, 3).ToString("0.000"));
             }
         }
 

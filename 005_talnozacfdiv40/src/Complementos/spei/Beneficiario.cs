@@ -151,7 +151,7 @@ namespace talnoza.cfdi.v40.Complementos.spei
                 {
                     throw new System.Exception(@"El valor de IVA no es válido, debe ser mayor a 0 e igual o menor a 9,999,999,999,999,999.99");
                 }
-                SetAttribute("IVA", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString(@"#.00"));
+                SetAttribute("IVA", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString(@"0.00"));
             }
         }
 
@@ -165,13 +165,13 @@ namespace talnoza.cfdi.v40.Complementos.spei
             }
             set
             {
-                // The minimum of 1 applies before rounding. There is no upper bound, and "#.00"
+                // The minimum of 1 applies before rounding. There is no upper bound, and "0.00"
                 // gives, for example, 1234.5 as "1234.50".
                 if(value < 1)
                 {
                     throw new System.Exception(@"El valor de Monto Pago no es válido, el mínimo permitido es 1");
                 }
-                SetAttribute("MontoPago", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString(@"#.00"));
+                SetAttribute("MontoPago", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString(@"0.00"));
             }
         }
 

@@ -141,10 +141,10 @@ namespace talnoza.cfdi.v40.Complementos.valesdedespensa
             }
             set
             {
-                // An example: 1234.565 becomes "1234.57" with AwayFromZero. Because of "#.00", 0.5
-                // becomes ".50" with no leading zero, and 0 becomes ".00". The upper limit in the
+                // An example: 1234.565 becomes "1234.57" with AwayFromZero. Because of "0.00", 0.5
+                // becomes "0.50" with its leading zero, and 0 becomes "0.00". The upper limit in the
                 // summary is not checked here.
-                SetAttribute("importe", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString(@"#.00"));
+                SetAttribute("importe", Math.Round(value, 2, MidpointRounding.AwayFromZero).ToString(@"0.00"));
             }
         }
     }

@@ -96,9 +96,9 @@ namespace talnoza.cfdi.v40.Complementos.valesdedespensa
             {
                 // Math.Round without a mode uses banker's rounding, so 2.345 becomes "2.34", while
                 // Concepto.importe gives "2.35" for the same value. A sum of items can therefore
-                // differ from this total by a cent. "#.00" drops the leading zero, so 0.5 becomes
-                // ".50".
-                SetAttribute("total", Math.Round(value, 2).ToString(@"#.00"));
+                // differ from this total by a cent. "0.00" keeps the leading zero, so 0.5 becomes
+                // "0.50".
+                SetAttribute("total", Math.Round(value, 2).ToString(@"0.00"));
             }
         }
 //***** Childs **************************’

@@ -82,8 +82,8 @@ namespace talnoza.cfdi.v40.Complementos.vehiculousado
             set
             {
                 // Rounded to six places and printed with six decimals, for example 150000 becomes
-                // "150000.000000" and 0.25 becomes ".250000".
-                SetAttribute("montoAdquisicion", Math.Round(value, 6).ToString("#.000000"));
+                // "150000.000000" and 0.25 becomes "0.250000".
+                SetAttribute("montoAdquisicion", Math.Round(value, 6).ToString("0.000000"));
             }
         }
 
@@ -99,7 +99,7 @@ namespace talnoza.cfdi.v40.Complementos.vehiculousado
             set
             {
                 // Same format as montoAdquisicion.
-                SetAttribute("montoEnajenacion", Math.Round(value, 6).ToString("#.000000"));
+                SetAttribute("montoEnajenacion", Math.Round(value, 6).ToString("0.000000"));
             }
         }
 
@@ -254,7 +254,7 @@ namespace talnoza.cfdi.v40.Complementos.vehiculousado
             set
             {
                 // Same six-decimal format as the amounts above.
-                SetAttribute("valor", Math.Round(value, 6).ToString("#.000000"));
+                SetAttribute("valor", Math.Round(value, 6).ToString("0.000000"));
             }
         }
         #endregion Propiedades
