@@ -102,9 +102,7 @@ namespace talnoza.cfdi.v40
             get { return GetAttribute("Importe", 0.0M); }
             set
             {
-                // value.Value throws on null before the attribute is written, so the null branch
-                // below is never reached.
-                if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,6})?") || value.Value < 0.0M)
+                if (value.HasValue && (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,6})?") || value.Value < 0.0M))
                 {
                     throw new Exception("El valor de Importe no es válido, no se permiten valores negativos, puede contener hasta 18 cifras antes del punto decimal y 6 después del punto");
                 }

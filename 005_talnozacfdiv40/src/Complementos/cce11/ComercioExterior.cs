@@ -121,7 +121,7 @@ namespace talnoza.cfdi.v40.Complementos.cce11
             {
                 // The pattern is not anchored and the dot matches any character, so any value with
                 // one digit passes; the practical check is the sign.
-                if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,6})?") || value < 0)
+                if (value.HasValue && (!Regex.IsMatch(value.ToString(), @"[0-9]{1,18}(.[0-9]{1,6})?") || value < 0))
                     throw new Exception("El valor de Tipo Cambio USD no es válido, el valor mínimo aceptado es: 0.00, máximo 18 digitos antes del punto decimal y 6 como máximo despues del punto.");
 
                 // Always written with six decimals, for example 19.5 becomes "19.500000"; the "0"

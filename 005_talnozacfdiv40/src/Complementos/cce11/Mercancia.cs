@@ -30,7 +30,7 @@ namespace talnoza.cfdi.v40.Complementos.cce11
             {
                 // The lower bound is the real check: anything under 0.001, including zero, throws;
                 // the value is stored as plain text, not rounded.
-                if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.[0-9]{1,3})?") || value < 0.001M)
+                if (value.HasValue && (!Regex.IsMatch(value.ToString(), @"[0-9]{1,14}(.[0-9]{1,3})?") || value < 0.001M))
                     throw new Exception("El valor de Cantidad Aduana no es válido, el valor mínimo aceptado es: 0.001, máximo 14 digitos antes del punto decimal y 3 como máximo despues del punto.");
 
                 SetAttribute("CantidadAduana", value.HasValue ? value.ToString() : null);
@@ -42,7 +42,7 @@ namespace talnoza.cfdi.v40.Complementos.cce11
             get { return GetAttribute<decimal?>("ValorUnitarioAduana", null); }
             set
             {
-                if (!Regex.IsMatch(value.ToString(), @"[0-9]{1,16}(.[0-9]{1,2})?") || value < 0)
+                if (value.HasValue && (!Regex.IsMatch(value.ToString(), @"[0-9]{1,16}(.[0-9]{1,2})?") || value < 0))
                     throw new Exception("El valor de Valor Unitario Aduana no es válido, el valor mínimo aceptado es: 0.00, máximo 16 digitos antes del punto decimal y 2 como máximo despues del punto.");
 
                 // Rounded with the default banker's rule, so 2.125 becomes "2.12"; "0" keeps a
