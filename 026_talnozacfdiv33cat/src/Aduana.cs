@@ -44,6 +44,7 @@ namespace talnoza.cfdi.v33.cat
 			}
 		}
 
+		[System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
 		public static void PoblarCatalogo()
 		{
 			// The catalog is filled only on the first call, and later calls return at once.

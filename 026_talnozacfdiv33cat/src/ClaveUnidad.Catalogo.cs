@@ -7,6 +7,7 @@ namespace talnoza.cfdi.v33.cat
     /// </summary>
     public partial class ClaveUnidad
     {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static void PoblarCatalogo()
         {
             if (Catalogo != null)

@@ -8,6 +8,7 @@ namespace talnoza.cfdi.v33.cat
     /// </summary>
     public partial class CodigoPostal
     {
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static void PoblarCatalogo()
         {
             if (Catalogo != null)

@@ -67,16 +67,14 @@ namespace talnoza.cfdi.v33.cat
         }
 
         /// <summary>
-        /// Filled once; later calls return early. The null check and fill are not locked, so two
-        /// threads on the first call could both build it.
+        /// Filled once, under the method's lock; later calls return early.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static void PoblarCatalogo()
         {
             if (FormaPago.Catalogo != null)
                 return;
 
-            // Catalogo is assigned before the entries are added, so another thread can see it
-            // non-null but still partly filled.
             FormaPago.Catalogo = new Dictionary<string, FormaPago>();
             FormaPago.Catalogo.Add("01", new FormaPago("01", "Efectivo", SiNoOpcional.No, SiNoOpcional.Opcional, SiNoOpcional.No, SiNoOpcional.No, "No", SiNoOpcional.No, SiNoOpcional.No, "No", SiNoOpcional.No, SiNoOpcional.No));
             // Alternatives have no anchors, so a match test on them finds the pattern anywhere in

@@ -42,9 +42,9 @@ namespace talnoza.cfdi.v33.cat
         }
 
         /// <summary>
-        /// Built once; the null check is not locked, so two first calls at once could both build
-        /// it.
+        /// Built once, under the method's lock.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static void PoblarCatalogo()
         {
             if (Impuesto.Catalogo != null)

@@ -31,8 +31,9 @@ namespace talnoza.cfdi.v33.cat
         }
 
         /// <summary>
-        /// Filled only on first use, without a lock.
+        /// Filled only on first use, under the method's lock.
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public static void PoblarCatalogo()
         {
             if (MetodoPago.Catalogo != null)
