@@ -536,7 +536,7 @@ namespace talnoza.ReXBack.ServicesProvider
             {
                 Answer.Data = GetGUID();
                 getResult["token"] = Answer.Data;
-                par1.add("fecha", DateTime.Now.ToString("yyyy-MM-dd hh:mm:ss"));
+                par1.add("fecha", DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss"));
                 par1.add("guid", Answer.Data);
                 par1.add("info", dt1.Rows[0]["NameUser"].ToString());
 
