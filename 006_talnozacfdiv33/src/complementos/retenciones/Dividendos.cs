@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace talnoza.cfdi.v33.complementos.retenciones
 {
@@ -78,18 +79,18 @@ namespace talnoza.cfdi.v33.complementos.retenciones
 
         public decimal MontISRAcredRetMexico
         {
-            get { if (Attributes["MontISRAcredRetMexico"] != null) return Convert.ToDecimal(Attributes["MontISRAcredRetMexico"]); else return 0; }
-            set { Attributes["MontISRAcredRetMexico"] = value.ToString(); }
+            get { if (Attributes["MontISRAcredRetMexico"] != null) return Convert.ToDecimal(Attributes["MontISRAcredRetMexico"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["MontISRAcredRetMexico"] = value.ToString(CultureInfo.InvariantCulture); }
         }
         public decimal MontISRAcredRetExtranjero
         {
-            get { if (Attributes["MontISRAcredRetExtranjero"] != null) return Convert.ToDecimal(Attributes["MontISRAcredRetExtranjero"]); else return 0; }
-            set { Attributes["MontISRAcredRetExtranjero"] = value.ToString(); }
+            get { if (Attributes["MontISRAcredRetExtranjero"] != null) return Convert.ToDecimal(Attributes["MontISRAcredRetExtranjero"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["MontISRAcredRetExtranjero"] = value.ToString(CultureInfo.InvariantCulture); }
         }
         public decimal MontRetExtDivExt
         {
-            get { if (Attributes["MontRetExtDivExt"] != null) return Convert.ToDecimal(Attributes["MontRetExtDivExt"]); else return 0; }
-            set { Attributes["MontRetExtDivExt"] = value.ToString(); }
+            get { if (Attributes["MontRetExtDivExt"] != null) return Convert.ToDecimal(Attributes["MontRetExtDivExt"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["MontRetExtDivExt"] = value.ToString(CultureInfo.InvariantCulture); }
         }
         public string TipoSocDistrDiv
         {
@@ -98,18 +99,18 @@ namespace talnoza.cfdi.v33.complementos.retenciones
         }
         public decimal MontISRAcredNal
         {
-            get { if (Attributes["MontISRAcredNal"] != null) return Convert.ToDecimal(Attributes["MontISRAcredNal"]); else return 0; }
-            set { Attributes["MontISRAcredNal"] = value.ToString(); }
+            get { if (Attributes["MontISRAcredNal"] != null) return Convert.ToDecimal(Attributes["MontISRAcredNal"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["MontISRAcredNal"] = value.ToString(CultureInfo.InvariantCulture); }
         }
         public decimal MontDivAcumNal
         {
-            get { if (Attributes["MontDivAcumNal"] != null) return Convert.ToDecimal(Attributes["MontDivAcumNal"]); else return 0; }
-            set { Attributes["MontDivAcumNal"] = value.ToString(); }
+            get { if (Attributes["MontDivAcumNal"] != null) return Convert.ToDecimal(Attributes["MontDivAcumNal"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["MontDivAcumNal"] = value.ToString(CultureInfo.InvariantCulture); }
         }
         public decimal MontDivAcumExt
         {
-            get { if (Attributes["MontDivAcumExt"] != null) return Convert.ToDecimal(Attributes["MontDivAcumExt"]); else return 0; }
-            set { Attributes["MontDivAcumExt"] = value.ToString(); }
+            get { if (Attributes["MontDivAcumExt"] != null) return Convert.ToDecimal(Attributes["MontDivAcumExt"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["MontDivAcumExt"] = value.ToString(CultureInfo.InvariantCulture); }
         }
     }
 
@@ -127,8 +128,8 @@ namespace talnoza.cfdi.v33.complementos.retenciones
         }
         public decimal ProporcionRem
         {
-            get { if (Attributes["ProporcionRem"] != null) return Convert.ToDecimal(Attributes["ProporcionRem"]); else return 0; }
-            set { Attributes["ProporcionRem"] = value.ToString(); }
+            get { if (Attributes["ProporcionRem"] != null) return Convert.ToDecimal(Attributes["ProporcionRem"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["ProporcionRem"] = value.ToString(CultureInfo.InvariantCulture); }
         }
     }
 }

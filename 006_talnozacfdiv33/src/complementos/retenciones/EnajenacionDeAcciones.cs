@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace talnoza.cfdi.v33.complementos.retenciones
 {
@@ -39,15 +40,15 @@ namespace talnoza.cfdi.v33.complementos.retenciones
 
         public decimal Ganancia
         {
-            get { if (Attributes["Ganancia"] != null) return Convert.ToDecimal(Attributes["Ganancia"]); else return 0; }
+            get { if (Attributes["Ganancia"] != null) return Convert.ToDecimal(Attributes["Ganancia"], CultureInfo.InvariantCulture); else return 0; }
             // Plain ToString keeps the decimal's own scale, so 10.5m is written as "10.5".
-            set { Attributes["Ganancia"] = value.ToString(); }
+            set { Attributes["Ganancia"] = value.ToString(CultureInfo.InvariantCulture); }
         }
 
         public decimal Perdida
         {
-            get { if (Attributes["Perdida"] != null) return Convert.ToDecimal(Attributes["Perdida"]); else return 0; }
-            set { Attributes["Perdida"] = value.ToString(); }
+            get { if (Attributes["Perdida"] != null) return Convert.ToDecimal(Attributes["Perdida"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["Perdida"] = value.ToString(CultureInfo.InvariantCulture); }
         }
     }
 }

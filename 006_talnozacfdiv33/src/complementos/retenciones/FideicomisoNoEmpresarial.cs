@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 
 namespace talnoza.cfdi.v33.complementos.retenciones
 {
@@ -82,18 +83,18 @@ namespace talnoza.cfdi.v33.complementos.retenciones
 
         public decimal MontTotEntradasPeriodo
         {
-            get { if (Attributes["MontTotEntradasPeriodo"] != null) return Convert.ToDecimal(Attributes["MontTotEntradasPeriodo"]); else return 0; }
-            set { Attributes["MontTotEntradasPeriodo"] = value.ToString(); }
+            get { if (Attributes["MontTotEntradasPeriodo"] != null) return Convert.ToDecimal(Attributes["MontTotEntradasPeriodo"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["MontTotEntradasPeriodo"] = value.ToString(CultureInfo.InvariantCulture); }
         }
         public decimal PartPropAcumDelFideicom
         {
-            get { if (Attributes["PartPropAcumDelFideicom"] != null) return Convert.ToDecimal(Attributes["PartPropAcumDelFideicom"]); else return 0; }
-            set { Attributes["PartPropAcumDelFideicom"] = value.ToString(); }
+            get { if (Attributes["PartPropAcumDelFideicom"] != null) return Convert.ToDecimal(Attributes["PartPropAcumDelFideicom"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["PartPropAcumDelFideicom"] = value.ToString(CultureInfo.InvariantCulture); }
         }
         public decimal PropDelMontTot
         {
-            get { if (Attributes["PropDelMontTot"] != null) return Convert.ToDecimal(Attributes["PropDelMontTot"]); else return 0; }
-            set { Attributes["PropDelMontTot"] = value.ToString(); }
+            get { if (Attributes["PropDelMontTot"] != null) return Convert.ToDecimal(Attributes["PropDelMontTot"], CultureInfo.InvariantCulture); else return 0; }
+            set { Attributes["PropDelMontTot"] = value.ToString(CultureInfo.InvariantCulture); }
         }
 
         public IntegracIngresos IntegracIngresos
