@@ -580,7 +580,7 @@ namespace talnoza.cfdi.v33
             {
                 // The tfd stamp is loaded first with its own type. Other complements are built
                 // only when a CrearComplemento delegate was given, and are skipped otherwise.
-                foreach (XmlElement hijo in oComplemento.ChildNodes)
+                foreach (XmlElement hijo in oComplemento.ChildNodes.OfType<XmlElement>())
                 {
                     if (hijo.Prefix == "tfd")
                     {
@@ -591,7 +591,7 @@ namespace talnoza.cfdi.v33
                 }
                 if (CrearComplemento != null)
                 {
-                    foreach (XmlElement hijo in oComplemento.ChildNodes)
+                    foreach (XmlElement hijo in oComplemento.ChildNodes.OfType<XmlElement>())
                     {
                         if (hijo.Prefix != "tfd")
                         {
@@ -607,7 +607,7 @@ namespace talnoza.cfdi.v33
             {
                 // Each child of the Addenda goes through AgregarAddenda, so a stored Addenda with
                 // more than one child element throws on load.
-                foreach (XmlElement hijo in oAddenda.ChildNodes)
+                foreach (XmlElement hijo in oAddenda.ChildNodes.OfType<XmlElement>())
                 {
                     var objAddenda = new ElementCFDI();
                     objAddenda.LoadXML(hijo.OuterXml);
@@ -622,7 +622,7 @@ namespace talnoza.cfdi.v33
             try
             {
                 ElementCFDITools.LoadAttributes(this.Relacionados, oRelacionados);
-                foreach (XmlElement item in oRelacionados.ChildNodes)
+                foreach (XmlElement item in oRelacionados.ChildNodes.OfType<XmlElement>())
                 {
                     var Relacion = new CfdiRelacionado();
                     ElementCFDITools.LoadAttributes(Relacion, item);
@@ -682,7 +682,7 @@ namespace talnoza.cfdi.v33
 
         private void FillConceptos(XmlElement XMLConceptos)
         {
-            foreach (XmlElement XMLConcepto in XMLConceptos.ChildNodes)
+            foreach (XmlElement XMLConcepto in XMLConceptos.ChildNodes.OfType<XmlElement>())
             {
                 var objConcepto = new Concepto();
                 //En el caso de los impuestos y la informacion aduanera los asignamos de manera secuencial
@@ -754,7 +754,7 @@ namespace talnoza.cfdi.v33
                 var complementoConceptos = getElement(XMLConcepto, "ComplementoConcepto", false);
                 if (complementoConceptos != null)
                 {
-                    foreach (XmlElement item in complementoConceptos.ChildNodes)
+                    foreach (XmlElement item in complementoConceptos.ChildNodes.OfType<XmlElement>())
                     {
                         ElementCFDI complementosconceptos = new ElementCFDI();
                         complementosconceptos.Id = item.LocalName;
@@ -791,7 +791,7 @@ namespace talnoza.cfdi.v33
             var Traslados = getElement(XMLImpuestos, "Traslados", false);
             if (Retenciones != null)
             {
-                foreach (XmlElement item in Retenciones.ChildNodes)
+                foreach (XmlElement item in Retenciones.ChildNodes.OfType<XmlElement>())
                 {
                     Retencion objRetencion = new Retencion();
                     createChilds(item, objRetencion);
@@ -800,7 +800,7 @@ namespace talnoza.cfdi.v33
             }
             if (Traslados != null)
             {
-                foreach (XmlElement item in Traslados.ChildNodes)
+                foreach (XmlElement item in Traslados.ChildNodes.OfType<XmlElement>())
                 {
                     Traslado objTraslado = new Traslado();
                     createChilds(item, objTraslado);
@@ -829,7 +829,7 @@ namespace talnoza.cfdi.v33
                     }
                 }
             }
-            foreach (XmlElement item in Element.ChildNodes)
+            foreach (XmlElement item in Element.ChildNodes.OfType<XmlElement>())
             {
                 var objElemento = new ElementCFDI();
                 objElemento.Id = item.LocalName;
@@ -884,7 +884,7 @@ namespace talnoza.cfdi.v33
         private List<XmlElement> EnlistElements(XmlElement MainElement, String NameOfElementsToEnlist)
         {
             var retorno = new List<XmlElement>();
-            foreach (XmlElement xmlelement in MainElement.ChildNodes)
+            foreach (XmlElement xmlelement in MainElement.ChildNodes.OfType<XmlElement>())
             {
                 if (xmlelement.LocalName == NameOfElementsToEnlist)
                 {
@@ -994,12 +994,12 @@ namespace talnoza.cfdi.v33
         #region Methods
 
         /// <summary>
-        /// This is a depth-first search by local name, ignoring case. It casts every child to
-        /// XmlElement, so text or comment nodes throw here.
+        /// This is a depth-first search by local name, ignoring case, over the element children;
+        /// text and comment nodes are skipped.
         /// </summary>
         public static XmlElement getElementXML(XmlElement MainElement, String ElementName)
         {
-            foreach (XmlElement childNode in MainElement.ChildNodes)
+            foreach (XmlElement childNode in MainElement.ChildNodes.OfType<XmlElement>())
             {
                 if (childNode.LocalName.ToLower() == ElementName.ToLower())
                 {
