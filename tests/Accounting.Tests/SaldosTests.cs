@@ -89,6 +89,17 @@ namespace Accounting.Tests
             Assert.Equal("120", r.Rows[3]["Codigo"]);
             Assert.Equal("TOTAL", r.Rows[4]["Codigo"]);
             Assert.Equal(1050m, Convert.ToDecimal(r.Rows[4]["S03"]));
+
+            // Written with Windows line ends, and a header of two titles (Codigo, Descripcion).
+            db = fx.Open();
+            db.Insert("se_repconta", new Record("nombre", "Clientes", "contenido", "\"Cuenta\"|\"Nombre\"\r\n#120\r\n", "saldo", 1));
+            pk = db.GetInt("SELECT MAX(sys_pk) FROM se_repconta", null);
+            db.Close();
+            r = new dkl.DataTable();
+            r.FromString((string)fx.Call("ServicioPoliza_GenerarReporte", "ReportPk", pk.ToString(), "periodo", "3"));
+            Assert.Equal(2, r.Rows.Count);
+            Assert.Equal("Nombre", r.Rows[0]["Descripcion"]);
+            Assert.Equal(50m, Convert.ToDecimal(r.Rows[1]["S03"]));
         }
 
         [Fact]

@@ -117,7 +117,8 @@ namespace Payroll.Tests
         public void CancelarRecibosMarksTheReceiptCancelledAndRefusesItAgain()
         {
             const string uuid = "5E2A7C41-9B3D-4F6A-8C1E-2D4B6F8A0C13";
-            Assert.True(fx.Pack().CancelarRecibos(uuid));
+            // A space or a trailing separator in the list is no UUID of its own.
+            Assert.True(fx.Pack().CancelarRecibos(" " + uuid + ", "));
             Record cfdi = null;
             fx.Sql(dk => cfdi = dk.GetRecord("SELECT cancelado, fcancelacion FROM rh_cfdi WHERE uuid=@u", new Record("u", uuid)));
             Assert.True(Convert.ToBoolean(cfdi["cancelado"]));

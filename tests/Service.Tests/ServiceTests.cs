@@ -84,6 +84,27 @@ namespace Service.Tests
         }
 
         [Fact]
+        public void DirectServices_DeleteInsideTheCallersTransaction_IsUndoneByItsRollback()
+        {
+            XDEDataDriver drv = new XDEDataDriver { XDEPath = f.Repo };
+            DirectServices ds = new DirectServices(drv);
+            ds.Connect(ServiceFixture.QName, "admin", "admin");
+            Entity p = (Entity)drv.GetEntityObject("producto");
+            ((stringField)p["codigo"]).value = "TX-1";
+            ((stringField)p["nombre"]).value = "Arandela";
+            ((decimalField)p["precio"]).value = 1m;
+            ds.Put(p);
+
+            drv.Manipulation.begin();
+            ds.Delete(p, true);
+            drv.Manipulation.rollback();
+            Entity q = (Entity)drv.GetEntityObject("producto");
+            ds.Get(q, "codigo='TX-1'");
+            Assert.Equal(p.sys_pk, q.sys_pk);
+            ds.Delete(q, true);
+        }
+
+        [Fact]
         public void QueryDefs_AnswerEachCardinality()
         {
             string t = f.LogIn("admin");

@@ -108,6 +108,18 @@ namespace Timbrado.Tests
         }
 
         [Fact]
+        public void MetaCFDI_lee_un_CFDI32_por_sus_atributos_en_minusculas()
+        {
+            MetaCFDI meta = new MetaCFDI("<?xml version=\"1.0\" encoding=\"UTF-8\"?><cfdi:Comprobante xmlns:cfdi=\"http://www.sat.gob.mx/cfd/3\""
+                + " version=\"3.2\" tipoDeComprobante=\"ingreso\" subTotal=\"1500.50\" total=\"1740.58\"><cfdi:Emisor rfc=\"" + PacFixture.Rfc + "\"/></cfdi:Comprobante>");
+
+            Assert.Equal(VersionComprobante.v3_2, meta.Version);
+            Assert.Equal(TipoComprobante.Ingreso, meta.Tipo);
+            Assert.Equal(PacFixture.Rfc, meta.RFC_Emisor);
+            Assert.Equal(1500.50m, meta.CFDI.Subtotal);
+        }
+
+        [Fact]
         public void Rechaza_un_documento_con_sello_roto_o_sin_Id()
         {
             // Sealed, then altered: the service refuses it and 008 throws its message (TimbrarXD path).
