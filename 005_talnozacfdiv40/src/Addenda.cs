@@ -145,9 +145,9 @@ namespace talnoza.cfdi.v40
         {
             get
             {
-                // Despite its name this accumulates the serialized inner content; it starts empty
-                // so an element with no child nodes yields an empty string.
-                string schemaLocation = "";
+                // This accumulates the serialized inner content; it starts empty so an element with
+                // no child nodes yields an empty string.
+                string contenido = "";
 
                 foreach (IDictionary<string, Object> n in this.ChildNodes)
                 {
@@ -159,19 +159,19 @@ namespace talnoza.cfdi.v40
                         switch ((n["type"] ?? "").ToString())
                         {
                             case "element":
-                                schemaLocation += Devkron.Serialize.Parse.buildXml(Comprobante.XmlMetaData, n);
+                                contenido += Devkron.Serialize.Parse.buildXml(Comprobante.XmlMetaData, n);
                                 break;
                             case "text":
                             case "cdata":
                                 if (n.ContainsKey("data"))
                                 {
-                                    schemaLocation += (n["data"] ?? "").ToString();
+                                    contenido += (n["data"] ?? "").ToString();
                                 }
                                 break;
                         }
                     }
                 }
-                return schemaLocation;
+                return contenido;
             }
             set
             {
