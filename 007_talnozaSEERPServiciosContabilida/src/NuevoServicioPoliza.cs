@@ -64,7 +64,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
             {
                 if (!string.IsNullOrWhiteSpace(Data))
                 {
-                    string sys_guid = "";
+                    string sys_pk = "";
                     // When Encoded is true, Data is base64 of UTF-8 text. Invalid base64 throws
                     // and is reported through the catch below.
                     if (Encoded) Data = Encoding.UTF8.GetString(Convert.FromBase64String(Data));
@@ -84,18 +84,18 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
                     switch (estado)
                     {
                         case 0: //No existe, se inserta en este caso
-                            sys_guid = InsertCpoliza(recCPoliza);
-                            InsertFolios(dkTable, sys_guid);
-                            InsertDetalles(dkTable, sys_guid);
+                            sys_pk = InsertCpoliza(recCPoliza);
+                            InsertFolios(dkTable, sys_pk);
+                            InsertDetalles(dkTable, sys_pk);
                             return "Se guardó la póliza exitosamente";
                         case 1: //Se puede actualizar, se actualiza en este caso
                             // Updating removes the old entry with its folios and lines, then
                             // inserts it again. The entry keeps its Sys_GUID but gets a new
                             // sys_pk, and the lines get new GUIDs.
                             DeletePoliza(recCPoliza["Sys_GUID"].ToString());
-                            sys_guid = InsertCpoliza(recCPoliza);
-                            InsertFolios(dkTable, sys_guid);
-                            InsertDetalles(dkTable, sys_guid);
+                            sys_pk = InsertCpoliza(recCPoliza);
+                            InsertFolios(dkTable, sys_pk);
+                            InsertDetalles(dkTable, sys_pk);
                             return "Se actualizó la póliza exitosamente";
                         case 2: //No se puede actualizar
 
@@ -169,7 +169,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
         }
         private string InsertCpoliza(Record rec)
         {
-            string sys_guid = "";
+            string sys_pk = "";
             try
             {
                 dkDataBase.BeginTrans();
@@ -177,7 +177,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
                 // The key read back is the new row's sys_pk, upper-cased as a string. Callers pass
                 // it on as the foreign key for folios and lines, so an empty string here means the
                 // insert failed and was rolled back.
-                sys_guid = dkDataBase.GetScalar("Select sys_pk from cpoliza where Sys_GUID = @Sys_GUID", rec).ToString().ToUpper();
+                sys_pk = dkDataBase.GetScalar("Select sys_pk from cpoliza where Sys_GUID = @Sys_GUID", rec).ToString().ToUpper();
                 dkDataBase.Commit();
             }
             catch (Exception)
@@ -185,7 +185,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
                 dkDataBase.RollBack();
                 dkDataBase.Close();
             }
-            return sys_guid;
+            return sys_pk;
         }
         private void InsertFolios(dkl.DataTable dkTable, string sys_pk)
         {
