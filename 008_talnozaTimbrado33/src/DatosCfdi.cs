@@ -130,25 +130,25 @@ namespace talnoza.Timbrado33
         }
         public decimal IVA_Retenido { get
             {
-                string isrR = getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Retenciones/cfdi:Retencion[@impuesto='IVA']/@importe");
+                string importe = getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Retenciones/cfdi:Retencion[@impuesto='IVA']/@importe");
                 decimal retorno = 0;
-                decimal.TryParse(isrR, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
+                decimal.TryParse(importe, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
                 return retorno;
             }
         }
         public decimal IEPS { get
             {
-                string isrR = getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Traslados/cfdi:Traslado[@impuesto='IEPS']/@importe");
+                string importe = getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Traslados/cfdi:Traslado[@impuesto='IEPS']/@importe");
                 decimal retorno = 0;
-                decimal.TryParse(isrR, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
+                decimal.TryParse(importe, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
                 return retorno;
             }
         }
         public decimal IVA { get
             {
-                string isrR = getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Traslados/cfdi:Traslado[@impuesto='IVA']/@importe");
+                string importe = getValue("cfdi:Comprobante/cfdi:Impuestos/cfdi:Traslados/cfdi:Traslado[@impuesto='IVA']/@importe");
                 decimal retorno = 0;
-                decimal.TryParse(isrR, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
+                decimal.TryParse(importe, NumberStyles.Number, CultureInfo.InvariantCulture, out retorno);
                 return retorno;
             }
         }
