@@ -537,9 +537,9 @@ namespace talnoza.cfdi.v33
         /// <param name="XMLPath"></param>
         public void Load(String XMLPath)
         {
-            var doc4 = new XmlDocument();
-            doc4.Load(XMLPath);
-            _Load(doc4);
+            var doc = new XmlDocument();
+            doc.Load(XMLPath);
+            _Load(doc);
         }
 
         /// <summary>
@@ -548,9 +548,9 @@ namespace talnoza.cfdi.v33
         /// <param name="XML"></param>
         public override void LoadXML(String XML)
         {
-            var doc4 = new XmlDocument();
-            doc4.LoadXml(XML);
-            _Load(doc4);
+            var doc = new XmlDocument();
+            doc.LoadXml(XML);
+            _Load(doc);
         }
 
         private void _Load(XmlDocument CFDI_XML)

@@ -601,17 +601,17 @@ namespace talnoza.cfdi.v33
 
             foreach ( XmlAttribute attr in Element.Attributes )
             {
-                bool leerif = false;
+                bool repetido = false;
 
                 foreach ( KeyValuePair<string, string> kv in CFDIElement.Attributes )
                 {
                     if ( attr.Name == kv.Key )
                     {
-                        leerif = true;
+                        repetido = true;
                     }
                 }
 
-                if ( !leerif )
+                if ( !repetido )
                 {
                     CFDIElement.Attributes.Add( attr.Name, attr.Value );
                 }

@@ -299,9 +299,9 @@ namespace talnoza.cfdi.v33
                 // and the legal representative's tax ID.
                 if (stRfc.IndexOf('/') > 0)
                 {
-                    String _A = stRfc;
-                    stRfc = _A.Split('/')[0].Trim();
-                    st_RFC_repLegal = _A.Split('/')[1].Trim();
+                    String cad = stRfc;
+                    stRfc = cad.Split('/')[0].Trim();
+                    st_RFC_repLegal = cad.Split('/')[1].Trim();
                 }
             } catch { stRfc = ""; }
 
