@@ -2186,10 +2186,10 @@ WHERE FK_DPoliza = @Sys_Pkcdpoliza;", qryRec);
             {
                 if (Ccontable != null)
                 {
-                    DataRow[] max = Ccontable.Select("Codigo='" + Codigo + "'");
-                    if (max != null)
+                    DataRow[] filas = Ccontable.Select("Codigo='" + Codigo + "'");
+                    if (filas != null)
                     {
-                        result = Utils.RowToRecord(max[0]);
+                        result = Utils.RowToRecord(filas[0]);
                     }
                 }
             }
@@ -2586,7 +2586,6 @@ WHERE FK_DPoliza = @Sys_Pkcdpoliza;", qryRec);
         private List<Record> GetAccountParents(Record Account, List<Record> ListaParents)
         {
             Record Temp = new Record();
-            Record Temp1 = new Record();
             if (Account["iCuenta"] != null)
             {
                 string Codigo = Account["iCuenta"].ToString();
@@ -2599,16 +2598,15 @@ WHERE FK_DPoliza = @Sys_Pkcdpoliza;", qryRec);
         /// <summary>
         /// Same climb as GetAccountParents but resolves parents from the cached chart in Ccontable.
         /// </summary>
-        private List<Record> GetAccountParents2(Record Account, List<Record> ListaParents)
+        private List<Record> GetAccountParentsCcontable(Record Account, List<Record> ListaParents)
         {
             Record Temp = new Record();
-            Record Temp1 = new Record();
             if (Account["iCuenta"] != null)
             {
                 string Codigo = Account["iCuenta"].ToString();
-                Temp = GetParent2(Codigo);
+                Temp = GetParentCcontable(Codigo);
                 ListaParents.Add(Temp);
-                GetAccountParents2(Temp, ListaParents);
+                GetAccountParentsCcontable(Temp, ListaParents);
             }
             return ListaParents;
         }
@@ -2626,7 +2624,7 @@ WHERE FK_DPoliza = @Sys_Pkcdpoliza;", qryRec);
             }
             return retorno;
         }
-        private Record GetParent2(string iCuenta)
+        private Record GetParentCcontable(string iCuenta)
         {
             Record retorno = new Record();
             DataRow[] resultado = Ccontable.Select("Sys_PK='" + iCuenta + "'");
@@ -3190,10 +3188,10 @@ WHERE FK_DPoliza = @Sys_Pkcdpoliza;", qryRec);
             {
                 if (Ccontable != null)
                 {
-                    DataRow[] max = Ccontable.Select("Codigo='" + codigo + "'");
-                    if (max != null)
+                    DataRow[] filas = Ccontable.Select("Codigo='" + codigo + "'");
+                    if (filas != null)
                     {
-                        result = max[0][0].ToString();
+                        result = filas[0][0].ToString();
                     }
                 }
             }
