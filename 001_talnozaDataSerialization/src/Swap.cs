@@ -206,7 +206,6 @@ namespace talnoza.Data.Serialization
                     if (item.Value.GetType().Name == "Boolean")
                     {
                         nuevo = new parametrosXML();
-                        nuevo = new parametrosXML();
                         nuevo.key = item.Key;
                         nuevo.value = item.Value.ToString();
                         nuevo.type = "bool";
@@ -401,8 +400,7 @@ namespace talnoza.Data.Serialization
                 _jParams.ShowReadOnlyProperties = true;
                 _jParams.UsingGlobalTypes = false;
 
-                string srEntity = fastJSON.JSON.ToJSON(dt, _jParams);
-                return srEntity;
+                return fastJSON.JSON.ToJSON(dt, _jParams);
             }
             catch (Exception ex)
             {
@@ -595,8 +593,6 @@ namespace talnoza.Data.Serialization
         internal static t_field NewFlatField(IField f)
         {
             t_field result = new t_field();
-
-            result = new t_field();
             result.isdirty = f.isdirty;
             result.name = f.name;
 

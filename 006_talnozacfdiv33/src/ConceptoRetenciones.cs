@@ -109,9 +109,7 @@ namespace talnoza.cfdi.v33
             get
             {
                 // "002" is the IVA code used here. A missing entry returns null.
-                ConceptoRetencion o = buscarXClave("002");
-                if (o == null) return null;
-                return o;
+                return buscarXClave("002");
             }
         }
 

@@ -231,9 +231,8 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
                     recList = TableDetallesToRecord(row, sys_pk, cdpoliza_sys_pk, false);
                     if (recList.Count > 0)
                     {
-                        foreach (Record recD in recList)
+                        foreach (Record rec in recList)
                         {
-                            Record rec = recD;
                             // Tipo only routes the record to its table. It is removed before the
                             // insert because the SAT tables do not have that column.
                             tipoSAT = rec["Tipo"].ToString();

@@ -1407,8 +1407,7 @@ WHERE cp.Sys_PK = @sys_pk;", rec);
         private DataTable GetAllPolizas()
         {
             string query = "Select * from cpoliza";
-            DataTable AllPolizas = dkDataBase.GetTable(query);
-            return AllPolizas;
+            return dkDataBase.GetTable(query);
         }
         /// <summary>
         /// Deletes the cheque, invoice and transfer attachments of one entry line in one
@@ -3096,9 +3095,8 @@ WHERE FK_DPoliza = @Sys_Pkcdpoliza;", qryRec);
                     recDetalles = TableDetallesToRecord(row, sys_pk, Fk_CDPoliza_Detalle, false);
                     if (recDetalles.Count > 0)
                     {
-                        foreach (Record rr in recDetalles)
+                        foreach (Record Rd in recDetalles)
                         {
-                            Record Rd = rr;
                             Tipo = Rd["Tipo"].ToString();
                             // "Tipo" is only used to pick the target table. It is removed before
                             // the insert so it is not sent as a column.

@@ -275,9 +275,8 @@ namespace talnoza.Services
                     return Swap.JSONtoDataTable(Answer.Data);
 
                 case ResultType.Scalar:
-                    // Converting to object leaves the reply string as it is, so a scalar comes
-                    // back as the raw text.
-                    return Convert.ChangeType(Answer.Data, typeof(object));
+                    // A scalar comes back as the raw text of the reply.
+                    return Answer.Data;
 
                 case ResultType.Void:
                     return null;
@@ -814,7 +813,7 @@ namespace talnoza.Services
                                 break;
 
                             case "Scalar":
-                                cpc.Response = Convert.ChangeType(Answer.Data, typeof(object));
+                                cpc.Response = Answer.Data;
                                 break;
 
                             case "Void":

@@ -88,7 +88,7 @@ namespace talnoza.cfdi.v40.Complementos.notariospublicos
         public int NumInstrumentoNotarial
         {
             // A missing attribute reads as 0, which the setter would never write.
-            get { return this.GetAttribute<int>("NumInstrumentoNotarial", (int)0); }
+            get { return this.GetAttribute<int>("NumInstrumentoNotarial", 0); }
             set
             {
                 // The accepted range is 1 to 999999 inclusive, so 0 and 1000000 both throw.

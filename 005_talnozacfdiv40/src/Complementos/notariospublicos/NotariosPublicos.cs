@@ -73,7 +73,7 @@ namespace talnoza.cfdi.v40.Complementos.notariospublicos
         public string CURP { get { return this.GetAttribute("CURP", (string)null); } set { this.SetAttribute("CURP", value); } }
         public int NumNotaria
         {
-            get { return this.GetAttribute<int>("NumNotaria", (int)0); }
+            get { return this.GetAttribute<int>("NumNotaria", 0); }
             set
             {
                 if (value < 1 || value > 999999) throw new Exception("El valor de No. Notaría no es válido, debe ser mayor o igual a 1 y menor o igual a 999999");
