@@ -771,7 +771,7 @@ namespace talnoza.Services
                 {
                     // Fills the session here as well, because in background mode Connect returned
                     // before the reply came.
-                    case "connect":
+                    case CmdRemote.Connect:
                         DataSession = (Dictionary<string, string>)Swap.JSONToObject(Answer.Data, DataSession.GetType());
                         IdSession = DataSession["token"];
                         cpc.Response = IdSession;
