@@ -557,7 +557,7 @@ namespace talnoza.ReXBack.Local
 		/// <summary>
 		/// Brings a table in line with a new entity definition in this order: add missing fields,
 		/// drop or alter existing ones, drop indexes no longer defined, then recreate every defined
-		/// index. currEfen is mutated step by step so that the catch block saves the structure
+		/// index. currEntDef is mutated step by step so that the catch block saves the structure
 		/// actually reached.
 		/// </summary>
 		public static void updateEntity(string fullName, Access acc, string currXDE, string newXDE)
@@ -574,15 +574,15 @@ namespace talnoza.ReXBack.Local
 			Entity currEnt = null;
 			Entity newEntity = FromXDE(File.ReadAllText(newXDE));
 			t_entity newEnt = LoadXDE(File.ReadAllText(newXDE));
-			t_entity currEfen = null;
+			t_entity currEntDef = null;
 			lxmd lxmd = new lxmd();
 			try
 			{
 				if (File.Exists(currXDE))
 				{
 					currEnt = FromXDE(File.ReadAllText(currXDE));
-					currEfen = LoadXDE(File.ReadAllText(currXDE));
-					if (d.tableExist(currEfen.name))
+					currEntDef = LoadXDE(File.ReadAllText(currXDE));
+					if (d.tableExist(currEntDef.name))
 					{
 						t_field nf = null;
 						t_field cf = null;
@@ -590,7 +590,7 @@ namespace talnoza.ReXBack.Local
 						foreach (t_field x in newEnt.@field)
 						{
 							nf = null;
-							foreach (t_field y in currEfen.@field)
+							foreach (t_field y in currEntDef.@field)
 							{
 								// New fields are matched to stored ones by tablefield (or name,
 								// when tablefield is null) against name, so a renamed field, whose
@@ -606,15 +606,15 @@ namespace talnoza.ReXBack.Local
 							{
 								List<object> fields = new List<object>();
 								fields.Add(ConvertField(x));
-								if (!d.addFields(currEfen.name, fields))
-									throw new Exception("No se pudo agregar el campo '" + x.tablefield + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
-								currEfen.@field.Add(x);
+								if (!d.addFields(currEntDef.name, fields))
+									throw new Exception("No se pudo agregar el campo '" + x.tablefield + "' de la entidad '" + currEntDef.name + "'." + GetError(drv));
+								currEntDef.@field.Add(x);
 							}
 							
 						}
-						for (int i = currEfen.@field.Count - 1; i >= 0; i--)
+						for (int i = currEntDef.@field.Count - 1; i >= 0; i--)
 						{
-							cf = currEfen.@field[i];
+							cf = currEntDef.@field[i];
 							nf = null;
 							for (int j=newEnt.@field.Count -1;j>=0;j--)
 							{
@@ -628,40 +628,40 @@ namespace talnoza.ReXBack.Local
 									break;
 								}
 							}
-							if (nf == null && d.fieldExist(currEfen.name, cf.tablefield ?? cf.name))
+							if (nf == null && d.fieldExist(currEntDef.name, cf.tablefield ?? cf.name))
 							{
 								// Any constraint and index on the column are removed first, since
 								// the column cannot be dropped or altered while they still
 								// reference it.
-								if (d.constraintExist(currEfen.name, cf.tablefield ?? cf.name))
-									if (!d.dropConstraint(currEfen.name, cf.tablefield ?? cf.name))
-										throw new Exception("No se pudo actualizar el constraint '" + (cf.tablefield ?? cf.name) + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
-								if (d.indexExist(currEfen.name, cf.tablefield ?? cf.name))
-									if (!d.dropIndex(currEfen.name, cf.tablefield ?? cf.name))
-										throw new Exception("No se pudo actualizar el indice '" + (cf.tablefield ?? cf.name) + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
-								if (!d.dropField(currEfen.name, cf.tablefield ?? cf.name))
-									throw new Exception("No se pudo eliminar el campo '" + (cf.tablefield ?? cf.name) + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
-								currEfen.@field.Remove(cf);
+								if (d.constraintExist(currEntDef.name, cf.tablefield ?? cf.name))
+									if (!d.dropConstraint(currEntDef.name, cf.tablefield ?? cf.name))
+										throw new Exception("No se pudo actualizar el constraint '" + (cf.tablefield ?? cf.name) + "' de la entidad '" + currEntDef.name + "'." + GetError(drv));
+								if (d.indexExist(currEntDef.name, cf.tablefield ?? cf.name))
+									if (!d.dropIndex(currEntDef.name, cf.tablefield ?? cf.name))
+										throw new Exception("No se pudo actualizar el indice '" + (cf.tablefield ?? cf.name) + "' de la entidad '" + currEntDef.name + "'." + GetError(drv));
+								if (!d.dropField(currEntDef.name, cf.tablefield ?? cf.name))
+									throw new Exception("No se pudo eliminar el campo '" + (cf.tablefield ?? cf.name) + "' de la entidad '" + currEntDef.name + "'." + GetError(drv));
+								currEntDef.@field.Remove(cf);
 							}
 							else
 							{
 								bool rename = false;
 								if (changeField(nf, cf))
 								{
-									if (d.constraintExist(currEfen.name, cf.tablefield ?? cf.name))
-										if (!d.dropConstraint(currEfen.name, cf.tablefield ?? cf.name))
-											throw new Exception("No se pudo actualizar el indice '" + nf.tablefield + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
-									if (d.indexExist(currEfen.name, cf.tablefield ?? cf.name))
-										if (!d.dropIndex(currEfen.name, cf.tablefield ?? cf.name))
-											throw new Exception("No se pudo actualizar el indice '" + nf.tablefield + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
+									if (d.constraintExist(currEntDef.name, cf.tablefield ?? cf.name))
+										if (!d.dropConstraint(currEntDef.name, cf.tablefield ?? cf.name))
+											throw new Exception("No se pudo actualizar el indice '" + nf.tablefield + "' de la entidad '" + currEntDef.name + "'." + GetError(drv));
+									if (d.indexExist(currEntDef.name, cf.tablefield ?? cf.name))
+										if (!d.dropIndex(currEntDef.name, cf.tablefield ?? cf.name))
+											throw new Exception("No se pudo actualizar el indice '" + nf.tablefield + "' de la entidad '" + currEntDef.name + "'." + GetError(drv));
 									FieldDef newField = ConvertField(nf);
-									if (!d.updateField(currEfen.name, nf.tablefield ?? nf.name, newField))
-										throw new Exception("No se pudo actualizar el campo '" + nf.tablefield + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
-									currEfen.@field.Remove(cf);
+									if (!d.updateField(currEntDef.name, nf.tablefield ?? nf.name, newField))
+										throw new Exception("No se pudo actualizar el campo '" + nf.tablefield + "' de la entidad '" + currEntDef.name + "'." + GetError(drv));
+									currEntDef.@field.Remove(cf);
 									// After a successful update the new name becomes the stored
 									// tablefield, so the next comparison sees no pending rename.
 									nf.tablefield = nf.name;
-									currEfen.@field.Add(nf);
+									currEntDef.@field.Add(nf);
 									rename = true;
 								}
 								if (!rename)
@@ -670,30 +670,30 @@ namespace talnoza.ReXBack.Local
 									// only refreshes the stored definition.
 									if (nf.@readonly != cf.@readonly)
 									{
-										currEfen.@field.Remove(cf);
+										currEntDef.@field.Remove(cf);
 										nf.tablefield = nf.name;
-										currEfen.@field.Add(nf);
+										currEntDef.@field.Add(nf);
 									}
 								}
 							}
 						}
 						t_index ti;
-						for (int i=currEfen.index.Count - 1;i>=0;i--)
+						for (int i=currEntDef.index.Count - 1;i>=0;i--)
 						{
-							ti = currEfen.index[i];
+							ti = currEntDef.index[i];
 							if (!newEnt.index.Exists(x => x.name == ti.name))
 							{
-								if (d.indexExist(currEfen.name, ti.name))
-									if (!d.dropIndex(currEfen.name, ti.name))
-										throw new Exception("No se pudo actualizar el indice '" + ti.name + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
+								if (d.indexExist(currEntDef.name, ti.name))
+									if (!d.dropIndex(currEntDef.name, ti.name))
+										throw new Exception("No se pudo actualizar el indice '" + ti.name + "' de la entidad '" + currEntDef.name + "'." + GetError(drv));
 								// An index over a single column may also exist under the column's
 								// own name, so that index is dropped too; multi-column field lists
 								// contain a comma and are skipped.
 								if (ti.fields.IndexOf(",") < 0)
-									if (d.indexExist(currEfen.name, ti.fields))
-										if (!d.dropIndex(currEfen.name, ti.fields))
-											throw new Exception("No se pudo actualizar el indice '" + ti.name + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
-								currEfen.index.Remove(ti);
+									if (d.indexExist(currEntDef.name, ti.fields))
+										if (!d.dropIndex(currEntDef.name, ti.fields))
+											throw new Exception("No se pudo actualizar el indice '" + ti.name + "' de la entidad '" + currEntDef.name + "'." + GetError(drv));
+								currEntDef.index.Remove(ti);
 							}
 						}
 						int idx;
@@ -703,17 +703,17 @@ namespace talnoza.ReXBack.Local
 						for (int i = newEnt.index.Count -1;i>=0;i--)
 						{
 							ti = newEnt.index[i];
-							idx =currEfen.index.FindIndex(0, x => x.name == ti.name);
-							if (currEfen.index.Exists(x => x.name == ti.name))
+							idx =currEntDef.index.FindIndex(0, x => x.name == ti.name);
+							if (currEntDef.index.Exists(x => x.name == ti.name))
 							{
-								if (d.indexExist(currEfen.name, ti.name))
-									if (!d.dropIndex(currEfen.name, ti.name))
-										throw new Exception("No se pudo actualizar el indice '" + ti.name + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
-								currEfen.index.RemoveAt(idx);
+								if (d.indexExist(currEntDef.name, ti.name))
+									if (!d.dropIndex(currEntDef.name, ti.name))
+										throw new Exception("No se pudo actualizar el indice '" + ti.name + "' de la entidad '" + currEntDef.name + "'." + GetError(drv));
+								currEntDef.index.RemoveAt(idx);
 							}
-							if (!d.addIndex(currEfen.name, ti.name, ti.fields, ti.unique))
-								throw new Exception("No se pudo crear el indice '" + ti.name + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
-							currEfen.index.Add(ti);
+							if (!d.addIndex(currEntDef.name, ti.name, ti.fields, ti.unique))
+								throw new Exception("No se pudo crear el indice '" + ti.name + "' de la entidad '" + currEntDef.name + "'." + GetError(drv));
+							currEntDef.index.Add(ti);
 						}
 					}
 					else
@@ -731,7 +731,7 @@ namespace talnoza.ReXBack.Local
 										// On table creation any index failure drops the new table,
 										// so no half-built table is left behind for the next run.
 										d.dropTable(newEntity.name);
-										throw new Exception("No se pudo actualizar el indice '" + ti.name + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
+										throw new Exception("No se pudo actualizar el indice '" + ti.name + "' de la entidad '" + currEntDef.name + "'." + GetError(drv));
 									}
 							if (!d.addIndex(newEntity.name, ti.name, ti.fields, ti.unique))
 							{
@@ -754,7 +754,7 @@ namespace talnoza.ReXBack.Local
 								if (!d.dropIndex(newEnt.name, ti.fields))
 								{
 									d.dropTable(newEntity.name);
-									throw new Exception("No se pudo actualizar el indice '" + ti.name + "' de la entidad '" + currEfen.name + "'." + GetError(drv));
+									throw new Exception("No se pudo actualizar el indice '" + ti.name + "' de la entidad '" + currEntDef.name + "'." + GetError(drv));
 								}
 						if (!d.addIndex(newEntity.name, ti.name, ti.fields, ti.unique))
 						{
@@ -765,8 +765,8 @@ namespace talnoza.ReXBack.Local
 				}
 				// The stored file keeps the applied definition, falling back to the new one when
 				// the table was just created; newXDE is removed only after this write.
-				if (currEfen != null)
-					lxmd.entity.Add(currEfen);
+				if (currEntDef != null)
+					lxmd.entity.Add(currEntDef);
 				else
 					lxmd.entity.Add(newEnt);
 				File.WriteAllText(currXDE, lxmd.Serialize(), System.Text.Encoding.UTF8);
@@ -774,9 +774,9 @@ namespace talnoza.ReXBack.Local
 			}
 			catch (Exception e)
 			{
-				if (currEfen!=null)
+				if (currEntDef!=null)
 				{
-					lxmd.entity.Add(currEfen);
+					lxmd.entity.Add(currEntDef);
 					File.WriteAllText(currXDE, lxmd.Serialize(), System.Text.Encoding.UTF8);
 				}				
 				throw e;
