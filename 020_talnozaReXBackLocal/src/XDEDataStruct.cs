@@ -60,7 +60,7 @@ namespace talnoza.ReXBack.Local
                 Definition.dropTable(E.table);
                 return false;
             }
-            var unico = false;
+            var indiceAgregado = false;
 
             // Indexes come from the matching dictionary entry, keyed by table name or by entity
             // name when the table is blank. Every index of the matching entry is added, and then
@@ -71,15 +71,15 @@ namespace talnoza.ReXBack.Local
                 foreach (var edi in ei.Value.indexes)
                     if (ei.Value.name == out_edi)
                     {
-                        unico = Definition.addIndex(out_edi, edi.name, edi.fields, edi.unique);
+                        indiceAgregado = Definition.addIndex(out_edi, edi.name, edi.fields, edi.unique);
                         // A failed index drops the table, leaving no partial structure.
-                        if (!unico)
+                        if (!indiceAgregado)
                         {
                             Definition.dropTable(E.table);
                             return false;
                         }
                     }
-                if (unico)
+                if (indiceAgregado)
                 {
                     break;
                 }
