@@ -1046,13 +1046,13 @@ namespace talnoza.ReXBack.Local
         {            
             var dirSource = Path.Combine(DataModel.SchemaRepository, CurrentDB.FullName);
             var dirOutput = Path.Combine(DataModel.SchemaRepository, CurrentDB.FullName, "inbox");
-            var ptrn = Path.Combine(DataModel.SchemaRepository, "talnoza.XDE2CS.exe");            
+            var exeXde2cs = Path.Combine(DataModel.SchemaRepository, "talnoza.XDE2CS.exe");            
             var NameCh = Guid.NewGuid().ToString().Replace("-", "");
-            var pth = $"-nm{NameModel} -ns{NameSpace} -pi{dirSource} -po{Path.Combine(dirOutput, "net")} -nl{NameCh}";
+            var argumentos = $"-nm{NameModel} -ns{NameSpace} -pi{dirSource} -po{Path.Combine(dirOutput, "net")} -nl{NameCh}";
             NameCh = Path.Combine(DataModel.SchemaRepository, NameCh + ".log");
             Process compiler = new Process();
-            compiler.StartInfo.FileName = ptrn;
-            compiler.StartInfo.Arguments = pth;
+            compiler.StartInfo.FileName = exeXde2cs;
+            compiler.StartInfo.Arguments = argumentos;
             compiler.StartInfo.ErrorDialog = false;
             compiler.StartInfo.WindowStyle = ProcessWindowStyle.Hidden;
             compiler.Start();
@@ -1129,17 +1129,17 @@ namespace talnoza.ReXBack.Local
             var dirOutput = outputDir;
             if (!Directory.Exists(dirOutput))
                 Directory.CreateDirectory(dirOutput);
-            var lalofiles = Directory.GetFiles(dirSource, "*.*", SearchOption.TopDirectoryOnly).ToList();
-            foreach (var p in lalofiles)
+            var objetos = Directory.GetFiles(dirSource, "*.*", SearchOption.TopDirectoryOnly).ToList();
+            foreach (var p in objetos)
                 File.Copy(p, Path.Combine(dirOutput, Path.GetFileName(p)), true);
-            lalofiles = DataModel.getDBViews(myICnnSet.NewAccess(CurrentDB.FullName)).ToList();
-            foreach (var p in lalofiles)
+            objetos = DataModel.getDBViews(myICnnSet.NewAccess(CurrentDB.FullName)).ToList();
+            foreach (var p in objetos)
                 File.WriteAllText(Path.Combine(dirOutput, p + "._dbview"), DBObjectDef(p + "._dbview"));
-            lalofiles = DataModel.getDBProcs(myICnnSet.NewAccess(CurrentDB.FullName)).ToList();
-            foreach (var p in lalofiles)
+            objetos = DataModel.getDBProcs(myICnnSet.NewAccess(CurrentDB.FullName)).ToList();
+            foreach (var p in objetos)
                 File.WriteAllText(Path.Combine(dirOutput, p + "._dbproc"), DBObjectDef(p + "._dbproc"));
-            lalofiles = DataModel.getDBFuncs(myICnnSet.NewAccess(CurrentDB.FullName)).ToList();
-            foreach (var p in lalofiles)
+            objetos = DataModel.getDBFuncs(myICnnSet.NewAccess(CurrentDB.FullName)).ToList();
+            foreach (var p in objetos)
                 File.WriteAllText(Path.Combine(dirOutput, p + "._dbfunc"), DBObjectDef(p + "._dbfunc"));
         }
         public byte[] ExportModel()
@@ -1247,33 +1247,33 @@ namespace talnoza.ReXBack.Local
                 if (!IsKnowObject(Path.GetExtension(f)))
                     File.Copy(f, Path.Combine(repoDB, Path.GetFileName(f)), true);
             }
-            var lstLst = new List<string>();
-            SyncObjects(repoDB, Directory.GetFiles(inputDir, "*.enum", SearchOption.TopDirectoryOnly), lstLst);
-            SyncObjects(repoDB, Directory.GetFiles(inputDir, "*.xsp", SearchOption.TopDirectoryOnly), lstLst);
-            SyncObjects(repoDB, Directory.GetFiles(inputDir, "*.service", SearchOption.TopDirectoryOnly), lstLst);
-            SyncObjects(repoDB, Directory.GetFiles(inputDir, "*.xfl", SearchOption.TopDirectoryOnly), lstLst);
-            SyncObjects(repoDB, Directory.GetFiles(inputDir, "*.xde", SearchOption.TopDirectoryOnly), lstLst);
-            while (lstLst.Count > 0)
+            var pendientes = new List<string>();
+            SyncObjects(repoDB, Directory.GetFiles(inputDir, "*.enum", SearchOption.TopDirectoryOnly), pendientes);
+            SyncObjects(repoDB, Directory.GetFiles(inputDir, "*.xsp", SearchOption.TopDirectoryOnly), pendientes);
+            SyncObjects(repoDB, Directory.GetFiles(inputDir, "*.service", SearchOption.TopDirectoryOnly), pendientes);
+            SyncObjects(repoDB, Directory.GetFiles(inputDir, "*.xfl", SearchOption.TopDirectoryOnly), pendientes);
+            SyncObjects(repoDB, Directory.GetFiles(inputDir, "*.xde", SearchOption.TopDirectoryOnly), pendientes);
+            while (pendientes.Count > 0)
             {
                 int ErrCnt = 0;
-                int lstCnt = lstLst.Count;
+                int lstCnt = pendientes.Count;
                 string msgerr = "";
-                for (int c = lstLst.Count - 1; c >= 0; c--)
+                for (int c = pendientes.Count - 1; c >= 0; c--)
                 {
                     try
                     {
-                        updateObject(Path.GetFileName(lstLst[c]), File.ReadAllText(lstLst[c]));
-                        lstLst.RemoveAt(c);
+                        updateObject(Path.GetFileName(pendientes[c]), File.ReadAllText(pendientes[c]));
+                        pendientes.RemoveAt(c);
                     }
                     catch (Exception ex)
                     {
                         ErrCnt = ErrCnt + 1;
                         try
                         {
-                            if (!File.Exists(Path.Combine(repoDB, Path.GetFileName(lstLst[c]))))
-                                File.Copy(lstLst[c], Path.Combine(repoDB, Path.GetFileName(lstLst[c])), true);
-                            deleteObject(Path.GetFileName(lstLst[c]));
-                            msgerr += Environment.NewLine + Path.GetFileName(lstLst[c]);
+                            if (!File.Exists(Path.Combine(repoDB, Path.GetFileName(pendientes[c]))))
+                                File.Copy(pendientes[c], Path.Combine(repoDB, Path.GetFileName(pendientes[c])), true);
+                            deleteObject(Path.GetFileName(pendientes[c]));
+                            msgerr += Environment.NewLine + Path.GetFileName(pendientes[c]);
                             msgerr += Environment.NewLine + ex.Message;
                         }
                         catch (Exception exx)
@@ -1296,33 +1296,33 @@ namespace talnoza.ReXBack.Local
                     throw new Exception("No se logro completar el proceso, los siguientes objetos tienen algún tipo de conflicto:" + Environment.NewLine + msgerr);
                 }
             }
-            SyncDBObjects(Directory.GetFiles(inputDir, "*._dbview", SearchOption.TopDirectoryOnly), lstLst);
-            SyncDBObjects(Directory.GetFiles(inputDir, "*._dbproc", SearchOption.TopDirectoryOnly), lstLst);
-            SyncDBObjects(Directory.GetFiles(inputDir, "*._dbfunc", SearchOption.TopDirectoryOnly), lstLst);
-            while (lstLst.Count > 0)
+            SyncDBObjects(Directory.GetFiles(inputDir, "*._dbview", SearchOption.TopDirectoryOnly), pendientes);
+            SyncDBObjects(Directory.GetFiles(inputDir, "*._dbproc", SearchOption.TopDirectoryOnly), pendientes);
+            SyncDBObjects(Directory.GetFiles(inputDir, "*._dbfunc", SearchOption.TopDirectoryOnly), pendientes);
+            while (pendientes.Count > 0)
             {
                 int ErrCnt = 0;
-                int lstCnt = lstLst.Count;
+                int lstCnt = pendientes.Count;
                 string msgerr = "";
-                for (int c = lstLst.Count - 1; c >= 0; c--)
+                for (int c = pendientes.Count - 1; c >= 0; c--)
                 {
                     try
                     {
                         try
                         {
-                            var qryDD = DBDROPIFExist(Path.GetFileName(lstLst[c]));
+                            var qryDD = DBDROPIFExist(Path.GetFileName(pendientes[c]));
                             if (!string.IsNullOrWhiteSpace(qryDD))
                                 doCommand(qryDD, null, CommandTypes.Void);
                         }
                         catch (Exception) { }
-                        doCommand(File.ReadAllText(lstLst[c]), null, CommandTypes.Void);
-                        lstLst.RemoveAt(c);
+                        doCommand(File.ReadAllText(pendientes[c]), null, CommandTypes.Void);
+                        pendientes.RemoveAt(c);
                     }
                     catch (Exception ex)
                     {
                         ErrCnt = ErrCnt + 1;
                         msgerr += Environment.NewLine + ex.Message;
-                        msgerr += Environment.NewLine + Path.GetFileName(lstLst[c]);
+                        msgerr += Environment.NewLine + Path.GetFileName(pendientes[c]);
                     }
                 }
                 if (ErrCnt == lstCnt)
