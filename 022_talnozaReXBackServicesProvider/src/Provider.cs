@@ -33,8 +33,8 @@ namespace talnoza.ReXBack.ServicesProvider
         private DirectServices Servicio;
         private devkron FileDevKron = null;
         private string[] keyParam;
-        private t_cardinality sCardy;
-        private bool uHu = false;
+        private t_cardinality queryCardinality;
+        private bool useHashMD5Unicode = false;
         private HttpRequestData _currentContext = null;
         
         public Result Result
@@ -349,12 +349,12 @@ namespace talnoza.ReXBack.ServicesProvider
             if (!keyParam.Contains("db")) throw new DKException(99019, "[99019] Se desconoce el nombre de la conexión.");
             try
             {
-                if (!keyParam.Contains("uhu")) uHu = false;
-                else uHu = bool.Parse(getParamData.Get("uhu"));
+                if (!keyParam.Contains("uhu")) useHashMD5Unicode = false;
+                else useHashMD5Unicode = bool.Parse(getParamData.Get("uhu"));
             }
             catch (Exception)
             {
-                uHu = false;
+                useHashMD5Unicode = false;
             }
             QnameApps = getParamData.Get("db") + "@" + getParamData.Get("app");
         }
@@ -398,7 +398,7 @@ namespace talnoza.ReXBack.ServicesProvider
 
             IDictionary<string, string> getResult = new Dictionary<string, string>();
 
-            Servicio.UseHashMD5Unicode = uHu;
+            Servicio.UseHashMD5Unicode = useHashMD5Unicode;
 
             try
             {
@@ -759,7 +759,7 @@ namespace talnoza.ReXBack.ServicesProvider
                     
                     this.Servicio.Driver.Access.Engine.SQLdictionary.add(this.sIdQry, this.sCmdQry);
                     
-                    switch (sCardy)
+                    switch (queryCardinality)
                     {
                         case t_cardinality.datatable:
                             ares.Data = Servicio.Get(this.sIdQry, getParamData.Get("params"), ResultType.DataTable);
@@ -1011,7 +1011,7 @@ namespace talnoza.ReXBack.ServicesProvider
                             qdf = queryDef.Deserialize(permiso);
 
                             permiso = qdf.permission;
-                            sCardy = qdf.cardinality;
+                            queryCardinality = qdf.cardinality;
                             try
                             {
                                 this.sIdQry = GetGUID();
@@ -1029,7 +1029,7 @@ namespace talnoza.ReXBack.ServicesProvider
                         {
                             rPt = report.Deserialize(permiso);
                             permiso = rPt.permission;
-                            sCardy = t_cardinality.void_exec;
+                            queryCardinality = t_cardinality.void_exec;
                         }
                         else if (permiso.IndexOf("netservice") >= 0)
                         {
@@ -1126,7 +1126,7 @@ namespace talnoza.ReXBack.ServicesProvider
             if (System.IO.File.Exists(FilePathParams)) arguments.Add("-x\"" + FilePathParams + "\"");
 
             // ----- va a la configuracion y busca el ejecutable del servicio externo
-            string sErvStatus = ConfigDevkronServices.EXEReport();
+            string rutaExeReporte = ConfigDevkronServices.EXEReport();
             // --------------------------------------
 
             //Instantiates the process info object
@@ -1136,7 +1136,7 @@ namespace talnoza.ReXBack.ServicesProvider
 
             pStart.WindowStyle = ProcessWindowStyle.Hidden;
             pStart.CreateNoWindow = true;
-            pStart.FileName = sErvStatus;
+            pStart.FileName = rutaExeReporte;
 
             //Starts the process
             System.Diagnostics.Process.Start(pStart);
