@@ -290,16 +290,16 @@ namespace talnoza.cfdi.v33.complementos
         /// <summary>
         /// Inicializa la instancia del elemento
         /// </summary>
-        /// <param name="pImpLocRetenido"></param>
-        /// <param name="pTasadeRetencion"></param>
+        /// <param name="pImpLocTrasladado"></param>
+        /// <param name="pTasadeTraslado"></param>
         /// <param name="pImporte"></param>
-        public ImpLocTrasladosLocales(string pImpLocRetenido, decimal pTasadeRetencion, decimal pImporte)
+        public ImpLocTrasladosLocales(string pImpLocTrasladado, decimal pTasadeTraslado, decimal pImporte)
         {
             // Must precede the assignments, since the setters index keys that Init creates.
             Init();
 
-            ImpLocTrasladado = pImpLocRetenido;
-            TasadeTraslado = pTasadeRetencion;
+            ImpLocTrasladado = pImpLocTrasladado;
+            TasadeTraslado = pTasadeTraslado;
             Importe = pImporte;
         }
 
