@@ -513,7 +513,7 @@ namespace talnoza.ReXBack.ApiBatch
 
         // 14/Mayo/19
         // Obtiene un proceso del sistema operativo del nombre dado.
-        internal bool GetProcessId(String sId)
+        internal bool ExisteProceso(String sId)
         {
             if (String.IsNullOrEmpty(sId))
                 return false;
