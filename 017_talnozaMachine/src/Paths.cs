@@ -27,11 +27,11 @@ namespace talnoza.Machine
             {
                 LoadConfig(); // load configured paths to properties
                 path = path.Replace("%Talnoza%", Talnoza);
-                string pathsedFile = System.IO.Path.Combine(Talnoza, "machine", "_paths.xml");
+                string pathsXmlFile = System.IO.Path.Combine(Talnoza, "machine", "_paths.xml");
                 // Without _paths.xml only %Talnoza% is substituted.
-                if (!System.IO.File.Exists(pathsedFile)) return Redir(path);
+                if (!System.IO.File.Exists(pathsXmlFile)) return Redir(path);
                 // load paths configuration
-                talnoza_paths paths = talnoza_paths.LoadFromFile(pathsedFile);
+                talnoza_paths paths = talnoza_paths.LoadFromFile(pathsXmlFile);
                 // enumerate configured paths
                 foreach (t_path p in paths.path) 
                     path = path.Replace("%" + p.id + "%", p.path);
