@@ -7,7 +7,6 @@ using System.Text;
 using dk=talnoza.API.DB;
 using k=talnoza.Devkron;
 using o=talnoza.SE.Admin;
-using s=talnoza.SE.Admin.Database;
 using p=talnoza.SE.RH.Data;
 using e=serie.e;
 
@@ -138,7 +137,7 @@ namespace talnoza.SE.RH.BackEnd
         p.SolicitudCFDINomina solicitudRecibocfdi = new p.SolicitudCFDINomina();
         solicitudRecibocfdi.FromString(SolicitudReciboCFDI);
         if (string.IsNullOrWhiteSpace(solicitudRecibocfdi.Serie)) solicitudRecibocfdi.Serie = "N";
-        // The addenda arrives as base64 UTF-8 and is decoded for stamping. It is re-encoded at 774
+        // The addenda arrives as base64 UTF-8 and is decoded for stamping. It is re-encoded below
         // so the reply uses the same form.
         if (!string.IsNullOrWhiteSpace(solicitudRecibocfdi.Addenda)) solicitudRecibocfdi.Addenda = Encoding.UTF8.GetString(Convert.FromBase64String(solicitudRecibocfdi.Addenda));
 
@@ -179,7 +178,6 @@ namespace talnoza.SE.RH.BackEnd
     {
       try
       {
-        s o_factu = new s();
         o.EmisorFactuDesk loc_emisor = new o.EmisorFactuDesk(Connection,false);
         if (string.IsNullOrWhiteSpace(uuids)) throw new k.DKException("La lista de UUIDs está vacía");
         // Both ';' and ',' act as separators, so "a;b,c" gives three UUIDs.
