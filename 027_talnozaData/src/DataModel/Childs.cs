@@ -53,7 +53,7 @@ namespace talnoza.Data.DataModel
                 int loadlevel = 0;
                 if (coll.Count < 1)
                     return loadLevel.NewObject;
-                loadlevel = 5;  // Maximo posible
+                loadlevel = (int)loadLevel.Level3;  // Maximo posible
                 foreach (Entity o in coll)
                     if ((int)o.LoadLevel < loadlevel) 
                         loadlevel = (int)o.LoadLevel;
