@@ -1204,7 +1204,7 @@ namespace talnoza.ReXBack.ServicesProvider
             this.sCmdQry = talnoza.Devkron.Tools.UrlDecode(getParamData.Get("sql"));
             var par = talnoza.Data.Serialization.Swap.JSON2Parameters(getParamData.Get("params"));
             this.Servicio.Driver.Access.Engine.SQLdictionary.add(this.sIdQry, this.sCmdQry);
-            result.Data = ((object) this.Servicio.Driver.Query.scalar(this.sIdQry, par) ?? "").ToString();
+            result.Data = (this.Servicio.Driver.Query.scalar(this.sIdQry, par) ?? "").ToString();
 
             Answer.Data = talnoza.Data.Serialization.Swap.ActionResultToJSON(result);            
         }

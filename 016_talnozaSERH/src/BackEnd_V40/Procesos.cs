@@ -744,7 +744,7 @@ namespace talnoza.SE.RH.BackEnd_V40
                                     complemento.Deducciones.RemoveAt(j);
                                 }
                             }
-                            complemento.Deducciones.TotalImpuestosRetenidos = (Decimal)(0);
+                            complemento.Deducciones.TotalImpuestosRetenidos = 0;
                         }
                         else if (complemento.Deducciones.TotalImpuestosRetenidos.GetValueOrDefault() > valorSubsidioAlEmpleoTotal)
                         {
@@ -814,13 +814,13 @@ namespace talnoza.SE.RH.BackEnd_V40
             //Si el monto de los impuestos es mayor a cero se incluyen, si no se dejan en null
             if (impuestosretenidos > 0)
             {
-                complemento.Deducciones.TotalImpuestosRetenidos = (Decimal)(impuestosretenidos);
+                complemento.Deducciones.TotalImpuestosRetenidos = impuestosretenidos;
             }
 
             //Si el monto de otras deducciones, es mayor a cero se incluyen, sino se dejan en null
             if (totalxclavenoimpueto > 0)
             {
-                complemento.Deducciones.TotalOtrasDeducciones = (Decimal)(totalxclavenoimpueto);
+                complemento.Deducciones.TotalOtrasDeducciones = totalxclavenoimpueto;
             }
         }
 
@@ -1022,8 +1022,8 @@ namespace talnoza.SE.RH.BackEnd_V40
         /// Busca en la lista de columnas del excel, si existen los complementos usados para resolver el concepto de horas extra que existen y agrega el la percepción en curso los datos necesarios
         /// </summary>
         /// <param name="recibo"></param>
-        /// <param name="percepciones"></param>
-        private static void agregarHorasExtra(ReciboCFDI recibo, Percepcion percepciones)
+        /// <param name="percepcionHorasExtra"></param>
+        private static void agregarHorasExtra(ReciboCFDI recibo, Percepcion percepcionHorasExtra)
         {
             //Revisa que el recibo tenga indicadores a agregar
             if (recibo.Indicadores == null)
@@ -1130,19 +1130,19 @@ namespace talnoza.SE.RH.BackEnd_V40
                 if (percepcion1.HorasExtra.Dias > 0)
                 {
                     percepcion1.HorasExtra.TipoHoras = "01";
-                    percepciones.Add(percepcion1.HorasExtra);
+                    percepcionHorasExtra.Add(percepcion1.HorasExtra);
                 }
             if (percepcion2 != null)
                 if (percepcion2.HorasExtra.Dias > 0)
                 {
                     percepcion2.HorasExtra.TipoHoras = "02";
-                    percepciones.Add(percepcion2.HorasExtra);
+                    percepcionHorasExtra.Add(percepcion2.HorasExtra);
                 }
             if (percepcion3 != null)
                 if (percepcion3.HorasExtra.Dias > 0)
                 {
                     percepcion3.HorasExtra.TipoHoras = "03";
-                    percepciones.Add(percepcion3.HorasExtra);
+                    percepcionHorasExtra.Add(percepcion3.HorasExtra);
                 }
         }
 

@@ -141,7 +141,7 @@ namespace talnoza.Data.DataModel
 
 		public object getValue()
 		{
-			return (object)p_value;
+			return p_value;
 		}
 		public Object getObject()
         {
