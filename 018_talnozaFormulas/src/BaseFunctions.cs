@@ -513,7 +513,7 @@ namespace talnoza.Formulas
         private delegate decimal fABS(object numero);
         private delegate decimal fROUND(object num, object Decimales);
         private delegate decimal fRND(object numero1, object numero2);
-        private delegate decimal fEXP(object num, object decimales);
+        private delegate decimal fEXP(object num, object potencia);
         private delegate decimal fSEN(object numero);
         private delegate decimal fCOS(object numero);
         private delegate decimal fTAN(object numero);
