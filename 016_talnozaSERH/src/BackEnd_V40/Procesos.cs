@@ -256,8 +256,6 @@ namespace talnoza.SE.RH.BackEnd_V40
             complemento.Receptor.TipoContrato = recibo["tipocontrato"].ToString();
             complemento.Receptor.TipoJornada = recibo["tipojornada"].ToString();
             complemento.Receptor.TipoRegimen = recibo["tiporegimen"].ToString();
-            if (recibo["inicio_contrato"] != null && recibo["inicio_contrato"].ToString() != "")
-                complemento.Receptor.Antigüedad = CadenaDeAntiguedad(complemento.FechaFinalPago, Convert.ToDateTime(recibo["inicio_contrato"]));
 
             complemento.Receptor.SetAttribute("Sindicalizado", (Convert.ToBoolean(recibo["sindicalizado"]) ? "Sí" : "No"));
             complemento.Receptor.NumEmpleado = recibo["numempleado"].ToString();
