@@ -540,6 +540,7 @@ namespace talnoza.API.DB
             acc.UseHashMD5Unicode = UseHashMD5Unicode;
             if (!acc.logIn(user, pwd, "Unknow"))
                 throw new Exception("Error de inicio de sesión, verifique Usuario y Contraseña");
+            uid = user;
         }
         public Devkron(string qname, string user, string pwd, string ip) : base(qname)
         {

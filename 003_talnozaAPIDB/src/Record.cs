@@ -227,6 +227,21 @@ namespace talnoza.API.DB
         }
 
         /// <summary>
+        /// Hashes what Equals compares, in its order: the KeyField value, sys_guid as text, sys_pk,
+        /// else every value; so records equal by value share a hash set or dictionary entry.
+        /// </summary>
+        public override int GetHashCode()
+        {
+            if (!string.IsNullOrWhiteSpace(this.KeyField))
+                return this.ContainsKey(this.KeyField) ? (this[this.KeyField]?.GetHashCode() ?? 0) : 0;
+            if (this.ContainsKey("sys_guid")) return (this["sys_guid"]?.ToString() ?? "").GetHashCode();
+            if (this.ContainsKey("sys_pk")) return this["sys_pk"]?.GetHashCode() ?? 0;
+            int hash = this.Count;
+            foreach (object value in this.Values) hash ^= value?.GetHashCode() ?? 0;
+            return hash;
+        }
+
+        /// <summary>
         /// Returns 0 for a missing field, a null value, or a value Convert.ToInt32 rejects or
         /// cannot fit. Example: "12" gives 12 and "abc" gives 0.
         /// </summary>

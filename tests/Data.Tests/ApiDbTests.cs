@@ -29,6 +29,8 @@ namespace Data.Tests
             dk.Update("usergroup", new Record("description", "Cambiado", "sys_timestamp", SQL.Expr("NOW()")), "sys_pk=@pk", new Record("pk", pk));
             Assert.Equal("Cambiado", dk.Get("usergroup", pk)["description"]);
             Assert.Equal(pk, Convert.ToInt32(dk.Get("usergroup", guid)["sys_pk"]));
+            // Two reads of one row are one record in a hash set.
+            Assert.Single(new System.Collections.Generic.HashSet<Record> { dk.Get("usergroup", pk), dk.Get("usergroup", guid) });
             Assert.Equal("G1", dk.GetStr("SELECT groupid FROM usergroup WHERE sys_pk=@pk", new Record("pk", pk)));
             Assert.Equal(1, dk.Execute("UPDATE usergroup SET notes='n' WHERE groupid='G1'"));
             DataTable t = dk.GetTable("SELECT groupid, notes FROM usergroup WHERE notes='n'");
@@ -53,6 +55,9 @@ namespace Data.Tests
             dk.Logout();
 
             Assert.Throws<Exception>(() => new Devkron(DbFixture.QName, "ana", "mala", "127.0.0.1"));
+            Devkron sinIp = new Devkron(DbFixture.QName, "ana", "secreta");
+            Assert.Equal("ana", sinIp.UserID);
+            sinIp.Logout();
             Assert.Throws<Exception>(() => new Database("nada@" + DbFixture.App));
         }
     }
