@@ -157,6 +157,8 @@ namespace Cfdi40.Tests
             Assert.Equal(2, usd.Decimales);
             Assert.Equal(5m, usd.Variacion);
             Assert.Null(Base<Moneda>.Find(DatosCatalogos.Monedas, "ABC"));
+            // A rate entry keeps its minimum as a decimal fraction.
+            Assert.Equal(0.16m, new TasaCuota("002", "IVA") { Dictionary = { ["valormin"] = "0.160000" } }.Valor_min);
 
             var c = new Comprobante();
             Assert.ThrowsAny<Exception>(() => c.Moneda = "ABC");
@@ -166,6 +168,22 @@ namespace Cfdi40.Tests
             c.Moneda = "MXN";
             c.Total = 10.125m;
             Assert.Equal("10.13", c.GetAttribute("Total"));
+        }
+
+        [Fact]
+        public void PaymentReadBackFromItsComplementKeepsItsCurrency()
+        {
+            var pagos = new talnoza.cfdi.v40.Complementos.pago20.Pagos();
+            var pago = new talnoza.cfdi.v40.Complementos.pago20.Pago();
+            pago.MonedaP = "MXN";
+            pagos.Add(pago);
+
+            var leido = pagos.Single();
+            leido.Monto = 50m;
+            Assert.Equal("50.00", leido.GetAttribute("Monto"));
+            var docto = leido.CreateElement<talnoza.cfdi.v40.Complementos.pago20.DoctoRelacionado>();
+            docto.MonedaDR = "MXN";
+            Assert.Equal(1m, docto.EquivalenciaDR);
         }
 
         [Fact]

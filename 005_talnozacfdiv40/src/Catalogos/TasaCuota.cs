@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.Globalization;
 
 namespace talnoza.cfdi.v40.Catalogos
 {
@@ -12,9 +13,10 @@ namespace talnoza.cfdi.v40.Catalogos
         public TasaCuota(string clave, string valor) : base(clave, valor) { }
 
         /// <summary>
-        /// int.Parse throws on a missing or decimal value, such as "0.16".
+        /// The rate as the catalogue stores it, a decimal fraction such as "0.160000"; decimal.Parse
+        /// throws on a missing value.
         /// </summary>
-        public int Valor_min { get { return int.Parse(GetAtt("valormin")); } set { Dictionary["valormin"] = value.ToString(); } }
+        public decimal Valor_min { get { return decimal.Parse(GetAtt("valormin"), CultureInfo.InvariantCulture); } set { Dictionary["valormin"] = value.ToString(CultureInfo.InvariantCulture); } }
         public bool Retencion { get { return GetAttAsBool("retencion"); } set { Dictionary["retencion"] = value.ToString(); } }
         public bool Traslado { get { return GetAttAsBool("traslado"); } set { Dictionary["traslado"] = value.ToString(); } }
         public string Rango { get { return this.GetAtt("rango"); } set { this.Dictionary["rango"] = value.ToString(); } }

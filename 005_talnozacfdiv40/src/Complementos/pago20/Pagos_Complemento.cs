@@ -443,9 +443,14 @@ namespace talnoza.cfdi.v40.Complementos.pago20
         /// </summary>
         public Moneda InfoMonedaP
         {
-            // This stays null until MonedaP is assigned on this same object. Payments obtained
-            // from the Pagos enumerator or indexer are new wrappers, so it starts as null on them.
-            get { return _monedaP; }
+            // Payments obtained from the Pagos enumerator or indexer are new wrappers, so the entry
+            // is looked up from their MonedaP attribute on first use.
+            get
+            {
+                if (_monedaP == null && MonedaP != null)
+                    _monedaP = Base<Moneda>.Find(DatosCatalogos.Monedas, MonedaP);
+                return _monedaP;
+            }
         }
         /// <summary>
         /// Tipo de cambio de la moneda extranjera con respecto al peso mexicano.
@@ -467,7 +472,7 @@ namespace talnoza.cfdi.v40.Complementos.pago20
             {
                 // MonedaP must be set first, because the rounding below uses its Decimales and
                 // Format.
-                if (_monedaP == null)
+                if (InfoMonedaP == null)
                     throw new Exception("No se ha establecido la moneda del pago");
 
                 // Zero is accepted here. Only negatives throw.
