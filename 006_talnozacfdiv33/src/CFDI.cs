@@ -260,7 +260,16 @@ namespace talnoza.cfdi.v33
         {
             // The key gets the current child count as a suffix so several related-document groups
             // can sit side by side. Example: with 7 children the key is "CfdiRelacionados_7".
-            Childs.Add("CfdiRelacionados" + $"_{Childs.Count}", relacionados);
+            // The group goes before Emisor, where the schema places related documents.
+            string clave = "CfdiRelacionados" + $"_{Childs.Count}";
+            List<KeyValuePair<string, ElementCFDI>> hijos = Childs.ToList();
+            Childs.Clear();
+            foreach (KeyValuePair<string, ElementCFDI> hijo in hijos)
+            {
+                if (hijo.Key == "Emisor") Childs.Add(clave, relacionados);
+                Childs.Add(hijo.Key, hijo.Value);
+            }
+            if (!Childs.ContainsKey(clave)) Childs.Add(clave, relacionados);
         }
 
         //Métodos de acceso a los atributos

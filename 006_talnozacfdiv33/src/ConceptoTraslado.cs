@@ -39,10 +39,13 @@ namespace talnoza.cfdi.v33
             this.Prefix = "cfdi";
             Decimales = 2;
 
+            // Every attribute exists, so the getters read; TasaOCuota and Importe stay empty and are
+            // not written.
             Attributes.Add("Base", null);
-            // Only Base and TipoFactor exist in this form. The Impuesto, TasaOCuota and Importe
-            // getters throw KeyNotFoundException until those keys are assigned.
+            Attributes.Add("Impuesto", null);
             Attributes.Add("TipoFactor", "Exento");
+            Attributes.Add("TasaOCuota", null);
+            Attributes.Add("Importe", null);
         }
 
         #region PROPIEDADES

@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using System.Linq;
+using System.Xml;
 
 namespace talnoza.cfdi.v33.complementos
 {
@@ -34,12 +36,32 @@ namespace talnoza.cfdi.v33.complementos
         }
 
         /// <summary>
-        /// Runs the same Init as the parameterless constructor, so Version, Emisor and Receptor are
-        /// reset to their defaults here as well.
+        /// Runs the same Init as the parameterless constructor, then takes the attributes and
+        /// children of the parsed node in their place.
         /// </summary>
         public Nomina12(xPathNode node) : base("Nomina", "nomina12", "http://www.sat.gob.mx/nomina12", "http://www.sat.gob.mx/sitio_internet/cfd/nomina/nomina12.xsd")
         {
             Init();
+            Cargar(node.Document.DocumentElement, this);
+        }
+
+        /// <summary>
+        /// Copies the attributes of node into dest and builds each child element as the Nomina12
+        /// class of its name (Percepcion as Nomina12Percepcion). The first child of a name is kept
+        /// under that name, as Child() finds it; the next ones of the list under a GUID.
+        /// </summary>
+        private static void Cargar(XmlElement node, ElementCFDI dest)
+        {
+            foreach (XmlAttribute att in node.Attributes)
+                dest.Attributes[att.Name] = att.Value;
+            dest.Childs.Clear();
+            foreach (XmlElement el in node.ChildNodes.OfType<XmlElement>())
+            {
+                Type tipo = typeof(Nomina12).Assembly.GetType(typeof(Nomina12).FullName + el.LocalName);
+                ElementCFDI hijo = tipo != null ? (ElementCFDI)Activator.CreateInstance(tipo) : new ElementCFDI { Id = el.LocalName, Prefix = el.Prefix };
+                Cargar(el, hijo);
+                dest.Childs.Add(dest.Childs.ContainsKey(el.LocalName) ? Guid.NewGuid().ToString("N") : el.LocalName, hijo);
+            }
         }
 
         public String TipoNomina

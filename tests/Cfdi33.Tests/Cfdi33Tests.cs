@@ -97,6 +97,10 @@ namespace Cfdi33.Tests
         public void Cfdi33_ConConceptoImpuestosYPago10_SeEscribeCargaYValida()
         {
             var cfdi = Comprobante();
+            // A related-document group goes where the schema places it, before Emisor.
+            var relacionados = new CfdiRelacionados { TipoRelacion = "04" };
+            relacionados.AgregarCFDIRelacionado(new CfdiRelacionado { UUID = "970E4F32-0FE0-11E7-93AE-92361F002671" });
+            cfdi.addCFDIRelacionados(relacionados);
             CFDI.sellarEmisor(Csd(), cfdi, CFDI.OriginalStringsGeneratingMethod.Offline);
 
             string xml = cfdi.XML();
@@ -122,6 +126,11 @@ namespace Cfdi33.Tests
             cargado.Receptor.UsoCFDI = null;
             Assert.False(cargado.Validate());
             Assert.Contains("UsoCFDI", cargado.ValidateError);
+
+            // An exempt transfer is added beside the IVA, and the IVA is still found.
+            concepto.Impuestos.Traslados.AddTraslado(new ConceptoTraslado(1) { Impuesto = "003", Base = 100m });
+            Assert.Equal(16.00m, concepto.Impuestos.Traslados.IVA.Importe);
+            Assert.Contains("TipoFactor=\"Exento\"", concepto.Impuestos.Traslados.XML());
         }
 
         [Fact]
@@ -165,6 +174,31 @@ namespace Cfdi33.Tests
             Assert.Equal("leyendasFisc", generico.Prefix);
             Assert.Equal("LeyendasFiscales", generico.Id);
             Assert.Equal("Leyenda", Assert.Single(generico.Childs.Values).Attribute("textoLeyenda"));
+        }
+
+        [Fact]
+        public void Nomina12_LeidaDeSuNodo_ConservaAtributosEHijos()
+        {
+            var nomina = new Nomina12();
+            nomina.TipoNomina = "O";
+            nomina.FechaPago = new DateTime(2021, 3, 15);
+            nomina.Receptor.Curp = "XEXX010101HNEXXXA4";
+            nomina.Percepciones = new Nomina12Percepciones();
+            nomina.Percepciones.TotalSueldos = 5000m;
+            foreach (string clave in new[] { "P001", "P002" })
+            {
+                Nomina12Percepcion p = nomina.Percepciones.Conceptos.AddNew();
+                p.TipoPercepcion = "001";
+                p.Clave = clave;
+            }
+            string xml = nomina.XML();
+
+            var leida = new Nomina12(new xPathNode(xml, null));
+            Assert.Equal("O", leida.TipoNomina);
+            Assert.Equal("XEXX010101HNEXXXA4", leida.Receptor.Curp);
+            Assert.Equal(5000m, leida.Percepciones.TotalSueldos);
+            Assert.Equal(new[] { "P001", "P002" }, leida.Percepciones.Conceptos.List().Select(p => p.Clave));
+            Assert.Equal(xml, leida.XML());
         }
 
         [Fact]
