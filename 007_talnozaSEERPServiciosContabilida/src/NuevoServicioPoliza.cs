@@ -175,8 +175,8 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
                 dkDataBase.BeginTrans();
                 dkDataBase.Insert("cpoliza", rec);
                 // The key read back is the new row's sys_pk, upper-cased as a string. Callers pass
-                // it on as the foreign key for folios and lines, so an empty string here means the
-                // insert failed and was rolled back.
+                // it on as the foreign key for folios and lines; a failed insert is rolled back and
+                // its error goes on to the caller.
                 sys_pk = dkDataBase.GetScalar("Select sys_pk from cpoliza where Sys_GUID = @Sys_GUID", rec).ToString().ToUpper();
                 dkDataBase.Commit();
             }
@@ -184,6 +184,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
             {
                 dkDataBase.RollBack();
                 dkDataBase.Close();
+                throw;
             }
             return sys_pk;
         }
@@ -200,6 +201,8 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
             }
             catch (Exception)
             {
+                dkDataBase.RollBack();
+                throw;
             }
         }
 
@@ -253,7 +256,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
             rec.Add("Sys_GUID", System.Guid.NewGuid().ToString().Replace("-", "").ToUpper());
             rec.Add("Sys_DTCreated", DateTime.Now);
             // Tipo is required here with no ContainsKey check. When it is missing or not numeric,
-            // InsertFolios catches the error and no folio row is written.
+            // InsertFolios rolls back and the error reaches the caller.
             rec.Add("fk_Tipo", Convert.ToInt32(dkTable.Properties["Tipo"]));
             if (dkTable.Properties.ContainsKey("ejercicio")) { rec.Add("ejercicio", dkTable.Properties["ejercicio"].ToString()); }
             // In the header Periodo is stored as text, but for folios it is converted to an

@@ -113,6 +113,24 @@ namespace Accounting.Tests
         }
 
         [Fact]
+        public void NewEntryWhoseHeaderOrFolioFailsIsReportedAsAnError()
+        {
+            dkl.DataTable t = new dkl.DataTable();
+            t.FromString(Poliza(Guid.NewGuid().ToString("N").ToUpper(), "120", 500m, 0m, "2101", 0m, 500m));
+            t.Properties["Tipo"] = "x";
+            string error = (string)fx.Call("NuevoServicioPoliza_ActualizarPoliza", "Data", t.ToString(), "Encoded", "false");
+            Assert.StartsWith("Ocurrió un error", error);
+            Assert.Contains("Tipo", error);
+            var db = fx.Open();
+            Assert.Equal(0, db.GetInt("SELECT COUNT(*) FROM cdpoliza", null));
+            db.Close();
+
+            t.Properties["GUID"] = Guid.NewGuid().ToString("N").ToUpper();
+            t.Properties["Tipo"] = "2.5";
+            Assert.StartsWith("Ocurrió un error", (string)fx.Call("NuevoServicioPoliza_ActualizarPoliza", "Data", t.ToString(), "Encoded", "false"));
+        }
+
+        [Fact]
         public void AuditAndDeleteGoInTheirOrderAndAnUnknownEntryIsRefused()
         {
             string guid = Guid.NewGuid().ToString("N").ToUpper();
