@@ -86,6 +86,8 @@ namespace Payroll.Tests
             solicitud.FolioInicial = 2;
             solicitud.cti = "CTI-PRUEBAS";
             solicitud.ctipwd = "secreta";
+            solicitud.Addenda = Convert.ToBase64String(System.Text.Encoding.UTF8.GetBytes(
+                "<addenda xmlns=\"http://dev.talnoza.net/xsd/cfdi/addendas/addendabasica.xsd\" notas=\"Pago quincenal\"><etiqueta id=\"depto\" valor=\"Docencia\" /></addenda>"));
             solicitud.Rows.Add(recibo);
 
             var respuesta = new talnoza.SE.RH.Data.SolicitudCFDINomina();
@@ -93,6 +95,9 @@ namespace Payroll.Tests
 
             // The CSD came from the certificate service stand-in and stays in the local cache.
             Assert.True(System.IO.File.Exists(System.IO.Path.Combine(fx.CertCache, PayrollFixture.NoCertificado + ".key")));
+            // Its password is kept protected, not in plain text, and is read back from the cache.
+            Assert.DoesNotContain("12345678a", System.IO.File.ReadAllText(System.IO.Path.Combine(fx.CertCache, PayrollFixture.NoCertificado + ".pwd")));
+            Assert.Equal("12345678a", talnoza.SE.RH.BackEnd_V40.TimbradoLocal.ObtenerCertificado(PayrollFixture.Rfc, PayrollFixture.NoCertificado).Password);
             // Without a licence the seal is the licence message, and the PAC refuses it.
             string error = respuesta.Rows[0]["error_info"].ToString();
             Assert.StartsWith("Sello del emisor no válido", error);
@@ -103,6 +108,9 @@ namespace Payroll.Tests
             Assert.Contains("Descuento=\"1126.17\"", xml);
             Assert.Contains("Total=\"7723.83\"", xml);
             Assert.Contains("(SIETE MIL SETECIENTOS VEINTITRES PESOS MEXICANOS 83/100 MXN)", xml);
+            // The request's addenda goes into the receipt with it.
+            Assert.Contains("notas=\"Pago quincenal\"", xml);
+            Assert.Contains("valor=\"Docencia\"", xml);
             Record cfdi = null;
             fx.Sql(dk => cfdi = dk.GetRecord("SELECT * FROM rh_cfdi WHERE ref_detalle_nomina=@r", new Record("r", recibo)));
             // Folio 2 of series N (the serie is normalized), the error kept with it, no UUID.

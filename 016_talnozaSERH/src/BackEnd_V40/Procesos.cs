@@ -607,7 +607,12 @@ namespace talnoza.SE.RH.BackEnd_V40
                     NumerosEnLetras.ParteDecimal(factura.Total), "MXN").ToUpper(); ;
                 totalLetra.titulo = "Total con letras";
 
-                factura.Addenda.talnozaAddenda.Add(totalLetra);
+                talnozaAddenda destino = factura.Addenda.talnozaAddenda;
+                destino.SetAttribute("notas", adden.notas);
+                destino.SetAttribute("id", adden.id);
+                foreach (addendaEtiqueta etiqueta in adden.etiqueta)
+                    destino.Add(new Etiqueta { id = etiqueta.id, titulo = etiqueta.titulo, subtitulo = etiqueta.subtitulo, valor = etiqueta.valor, valor2 = etiqueta.valor2, valor3 = etiqueta.valor3 });
+                destino.Add(totalLetra);
 
             }
 

@@ -1,6 +1,8 @@
 using System;
 using System.Web;
 using System.IO;
+using System.Security.Cryptography;
+using System.Text;
 using talnoza.cfdi.v40;
 using talnoza.SE.RH.BackEnd_V40.UVAWS;
 
@@ -51,7 +53,7 @@ namespace talnoza.SE.RH.BackEnd_V40
             // is fetched again and all three are overwritten.
             if (File.Exists(cer) && File.Exists(key) && File.Exists(pwd))
             {
-                certif.Password = File.ReadAllText(pwd);
+                certif.Password = Encoding.UTF8.GetString(ProtectedData.Unprotect(File.ReadAllBytes(pwd), null, DataProtectionScope.CurrentUser));
                 certif.Load(cer, key);
             }
             else
@@ -61,8 +63,8 @@ namespace talnoza.SE.RH.BackEnd_V40
                 if (!Directory.Exists(UbicacionCertificados))
                     Directory.CreateDirectory(UbicacionCertificados);
                 // Stores the fetched certificate so the next call for the same num loads it from
-                // disk.
-                File.WriteAllBytes(cer, certUVA.cer); File.WriteAllBytes(key, certUVA.key); File.WriteAllText(pwd, certUVA.pwd);
+                // disk; the password only as protected for this user, never in plain text.
+                File.WriteAllBytes(cer, certUVA.cer); File.WriteAllBytes(key, certUVA.key); File.WriteAllBytes(pwd, ProtectedData.Protect(Encoding.UTF8.GetBytes(certUVA.pwd), null, DataProtectionScope.CurrentUser));
                 certif.Password = certUVA.pwd;
                 certif.Load(cer, key);
             }
