@@ -502,11 +502,12 @@ namespace talnoza.Formulas
                 }
 
                 // Odd positions must be operators; two operands in a row end evaluation with an
-                // error on the left value.
+                // error result of its own, leaving the left value (maybe a variable) as it was.
                 if (E[idx].Type != TypeOfSymbols.Operador)
                 {
-                    izq.Error("Se esperaba un operador");
-                    return izq;
+                    DataItem error = new DataItem();
+                    error.Error("Se esperaba un operador");
+                    return error;
                 }
 
                 op = (Symbol)E[idx];
@@ -568,13 +569,15 @@ namespace talnoza.Formulas
             DataItem res = new DataItem();
             try
             {
-                if (izq.Type != izq.Type)
+                if (izq.Type != der.Type)
+                {
                     res.Error("Tipos no coinciden");
+                    return res;
+                }
 
 
 
-                // The left operand's type alone picks the operation set; a text right operand with
-                // a numeric left reads NumericValue from it.
+                // Both operands are of one type, which picks the operation set.
                 switch (izq.Type)
                 {
                     case DataTypes.Numeric:

@@ -39,6 +39,12 @@ namespace Core.Tests
             Assert.ThrowsAny<Exception>(() => new Engine("1 +").EVal());
             Assert.True(new Engine("NOEXISTE(1)").EVal().IsError);
             Assert.True(new Engine("1 / 0").EVal().IsError);
+            Assert.Equal("Tipos no coinciden", new Engine("1 + \"a\"").EVal().Message);
+            // An operand where an operator goes is an error of the expression, not of the variable.
+            Engine seguidos = new Engine("x 2");
+            seguidos.Core.setNumericVar("x", 10);
+            Assert.True(seguidos.EVal().IsError);
+            Assert.False(seguidos.Core.getVar("x").IsError);
 
             Engine engine = new Engine("x + 1");
             engine.Core.OnGetVar += (s, e) => { e.RiseError = true; e.ErrorMessage = "sin valor: " + e.VarName; };
