@@ -1772,8 +1772,8 @@ namespace talnoza.ReXBack.Local
             if (string.IsNullOrEmpty(Id)) return;
             var fileNames = Id.Split('|');
             var dirrepo = Path.Combine(DataModel.SchemaRepository, CurrentDB.FullName);
-            fileNames[0] = Path.Combine(dirrepo, fileNames[0]);
-            fileNames[1] = Path.Combine(dirrepo, fileNames[1]);
+            fileNames[0] = EnRepositorio(dirrepo, fileNames[0]);
+            fileNames[1] = EnRepositorio(dirrepo, fileNames[1]);
             if (!SaveFile)
             {
                 File.Delete(fileNames[0]);
@@ -1786,11 +1786,22 @@ namespace talnoza.ReXBack.Local
         public byte[] DownloadDataFile(string NameFile)
         {            
             var dirrepo = Path.Combine(DataModel.SchemaRepository, CurrentDB.FullName);
-            var dirwork = Path.Combine(dirrepo, NameFile);
+            var dirwork = EnRepositorio(dirrepo, NameFile);
             if (!File.Exists(dirwork))
                 throw new Exception("El archivo solicitado no existe");
             var filetosnd = File.ReadAllBytes(dirwork);
             return filetosnd;
+        }
+        /// <summary>
+        /// The path of name inside the repository folder; a name that leads out of it is refused.
+        /// </summary>
+        private static string EnRepositorio(string dirrepo, string name)
+        {
+            string root = Path.GetFullPath(dirrepo).TrimEnd(Path.DirectorySeparatorChar) + Path.DirectorySeparatorChar;
+            string full = Path.GetFullPath(Path.Combine(dirrepo, name));
+            if (!full.StartsWith(root, StringComparison.OrdinalIgnoreCase))
+                throw new Exception("El archivo solicitado no existe");
+            return full;
         }
     }
 }

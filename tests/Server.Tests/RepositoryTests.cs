@@ -63,6 +63,12 @@ namespace Server.Tests
             dba.UploadDataFileConfirm(dba.UploadDataFile("grupos.txt", Encoding.UTF8.GetBytes("tres")), true);
             Assert.Equal("tres", Encoding.UTF8.GetString(dba.DownloadDataFile("grupos._rec_txt")));
             Assert.Throws<Exception>(() => dba.DownloadDataFile("otro._rec_txt"));
+            // A name that leads out of the repository is refused, and nothing outside it is touched.
+            string fuera = Path.Combine(DataModel.SchemaRepository, "fuera.txt");
+            File.WriteAllText(fuera, "fuera");
+            Assert.Throws<Exception>(() => dba.DownloadDataFile("../fuera.txt"));
+            Assert.Throws<Exception>(() => dba.UploadDataFileConfirm("../fuera.txt|grupos._rec_txt", false));
+            Assert.True(File.Exists(fuera));
         }
 
         [Fact]
