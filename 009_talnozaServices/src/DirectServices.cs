@@ -283,7 +283,8 @@ namespace talnoza.Services
                throw new Exception(e.Message);
          }
 
-         if (!this.CheckPermission(AuthUser, Permission))
+         // The authorizer authenticates through this session: it must be the session's user.
+         if (!string.Equals(AuthUser, pSession.UserID, StringComparison.OrdinalIgnoreCase) || !this.CheckPermission(AuthUser, Permission))
          {
             string emsg = "1.- El permiso \"" + Permission + "\" no existe." + System.Environment.NewLine;
             emsg += "2.- El usuario \"" + AuthUser + "\" no existe." + System.Environment.NewLine;

@@ -109,6 +109,19 @@ namespace talnoza.Devkron.Config {
             }
         }
 
+        /// <summary>
+        /// The key that the service's folder tokens are encrypted with; it has no default.
+        /// </summary>
+        public static string var_dk_svc_key {
+            get {
+                if (!_loaded) Load();
+                if (_configs.ContainsKey("dk.svc.key"))
+                    return (string)_configs["dk.svc.key"];
+                else
+                    throw new Exception("Se requiere configurar: [dk.svc.key] Clave de cifrado");
+            }
+        }
+
 
         #endregion
 

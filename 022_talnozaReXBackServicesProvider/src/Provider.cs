@@ -1249,14 +1249,14 @@ namespace talnoza.ReXBack.ServicesProvider
                 return true;
 
             if (string.IsNullOrWhiteSpace(tq.permission) && !string.IsNullOrWhiteSpace(tq.users))
-                return (tq.users.IndexOf(sUsrId) >= 0) ? true : false;
+                return tq.users.Split(',').Contains(sUsrId);
 
             if (!string.IsNullOrWhiteSpace(tq.permission) && string.IsNullOrWhiteSpace(tq.users))
                 return Servicio.CheckPermission(sUsrId, tq.permission);
 
             if (!string.IsNullOrWhiteSpace(tq.permission) && !string.IsNullOrWhiteSpace(tq.users))
             {
-                if (tq.users.IndexOf(sUsrId) >= 0)
+                if (tq.users.Split(',').Contains(sUsrId))
                     return Servicio.CheckPermission(sUsrId, tq.permission);
                 else
                     return false;
@@ -1420,7 +1420,7 @@ namespace talnoza.ReXBack.ServicesProvider
             string sStrg = getParamData.Get("storage") ?? "";
 
             if (String.IsNullOrEmpty(sIdf)) throw new DKException(99014, "[99014] Es nececario proporcione un identificador de archivo válido");
-            if (String.IsNullOrEmpty(sGrp)) throw new DKException(99015, "[99015] Es necesario proporcione un identificador de grupo");
+            if (String.IsNullOrEmpty(sGrp) || sGrp != System.IO.Path.GetFileName(sGrp)) throw new DKException(99015, "[99015] Es necesario proporcione un identificador de grupo");
 
             if (!String.IsNullOrEmpty(sStrg)) sStrg = Tools.DecryptBase64(sStrg);
 
@@ -1429,6 +1429,7 @@ namespace talnoza.ReXBack.ServicesProvider
             {
                 sStrg = Tools.UrlDecode(sStrg);
                 rutatemp = System.IO.Path.Combine(sStrg, "files");
+                if (!IsInsideFolder(ConfigDevkronServices.BaseFolder(), rutatemp)) throw new DKException(99016, "[99016] El directorio origen del recuros solicitado no existe");
             }
             else
             {
@@ -1552,6 +1553,7 @@ namespace talnoza.ReXBack.ServicesProvider
             {
                 sStrg = Tools.UrlDecode(sStrg);
                 rutatemp = System.IO.Path.Combine(sStrg, "files");
+                if (!IsInsideFolder(ConfigDevkronServices.BaseFolder(), rutatemp)) throw new DKException(99016, "[99016] El directorio origen del recuros solicitado no existe");
             }
             else
             {
@@ -1597,15 +1599,14 @@ namespace talnoza.ReXBack.ServicesProvider
             {
                 GroupFile grpf = GroupFile.LoadFromFile(grpFile);
 
-                String selecteduser = "";
+                // Without a user list every user is selected; a user left out of the list is refused.
+                String selecteduser = sUsrId;
 
                 if (!String.IsNullOrEmpty(grpf.users))
                     selecteduser = grpf.users.Split(',').Contains(sUsrId) ? sUsrId : "";
                 
-                if (!String.IsNullOrEmpty(selecteduser))
-                    if (!String.IsNullOrEmpty(grpf.permission))
-                        if (!Servicio.CheckPermission(sUsrId,grpf.permission))
-                            throw new DKException(99013, "[99013] No dispone de permisos para el recurso solicitado. Consulte con el Administrador de servicios");
+                if (String.IsNullOrEmpty(selecteduser) || (!String.IsNullOrEmpty(grpf.permission) && !Servicio.CheckPermission(sUsrId,grpf.permission)))
+                    throw new DKException(99013, "[99013] No dispone de permisos para el recurso solicitado. Consulte con el Administrador de servicios");
             }
             // ---------------------------------------
             var urld = ConfigDevkronServices.URLDownload();
@@ -1637,6 +1638,7 @@ namespace talnoza.ReXBack.ServicesProvider
             {
                 sStrg = talnoza.Devkron.Tools.UrlDecode(sStrg);
                 rutatemp = System.IO.Path.Combine(sStrg, "files");
+                if (!IsInsideFolder(ConfigDevkronServices.BaseFolder(), rutatemp)) throw new DKException(99016, "[99016] El directorio origen del recuros solicitado no existe");
             }
             else
             {
@@ -1679,6 +1681,7 @@ namespace talnoza.ReXBack.ServicesProvider
             {
                 sStrg = Tools.UrlDecode(sStrg);
                 rutatemp = System.IO.Path.Combine(sStrg, "files");
+                if (!IsInsideFolder(ConfigDevkronServices.BaseFolder(), rutatemp)) throw new DKException(99016, "[99016] El directorio origen del recuros solicitado no existe");
             }
             else
             {

@@ -34,18 +34,22 @@ namespace talnoza.Devkron
             return xmlSerializer.Deserialize(textReader);
         }
         
+        /// <summary>
+        /// The key is the setting dk.svc.key; each text gets a salt and an IV of its own, written
+        /// ahead of the ciphertext.
+        /// </summary>
         public static string EncryptBase64(string txtData)
         {
-            var txtKey = "ENCRYPTION_KEY_PLACEHOLDER";
+            var txtKey = talnoza.Devkron.Config.ConfigServicesBase.var_dk_svc_key;
             var buffer = Encoding.Unicode.GetBytes(txtData);
             using (var aes = Aes.Create())
             {
-                var pdb = new Rfc2898DeriveBytes(txtKey,
-                    Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
+                var pdb = new Rfc2898DeriveBytes(txtKey, 16);
                 aes.Key = pdb.GetBytes(32);
-                aes.IV = pdb.GetBytes(16);
                 using (var ms = new MemoryStream())
                 {
+                    ms.Write(pdb.Salt, 0, 16);
+                    ms.Write(aes.IV, 0, 16);
                     using (var cs = new CryptoStream(ms, aes.CreateEncryptor(), CryptoStreamMode.Write))
                     {
                         cs.Write(buffer, 0, buffer.Length);
@@ -59,19 +63,18 @@ namespace talnoza.Devkron
 
         public static string DecryptBase64(string DataEncript)
         {
-            var txtKey = "ENCRYPTION_KEY_PLACEHOLDER";
+            var txtKey = talnoza.Devkron.Config.ConfigServicesBase.var_dk_svc_key;
             var buffer = Convert.FromBase64String(DataEncript);
             using (var aes = Aes.Create())
             {
-                var pdb = new Rfc2898DeriveBytes(txtKey,
-                    Encoding.ASCII.GetBytes("SALT_PLACEHOLDER"));
+                var pdb = new Rfc2898DeriveBytes(txtKey, buffer.Take(16).ToArray());
                 aes.Key = pdb.GetBytes(32);
-                aes.IV = pdb.GetBytes(16);
+                aes.IV = buffer.Skip(16).Take(16).ToArray();
                 using (var ms = new MemoryStream())
                 {
                     using (var cs = new CryptoStream(ms, aes.CreateDecryptor(), CryptoStreamMode.Write))
                     {
-                        cs.Write(buffer, 0, buffer.Length);
+                        cs.Write(buffer, 32, buffer.Length - 32);
                         cs.Close();
                     }
                     DataEncript = Encoding.Unicode.GetString(ms.ToArray());

@@ -59,7 +59,7 @@ namespace Service.Tests
                 { "dk.tool.report", Path.Combine(Root, "stubs", "ReportTool", "bin", "Debug", "net48", "report.exe") },
                 { "dk.files.dir", Path.Combine(Dir, "files") },
                 { "dk.files.url.upload", "http://127.0.0.1:8080/upload" },
-                { "dk.files.url.download", "http://127.0.0.1:8080/download" } };
+                { "dk.files.url.download", "http://127.0.0.1:8080/download" }, { "dk.svc.key", "clave de pruebas" } };
             File.WriteAllText(Path.Combine(machine, "configs", "devkron.services.config"), Swap.ObjToJSON(cfg));
             ConfigServicesBase.Load();
 

@@ -42,6 +42,8 @@ namespace Service.Tests
             Assert.True(s.Success, s.Data);
             Assert.Equal("admin", Dic(s.Data)["userid"]);
             Assert.Equal(ServiceFixture.QName, Dic(s.Data)["qname"]);
+            // The folder token is encrypted anew each time: equal folders give different tokens.
+            Assert.NotEqual(Dic(s.Data)["folderupload"], Dic(f.Call("cmd", "get_session", "idses", token).Data)["folderupload"]);
 
             Result alt = f.Call("cmd", "get_alternative_id", "qnz", ServiceFixture.QName, "idz", token);
             Assert.True(alt.Success, alt.Data);
@@ -175,6 +177,14 @@ namespace Service.Tests
                 Assert.False(r.Success);
                 Assert.Contains("[99012]", r.Data);
             }
+            // A user whose id is only part of a listed one is not on the list.
+            string devkron = Path.Combine(f.Dir, "server.devkron"), kron = File.ReadAllText(devkron);
+            try
+            {
+                File.WriteAllText(devkron, kron.Replace("permission=\"SQL_STUDIO\" users=\"admin\"", "users=\"ventas_2\""));
+                Assert.Contains("[99012]", f.Call("cmd", "select_scalar", "idses", ventas, "sql", "SELECT 1", "params", "{}").Data);
+            }
+            finally { File.WriteAllText(devkron, kron); }
         }
 
         [Fact]
@@ -190,6 +200,8 @@ namespace Service.Tests
             Assert.Equal("False", f.Call("cmd", "check_permission", "idses", admin, "user", "ventas", "permission", "PRODUCTOS_BAJA").Data);
 
             Assert.False(f.Call("cmd", "get_temp_permission", "idses", admin, "user", "ventas", "permission", "PRODUCTOS_BAJA", "auth", "ventas", "msg", "").Success);
+            // The authorizer is the session's user: ventas cannot name admin as its own authorizer.
+            Assert.False(f.Call("cmd", "get_temp_permission", "idses", ventas, "user", "ventas", "permission", "PRODUCTOS_BAJA", "auth", "admin", "msg", "").Success);
             Result grant = f.Call("cmd", "get_temp_permission", "idses", admin, "user", "ventas", "permission", "PRODUCTOS_BAJA", "auth", "admin", "msg", "una vez");
             Assert.True(grant.Success, grant.Data);
             Assert.Equal(32, grant.Data.Length);
@@ -226,6 +238,21 @@ namespace Service.Tests
             Assert.Contains("id=" + id + ".contratos", url.Data);
             Result denied = f.Call("cmd", "get_file_url", "idses", f.LogIn("ventas"), "id_file", id, "storage", storage);
             Assert.Contains("[99013]", denied.Data);
+
+            // A group keeps its files in storage, and a user left out of its list is refused.
+            File.WriteAllText(Path.Combine(f.Repo, "files", "storage", "privados.permission"), "<GroupFile users=\"ventas\" />");
+            string privado = ds.UploadFile(file);
+            Assert.Contains("[99015]", f.Call("cmd", "pull_file", "idses", admin, "id_file", privado, "id_group", "../privados", "storage", storage).Data);
+            Assert.True(f.Call("cmd", "pull_file", "idses", admin, "id_file", privado, "id_group", "privados", "storage", storage).Success);
+            Assert.Contains("[99013]", f.Call("cmd", "get_file_url", "idses", admin, "id_file", privado, "storage", storage).Data);
+            Assert.True(f.Call("cmd", "get_file_url", "idses", f.LogIn("ventas"), "id_file", privado, "storage", storage).Success);
+
+            // A storage token naming a folder outside the files folder is refused.
+            string fuera = Path.Combine(f.Dir, "fuera");
+            Directory.CreateDirectory(Path.Combine(fuera, "files", "status"));
+            File.WriteAllText(Path.Combine(fuera, "files", "status", "estado"), "{}");
+            string token = (string)typeof(talnoza.ReXBack.ServicesProvider.Provider).Assembly.GetType("talnoza.Devkron.Tools").GetMethod("EncryptBase64").Invoke(null, new object[] { fuera });
+            Assert.Contains("[99016]", f.Call("cmd", "get_file_in_progress", "idses", admin, "id_file", "estado", "storage", token).Data);
 
             string copy = Path.Combine(f.Dir, "copia.txt");
             ds.Download(id, copy);
