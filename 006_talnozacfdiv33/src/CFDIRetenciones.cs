@@ -181,11 +181,11 @@ namespace talnoza.cfdi.v33
             this.Prefix = "retenciones";
 
             EmisorRetenciones emisor = new EmisorRetenciones();
-            ElementCFDI receptor = new ElementCFDI();
+            ReceptorRetenciones receptor = new ReceptorRetenciones();
             receptor.Id = "Receptor";
             receptor.Prefix = "retenciones";
             Periodo periodo = new Periodo();
-            ElementCFDI totales = new ElementCFDI();
+            Totales totales = new Totales();
             totales.Id = "Totales";
             totales.Prefix = "retenciones";
             ElementCFDI complemento = new ElementCFDI();
@@ -623,6 +623,12 @@ namespace talnoza.cfdi.v33
 
             foreach ( XmlElement xmlItm in Element.ChildNodes )
             {
+                // Un hijo tipado que creó el constructor (DividOUtil de Dividendos) se llena en su lugar.
+                if ( CFDIElement.Childs.ContainsKey( xmlItm.LocalName ) && CFDIElement.Childs[ xmlItm.LocalName ].GetType() != typeof( ElementCFDI ) )
+                {
+                    createChilds( xmlItm, CFDIElement.Childs[ xmlItm.LocalName ] );
+                    continue;
+                }
                 ElementCFDI itm = new ElementCFDI();
 
                 itm.Id = xmlItm.LocalName;

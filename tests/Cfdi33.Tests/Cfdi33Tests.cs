@@ -223,13 +223,11 @@ namespace Cfdi33.Tests
             ret.CveRetenc = "14";
             ret.EmisorRetenciones.RFCEmisor = "EKU9003173C9";
             ret.EmisorRetenciones.NomDenRazSocE = "ESCUELA KEMPER URGATE";
-            ret.ReceptorRetenciones = new ReceptorRetenciones();
             ret.ReceptorRetenciones.Nacionalidad = "Nacional";
             ret.ReceptorRetenciones.Nacional.RFCRecep = "XAXX010101000";
             ret.Periodo.MesIni = 1;
             ret.Periodo.MesFin = 12;
             ret.Periodo.Ejercicio = 2020;
-            ret.Totales = new Totales();
             ret.Totales.montoTotOperacion = 1000m;
             ret.Totales.montoTotGrav = 1000m;
             ret.Totales.montoTotExent = 0m;
@@ -290,6 +288,7 @@ namespace Cfdi33.Tests
             var cargada = new CFDIRetenciones();
             cargada.LoadFromString(xml);
             Assert.Equal(div.XML(), Assert.Single(cargada.Complementos).Value.XML());
+            Assert.Equal("01", ((Dividendos)cargada.Complementos["Dividendos"]).DividOUtil.CveTipDivOUtil);
             Assert.Contains("<dividendos:DividOUtil  CveTipDivOUtil=\"01\"", cargada.XML());
         }
     }

@@ -4,8 +4,7 @@ using System.Globalization;
 namespace talnoza.cfdi.v33.complementos.retenciones
 {
     /// <summary>
-    /// The default constructor creates the DividOUtil and Remanente children; the namespace
-    /// constructor creates none, so their getters throw.
+    /// Both constructors create the DividOUtil and Remanente children.
     /// </summary>
     public class Dividendos : Complemento
     {
@@ -31,6 +30,8 @@ namespace talnoza.cfdi.v33.complementos.retenciones
             Attributes.Add("xmlns:xsi", "http://www.w3.org/2001/XMLSchema-instance");
             Attributes.Add("xsi:schemaLocation", xmlns + " " + xsd);
             Attributes.Add("xmlns:" + prefix, xmlns);
+            Childs.Add("DividOUtil", new DividOUtil());
+            Childs.Add("Remanente", new Remanente());
 
             stNamespace = xmlns;
             stxsd = xsd;
