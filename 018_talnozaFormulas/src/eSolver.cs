@@ -419,9 +419,8 @@ namespace talnoza.Formulas
                     break;
                 case TypeOfSymbols.Numero:
                     result = new DataItem();
-                    // decimal.Parse uses the current culture, so a number like "1.5" can fail or
-                    // change meaning where the decimal separator is a comma.
-                    result.NumericValue = decimal.Parse(((Symbol)S).SymbolString);
+                    // The lexer writes numbers with a dot, so they are read in the invariant culture.
+                    result.NumericValue = decimal.Parse(((Symbol)S).SymbolString, System.Globalization.CultureInfo.InvariantCulture);
                     break;
                 case TypeOfSymbols.Variable:
                     result = getVar(((Symbol)S).SymbolString);

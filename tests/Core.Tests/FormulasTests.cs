@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using talnoza.Formulas;
 using Xunit;
 
@@ -30,6 +31,11 @@ namespace Core.Tests
             Assert.Equal(0m, new Engine("1 == 2 * 3 + 4").EVal().NumericValue);
             Assert.Equal(1m, new Engine("20 > 2 * 3 + 4 * 2 - 1").EVal().NumericValue);
             Assert.Equal("ab", new Engine("\"a\" + \"b\"").EVal().StringValue);
+            // A number is read with its dot where the culture's decimal separator is a comma.
+            CultureInfo cultura = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+            try { Assert.Equal(3m, new Engine("1.5 * 2").EVal().NumericValue); }
+            finally { CultureInfo.CurrentCulture = cultura; }
         }
 
         [Fact]
