@@ -166,9 +166,10 @@ namespace talnoza.API.DB
                                     catch
                                     {
                                         // The first value lands here, because an empty cell cannot
-                                        // be converted to decimal. A later value that is not
-                                        // numeric also overwrites the cell.
-                                        newRow[valueColName] = dt[columnZ];
+                                        // be converted to decimal. A later value that is null or
+                                        // not numeric leaves the sum as it is.
+                                        if (newRow[valueColName] == DBNull.Value)
+                                            newRow[valueColName] = dt[columnZ];
                                     }
                                 }
                                 else

@@ -60,5 +60,20 @@ namespace Data.Tests
             sinIp.Logout();
             Assert.Throws<Exception>(() => new Database("nada@" + DbFixture.App));
         }
+
+        [Fact]
+        public void InversedTableSumsTheValuesOfAPair_PastAnEmptyOne()
+        {
+            DataTable t = new DataTable();
+            t.Columns.Add("mes");
+            t.Columns.Add("zona");
+            t.Columns.Add("monto", typeof(object));
+            t.Rows.Add("Ene", "Norte", 5);
+            t.Rows.Add("Ene", "Norte", DBNull.Value);
+            t.Rows.Add("Ene", "Norte", 3);
+            DataTable p = TableTransform.GetInversedDataTable(t, "mes", "zona", "monto", "", true);
+            Assert.Equal("Norte", p.Rows[0]["zona"]);
+            Assert.Equal("8", p.Rows[0]["Ene"]);
+        }
     }
 }
