@@ -433,7 +433,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
 
         /// <summary>
         /// The transaction is opened before the switch. This returns true for the three known types
-        /// even if the insert failed, and false for any other type.
+        /// even if the insert failed (it is rolled back), and false for any other type.
         /// </summary>
         private bool InsertarDetalleByTipo(Record RecDetalle, string Tipo)
         {
@@ -448,6 +448,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
                     }
                     catch
                     {
+                        dkDataBase.RollBack();
                     }
                     return true;
                 case "Transferencia":
@@ -458,6 +459,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
                     }
                     catch
                     {
+                        dkDataBase.RollBack();
                     }
                     return true;
                 case "Comprobante":
@@ -468,6 +470,7 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
                     }
                     catch (Exception)
                     {
+                        dkDataBase.RollBack();
                     }
                     return true;
 
@@ -481,18 +484,22 @@ namespace talnoza.SE.ERP.ServiciosContabilidad
             {
                 dkDataBase.BeginTrans();
                 // Children are deleted before the header inside one transaction: folios first,
-                // then lines, then cpoliza. If any step fails, the whole delete is rolled back.
+                // then the lines' SAT attachments and the lines, then cpoliza. If any step fails,
+                // the whole delete is rolled back and its error goes on to the caller.
                 DeleteCPoliza(dkDataBase.GetInt("SELECT sys_pk FROM cpoliza WHERE sys_guid = @guid;", new Record("guid", sys_guid)));
                 dkDataBase.Commit();
             }
             catch (Exception)
             {
                 dkDataBase.RollBack();
+                throw;
             }
         }
         private void DeleteCPoliza(int sys_pk)
         {
             DeleteFolios(sys_pk);
+            DataTable lineas = dkDataBase.GetTable("SELECT Sys_GUID FROM cdpoliza WHERE FK_Cpoliza_Detalle=@pk", new Record("pk", sys_pk));
+            if (lineas != null) foreach (DataRow linea in lineas.Rows) DeleteDetallesSAT(linea["Sys_GUID"].ToString());
             DeleteDetallesPoliza(sys_pk);
             dkDataBase.Delete("cpoliza", "sys_pk=@pk", new Record("pk", sys_pk));
         }

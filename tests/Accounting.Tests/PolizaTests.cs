@@ -131,6 +131,29 @@ namespace Accounting.Tests
         }
 
         [Fact]
+        public void UpdatedEntryKeepsItsSatAttachmentOnItsNewLine_AndAFailedAttachmentIsRolledBack()
+        {
+            string data = Poliza(Guid.NewGuid().ToString("N").ToUpper(), "120", 500m, 0m, "2101", 0m, 500m);
+            Assert.Equal("Se guardó la póliza exitosamente", fx.Call("NuevoServicioPoliza_ActualizarPoliza", "Data", data, "Encoded", "false"));
+            Assert.Equal("Se actualizó la póliza exitosamente", fx.Call("NuevoServicioPoliza_ActualizarPoliza", "Data", data, "Encoded", "false"));
+            var db = fx.Open();
+            Assert.Equal(1, db.GetInt("SELECT COUNT(*) FROM ut_sat_comprobante", null));
+            Assert.Equal(1, db.GetInt("SELECT COUNT(*) FROM ut_sat_comprobante s JOIN cdpoliza d ON d.Sys_PK = s.FK_DPoliza", null));
+
+            // Another entry with the same attachment on its last line: that insert fails and leaves
+            // no lock behind.
+            dkl.DataTable t = new dkl.DataTable();
+            t.FromString(data);
+            t.Properties["GUID"] = Guid.NewGuid().ToString("N").ToUpper();
+            t.Rows[1]["DetalleSAT"] = t.Rows[0]["DetalleSAT"];
+            t.Rows[0]["DetalleSAT"] = "";
+            Assert.Equal("Se guardó la póliza exitosamente", fx.Call("NuevoServicioPoliza_ActualizarPoliza", "Data", t.ToString(), "Encoded", "false"));
+            db.Execute("SET innodb_lock_wait_timeout=1");
+            db.Execute("DELETE FROM ut_sat_comprobante");
+            db.Close();
+        }
+
+        [Fact]
         public void AuditAndDeleteGoInTheirOrderAndAnUnknownEntryIsRefused()
         {
             string guid = Guid.NewGuid().ToString("N").ToUpper();
