@@ -60,13 +60,13 @@ namespace talnoza.ReXBack.Local
                 var devkron = talnoza.Descriptors.Kron.devkron.LoadFromFile(path_dk);
                 if (!string.IsNullOrWhiteSpace(devkron.db))
                 {                    
+                    _devkron_svr_qnam = devkron.db;
                     if (talnoza.Connections.Manager.TypeConnection != talnoza.Connections.eConnecction.Native || talnoza.Connections.Manager.QNameStorage != devkron.db)
                     {
                         talnoza.Connections.Manager.ResetStorage();
                         talnoza.Connections.Manager.SqlDicPath = ConfigDevkronServices.sqlDicConnections();
                         talnoza.Connections.Manager.QNameStorage = devkron.db;
                         talnoza.Connections.Manager.TypeConnection = talnoza.Connections.eConnecction.Native;
-                        _devkron_svr_qnam = devkron.db;
                     }                    
                 }
                 else

@@ -35,6 +35,24 @@ namespace Server.Tests
         }
 
         [Fact]
+        public void EveryAdmin_NamesTheStorageOfAServerFileThatHasOne()
+        {
+            string kron = System.IO.File.ReadAllText(fx.DevkronFile);
+            try
+            {
+                System.IO.File.WriteAllText(fx.DevkronFile, kron.Replace("<devkron", "<devkron db=\"almacen@" + ServerFixture.App + "\""));
+                Assert.Equal("almacen@" + ServerFixture.App, new DBAmin().DevkronServerQName);
+                Assert.Equal("almacen@" + ServerFixture.App, new DBAmin().DevkronServerQName);
+            }
+            finally
+            {
+                System.IO.File.WriteAllText(fx.DevkronFile, kron);
+                Manager.ResetStorage();
+                Manager.TypeConnection = eConnecction.Local;
+            }
+        }
+
+        [Fact]
         public void User_IsCreatedPutInAGroupWithPermissions_LogsIn_AndIsDeleted()
         {
             DBAmin dba = fx.Admin();
